@@ -1,0 +1,33 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class Item_General_AddTail : Item_General
+{
+    /// <summary>
+    /// Only _isActive blocks a second pickup when several stay callbacks fire before Destroy takes
+    /// effect.
+    /// </summary>
+    private void OnTriggerStay2D(Collider2D collider)
+    {
+        if (_isActive && collider.gameObject.CompareTag("Player"))
+        {
+            AudioManager.Instance.PlayClip(2, 0.4f);
+            AddTail();
+            ItemDestroy();
+        }
+    }
+
+    private void AddTail()
+    {
+        _isActive = false;
+        Snake_Body_Head _Trail = GameManager.Instance._Player;
+        // Queues five joints that the player adds later, not all at once.
+        _Trail._waitJointCnt += 5;
+        NGUIGame_CntPool.Instance.CntForWorld(new Color(104f/255f, 229f/255f, 1f), 5, transform.position);
+
+        if (SceneManager.GetActiveScene().buildIndex == 11)
+        {
+            TutorialManager.Instance._MissionManager.ItemCnt();
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class Item_General_BigBlast : Item_General
+{
+    private void OnTriggerStay2D(Collider2D collider)
+    {
+        if (_isActive && collider.gameObject.CompareTag("Player"))
+        {
+            AudioManager.Instance.PlayClip(2, 0.4f);
+            BigBlast();
+            ItemDestroy();
+        }
+    }
+
+    private void BigBlast()
+    {
+        _isActive = false;
+
+        // Ten bombs at the same point, each with a random value between 1 and 2.5.
+        for (int a = 0; a < 10; ++a)
+        {
+            Util.CreateObject.Bomb(transform.position, Random.Range(1f, 2.5f), 1f, 1f);
+        }
+
+        if (SceneManager.GetActiveScene().buildIndex == 11)
+        {
+            TutorialManager.Instance._MissionManager.ItemCnt();
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class Item_General_Coin : Item_General
+{
+    /// <summary>
+    /// A big coin is worth 15 coins and a normal one is worth 5.
+    /// </summary>
+    public bool _isBigCoin;
+
+    private void OnTriggerStay2D(Collider2D collider)
+    {
+        if (_isActive && collider.gameObject.CompareTag("Player"))
+        {
+            AudioManager.Instance.PlayClip(3, 0.4f);
+            AddCoin();
+            ItemDestroy();
+        }
+    }
+
+    private void AddCoin()
+    {
+        _isActive = false;
+
+        // Coins are only counted in scene 3. In any other scene the pickup is consumed and grants
+        // nothing.
+        switch (SceneManager.GetActiveScene().buildIndex)
+        {
+            case 3:
+                if (_isBigCoin)
+                {
+                    ClassicManager.Instance._coins += 15;
+                    NGUIGame_CntPool.Instance.CntForWorld(Color.yellow, 15, transform.position);
+                }
+                else
+                {
+                    ClassicManager.Instance._coins += 5;
+                    NGUIGame_CntPool.Instance.CntForWorld(Color.yellow, 5, transform.position);
+                }
+                break;
+        }
+    }
+}

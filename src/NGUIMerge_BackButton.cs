@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class NGUIMerge_BackButton : MonoBehaviour
+{
+    // \ Called from .NGUI.BackButton
+    private void OnPress(bool isPressed)
+    {
+        if (isPressed)
+        {
+            // Sound plays on press only; the action itself runs on click.
+            AudioManager.Instance.PlayClip(12, 0.5f);
+        }
+    }
+
+    public void OnClick()
+    {
+        MergeManager.Instance.BackButton();
+    }
+}

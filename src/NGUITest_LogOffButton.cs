@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class NGUITest_LogOffButton : MonoBehaviour {
+
+	private UISprite _Sprite;
+
+	private void Awake () {
+
+		_Sprite = GetComponentInChildren<UISprite> ();
+	}
+		
+	private void OnPress (bool isPressed) {
+
+		if (isPressed) {
+			AudioManager.Instance.PlayClip (12, 0.5f);
+			_Sprite.spriteName = "common_sortBtn_on";
+		}
+		else {
+			_Sprite.spriteName = "common_sortBtn_off";
+		}
+	}
+
+	private void OnClick () {
+		
+		// Signs the user out of Facebook.
+		FacebookUnityPlugin.FacebookLogOut ();
+	}
+}
