@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Util;
-using Lib.Enum;
+using static Lib.Enum;
 
 /// <summary>
 /// Screen controller for the achievements scene. It lets the player claim rewards and reports

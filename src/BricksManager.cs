@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Purchasing;
 
-using Lib.Enum;
+using static Lib.Enum;
 
 
 public class BricksManager : MonoBehaviour

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Util;
-using Lib.Enum;
+using static Lib.Enum;
 
 /// <summary>
 /// Screen controller for the card-pack scene. It handles buying packs with coins or bricks, drawing

@@ -6,7 +6,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 
 using CodeStage.AntiCheat.ObscuredTypes;
 
-using Lib.Enum;
+using static Lib.Enum;
 
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-using Lib.Enum;
+using static Lib.Enum;
 
 public class EditorManager : MonoBehaviour
 {

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using Lib.Enum;
+using static Lib.Enum;
 
 /// <summary>
 /// Scene controller for the merge screen: picks parent and material cards, charges the merge cost,

@@ -3,7 +3,7 @@ using System.Collections;
 using UnityEngine;
 using Lib;
 using Lib.Class;
-using Lib.Enum;
+using static Lib.Enum;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>

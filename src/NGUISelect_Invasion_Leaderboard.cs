@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
-using Lib.Enum;
+using static Lib.Enum;
 
 /// <summary>
 /// Shows the player's invasion ranks, scores and time left, fetched from whichever server backend

@@ -1,6 +1,6 @@
 using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
-using Lib.Enum;
+using static Lib.Enum;
 
 public class NGUISelect_Invasion_Reward : MonoBehaviour
 {

@@ -4,7 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Util;
 using Lib.Data;
-using Lib.Enum;
+using static Lib.Enum;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using CodeStage.AntiCheat.ObscuredTypes;
