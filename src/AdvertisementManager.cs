@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Advertisements;
-using UI.Store;
 using AdColony;
 using CodeStage.AntiCheat.ObscuredTypes;
 

@@ -13,6 +13,26 @@ public class AudioManager : MonoBehaviour {
 	private AudioClip _titleClip;
 	private AudioClip[] _ClipArray;
 
+	/// <summary>
+	/// Clip indices by name; the values are Lib.Aud's indices into the clips from AudioClips/Sounds.
+	/// </summary>
+	public enum AudioName {
+		ButtonNormal_Clip	= Lib.Aud._buttonIndex,
+		CardPackOpen_Clip	= Lib.Aud._cardWrapOffIndex,
+		CardOpen_1_Clip		= Lib.Aud._cardGetIndex,
+		CardOpen_5_Clip		= Lib.Aud._cardsGetIndex
+	}
+
+	/// <summary>
+	/// Skill clip indices, also Lib.Aud's.
+	/// </summary>
+	public enum Clip {
+		Invincible	= Lib.Aud._invincibleIndex,
+		Missile		= Lib.Aud._missileIndex,
+		Emp			= Lib.Aud._empIndex,
+		Slow		= Lib.Aud._slowIndex
+	}
+
 	private void Awake () {
 
 		// The first instance persists across scenes, and any later duplicate destroys itself.
@@ -219,7 +239,7 @@ public class AudioManager : MonoBehaviour {
 	/// <summary>
 	/// 게임 효과음 재생
 	/// </summary>
-	public void PlayClip ( int clipIndex, float volume ) {
+	public void PlayClip ( int clipIndex, float volume = 1f ) {
 
 		if (OptionManager.Sfx) {
 			
@@ -283,4 +303,13 @@ public class AudioManager : MonoBehaviour {
 		return _Source;
 	}
 	#endregion
+}
+
+/// <summary>
+/// Clip indices of the event pillars (Pillar_Control): they fade out as an event zone opens and back
+/// in as it closes.
+/// </summary>
+public enum Audio {
+	Section3_Cube_FadeOut	= Lib.Aud._eventOpenIndex,
+	Section3_Cube_FadeIn	= Lib.Aud._eventCloseIndex
 }

@@ -31,6 +31,19 @@ public class CardManager : MonoBehaviour
     /// </summary>
     private bool _getBricksBalanceSuccess;
 
+    /// <summary>
+    /// Pack levels as _cardLevel holds them: 1 normal, 2 rare (deluxe), 3 super. Pick names the
+    /// rare pack First and the super pack Second; its comments give Second a base card level of 3.
+    /// </summary>
+    public class CardLevel
+    {
+        public const int Normal = 1;
+        public const int Rare   = 2;
+        public const int Super  = 3;
+        public const int First  = Rare;
+        public const int Second = Super;
+    }
+
     public static CardManager Instance
     {
         get

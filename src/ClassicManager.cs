@@ -41,6 +41,10 @@ public class ClassicManager : GameManager
     private float _bgmCounter;
     private List<AudioClip> _BGMClipList; // < 오디오 클립list 
 
+    /// <summary>
+    /// Values of _level.
+    /// </summary>
+    public enum Level { normal = 0, hard = 1, pro = 2 }
     public static int _level = 0;
     public static int[] _scoreProgressArray = {5000, 10000, 20000, 30000, 40000};
 

@@ -21,3 +21,15 @@ public class DailyReward : MonoBehaviour
     }
 
 }
+
+/// <summary>
+/// Holds the reward types a price can be paid in: 0 coin (gold) and 12 brick.
+/// </summary>
+public class Attendance
+{
+    public enum RewardTypeEnum
+    {
+        Gold = 0,
+        Brick = 12
+    }
+}

@@ -1,7 +1,7 @@
 using System.Collections;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using static MissionManager;
+using static ChallengeManager_Mission;
 
 /// <summary>
 /// Zone that, once filled, grants a bomb guard at its own position.

@@ -1,7 +1,7 @@
 using System.Collections;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using static MissionManager;
+using static ChallengeManager_Mission;
 
 /// <summary>
 /// Zone that, once filled, grants 11 seconds of invincibility on top of the short 2-second one.

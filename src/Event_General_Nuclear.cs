@@ -1,7 +1,7 @@
 using System.Collections;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using static MissionManager;
+using static ChallengeManager_Mission;
 using Firebase.Analytics;
 
 /// <summary>

@@ -47,7 +47,7 @@ public class GameManager_Item : MonoBehaviour
     public void ClassicStart()
     {
         // Keys never spawn in the V1_Google build or on a first play.
-        if (DataManager.BuildMode != DataManager.eBuildMode.V1_Google && !TitleManager._firstPlay)
+        if (DataManager.BuildMode != Lib.Enum.BuildMode.V1_Google && !TitleManager._firstPlay)
         {
             StartCoroutine(KeySpawn());
         }

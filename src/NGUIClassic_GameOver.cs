@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 using Lib;
-using Lib.Class;
 using static Lib.Enum;
 using CodeStage.AntiCheat.ObscuredTypes;
 

@@ -52,7 +52,7 @@ public class NGUIGame_SkillButton : MonoBehaviour
                 // below moves it just once per hand change.
                 bool _isRight = true;
 
-                if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == (int)SceneManager.SceneName.Tutorial)
+                if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == Lib.Scn._11TutorialPlay)
                 {
                     Util.GameNGUI.TutorialIndicator(GameObject.Find("game_Panel"), _ActiveSkill.transform, true);
                 }

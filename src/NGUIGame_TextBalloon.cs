@@ -30,7 +30,7 @@ public class NGUIGame_TextBalloon : MonoBehaviour
         transform.Find("eventWow_Sprite").localScale = Vector2.zero;
 
         // 광폭화 발동시 텍스트
-        if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == (int)SceneManager.SceneName.FeverTime)
+        if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == Lib.Scn._13InvasionPlay)
         {
             transform.Find("fever_Sprite").GetComponent<UISprite>().spriteName = "play_text_kill_" + _language;
             transform.Find("fever_Sprite").GetComponent<UISprite>().MakePixelPerfect();

@@ -43,7 +43,7 @@ public class NGUIStatus_StatusBar_Button : MonoBehaviour
     {
         // In Test builds the key button shows a story text popup instead of opening the store. The
         // popup appears only when popUp_Panel has no children, so it cannot stack.
-        if(DataManager.BuildMode == BuildMode.Test && name == "key_Button")
+        if(DataManager.BuildMode == Lib.Enum.BuildMode.Test && name == "key_Button")
         {
             if (GameObject.Find("popUp_Panel").transform.childCount == 0)
             {                

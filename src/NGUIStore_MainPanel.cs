@@ -30,7 +30,7 @@ public class NGUIStore_MainPanel : MonoBehaviour {
 		// Tab 2 holds hearts; these calls pass one argument fewer, with no extra amount.
 		_NGUIProductList.Add(Util.OtherNGUI.Product(_Grid.gameObject, 2, "com.prilalix.jamesbomb.1heart", 40520, 10, 1, 12, 5f));
 		_NGUIProductList.Add(Util.OtherNGUI.Product(_Grid.gameObject, 2, "com.prilalix.jamesbomb.5heart", 40520, 10, 5, 12, 20f));
-		if (DataManager.BuildMode == BuildModeType.Development) {
+		if (DataManager.BuildMode == Lib.Enum.BuildMode.Development) {
 			_NGUIProductList.Add(Util.OtherNGUI.Product(_Grid.gameObject, 2, "com.prilalix.jamesbomb.1key", 40524, 11, 1, 12, 15f));	
 		}
 		

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
 using Util;
-using Lib.Data;
 using static Lib.Enum;
 using UnityEngine;
 using UnityEngine.SceneManagement;

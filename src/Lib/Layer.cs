@@ -32,3 +32,14 @@ namespace Lib {
 		public const		int			_otherLayer			= 1 << 29;
 	}
 }
+
+namespace Util {
+	/// <summary>
+	/// Physics2D layer masks by name (Lib.Layer's values). Block is the layer of the player's
+	/// "Player"-tagged collider, the one every aimed enemy raycast masks with the walls.
+	/// </summary>
+	public enum Layer {
+		Block				= Lib.Layer._subPlayerLayer,
+		Wall				= Lib.Layer._wallLayer
+	}
+}

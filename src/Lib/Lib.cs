@@ -209,13 +209,80 @@ namespace Lib
             Alpha,
             Beta,
             Release,
-            Exhibition
+            Exhibition,
+            Development,
+            Test,
+            V1_Google
         }
 
         public enum ServerDeveloper
         {
             Talnerix,
             Solravio
+        }
+
+        /// <summary>
+        /// Scene numbers handed to the scene loaders, which take an int; the values are Scn's.
+        /// </summary>
+        public class SceneNum
+        {
+            public const int MainMenu   = Scn._01Title;
+            public const int Store      = Scn._08Store;
+        }
+
+        /// <summary>
+        /// Button indices of the popups' Button(int): 1 is Yes, 0 is No, and closing a popup is No.
+        /// </summary>
+        public class PopUpButton
+        {
+            public const int No         = 0;
+            public const int Close      = 0;
+        }
+
+        /// <summary>
+        /// Clip indices for PlayClip(int, float); Other1 is the button click (Aud._buttonIndex).
+        /// </summary>
+        public class AudioClipList
+        {
+            public const int Other1     = Aud._buttonIndex;
+        }
+
+        /// <summary>
+        /// Card count of a pack (_cardAmount is 1 or 5).
+        /// </summary>
+        public class CardPackCardAmount
+        {
+            public const int Single     = 1;
+        }
+
+        /// <summary>
+        /// Currency of a card pack (_currencyType); the values are the reward types, 0 coin and 12 brick.
+        /// </summary>
+        public enum Currency
+        {
+            Coin    = 0,
+            Brick   = 12
+        }
+
+        /// <summary>
+        /// Slots of Achievement._achievementInfoArray, as Util.Achievements.Achievement fills them.
+        /// </summary>
+        public enum AchievementInfo
+        {
+            AchievementNo       = 0,
+            RewardType          = 3,
+            RewardAmount        = 4,
+            ReachedAchievement  = 5,
+            State               = 7
+        }
+
+        /// <summary>
+        /// Values of the State slot: 0 not done yet, 1 done, 2 reward received.
+        /// </summary>
+        public enum AchievementState
+        {
+            Done    = 1,
+            Got     = 2
         }
     }
 }

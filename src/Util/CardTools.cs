@@ -73,7 +73,7 @@ namespace Util {
         /// Random card: Random.Range on ints excludes the upper bound, so rare cards get cardNo
         /// 10001–10015 and normal ones 10001–10010. Level is clamped to 1–5; colorNo is 1–10.
         /// </summary>
-        public static Card NewCard(int level, bool isRare) {
+        public static Card NewCard(int level, bool isRare = true) {
             Card newCard = new Card();
             newCard._applicationID = DataManager.ApplicationID;
 

@@ -1,0 +1,62 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Every test starts the engine afresh in its own temporary save folder, with the game's
+    /// static state back at its initial values, as a new start of the game would have it.
+    /// </summary>
+    public abstract class GameTest : IDisposable
+    {
+        protected readonly string SaveFolder;
+
+        protected GameTest()
+        {
+            SaveFolder = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(SaveFolder);
+            Engine.Boot(SaveFolder);
+            ResetStatics(typeof(LogoManager).Assembly);
+        }
+
+        public virtual void Dispose()
+        {
+            Engine.Boot(SaveFolder);
+            try { Directory.Delete(SaveFolder, true); } catch (IOException) { }
+        }
+
+        /// <summary>
+        /// Clears the static fields of every type of the game and runs its static initialisers again.
+        /// </summary>
+        private static void ResetStatics(Assembly assembly)
+        {
+            const BindingFlags flags = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+            foreach (var type in assembly.GetTypes())
+            {
+                if (type.IsGenericTypeDefinition)
+                {
+                    continue;
+                }
+                foreach (var field in type.GetFields(flags))
+                {
+                    if (!field.IsLiteral && !field.IsInitOnly)
+                    {
+                        field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+                    }
+                }
+                type.TypeInitializer?.Invoke(null, null);
+            }
+        }
+
+        /// <summary>Runs frames until the condition holds, and fails the test if it never does.</summary>
+        protected static void RunUntil(Func<bool> condition, int maxFrames = 20000)
+        {
+            Assert.True(Engine.RunUntil(condition, maxFrames), "the condition was not reached in time");
+        }
+    }
+}
