@@ -13,20 +13,29 @@ namespace UnityEngine
         static string s_PersistentDataPath;
         static RuntimePlatform s_Platform;
 
-        static Application()
+        /// <summary>UNITY_PERSISTENT_DATA_PATH (or the path given to Engine.Boot), else a folder under the home.</summary>
+        public static string persistentDataPath
         {
-            Configure(null);
+            get
+            {
+                if (s_PersistentDataPath == null) Configure(null);
+                return s_PersistentDataPath;
+            }
         }
 
-        /// <summary>UNITY_PERSISTENT_DATA_PATH (or the path given to Engine.Boot), else a folder under the home.</summary>
-        public static string persistentDataPath => s_PersistentDataPath;
-
         /// <summary>UNITY_PLATFORM (a RuntimePlatform name), else Android.</summary>
-        public static RuntimePlatform platform => s_Platform;
+        public static RuntimePlatform platform
+        {
+            get
+            {
+                if (s_PersistentDataPath == null) Configure(null);
+                return s_Platform;
+            }
+        }
 
         public static bool isEditor => false;
 
-        public static bool isMobilePlatform => s_Platform == RuntimePlatform.Android || s_Platform == RuntimePlatform.IPhonePlayer;
+        public static bool isMobilePlatform => platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
 
         public static SystemLanguage systemLanguage => SystemLanguage.English;
 
