@@ -23,8 +23,13 @@ namespace Player
 
             Engine.EchoLog = true;
             Engine.Boot();
-            Engine.SceneLoaded += Scenes.Setup;
-            Scenes.Setup(Lib.Scn._00Logo);
+            Action<int> load = index =>
+            {
+                Console.WriteLine("player: scene " + index + " loaded");
+                Scenes.Setup(index);
+            };
+            Engine.SceneLoaded += load;
+            load(Lib.Scn._00Logo);
 
             bool touched = false;
             int frame = 0;
@@ -33,12 +38,13 @@ namespace Player
                 if (!touched && LogoReady())
                 {
                     touched = true;
+                    Console.WriteLine("player: logo ready, touch");
                     Engine.Touch();
                 }
                 Engine.Step();
             }
 
-            Console.WriteLine("Player: " + frame + " frames, scene " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex + (Engine.QuitRequested ? ", quit" : ""));
+            Console.WriteLine("player: " + frame + " frames, scene " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex + (Engine.QuitRequested ? ", quit" : ""));
             return 0;
         }
 

@@ -6,12 +6,13 @@ namespace Player
     /// <summary>
     /// Creates a build scene's objects (Lib.Scn numbers the scenes). Scene 0 gets the logo panels
     /// that LogoManager and NGUILogo_WarningPanel find by name, and LogoManager; every other scene
-    /// gets its manager only.
+    /// gets its manager and the interface root the managers add their views under.
     /// </summary>
     public static class Scenes
     {
         public static void Setup(int index)
         {
+            if (index != Lib.Scn._00Logo) Root();
             switch (index)
             {
                 case Lib.Scn._00Logo:
@@ -20,6 +21,8 @@ namespace Player
                     Panel<NGUILogo_LogoPanel>("logo_Panel", "logo_Widget");
                     // After the panels: its Awake finds them.
                     Manager<LogoManager>("logoManager");
+                    // Kept across scenes (its Awake); its Start must have run before the title plays music.
+                    Manager<AudioManager>("audioManager");
                     break;
                 case Lib.Scn._01Title:          Manager<TitleManager>("titleManager"); break;
                 case Lib.Scn._02ClassicSelect:
@@ -35,6 +38,24 @@ namespace Player
                 case Lib.Scn._11TutorialPlay:   Manager<TutorialManager>("tutorialManager"); break;
                 case Lib.Scn._13InvasionPlay:   Manager<InvasionManager>("invasionManager"); break;
                 case Lib.Scn._99Debug:          Manager<TestManager>("testManager"); break;
+            }
+        }
+
+        /// <summary>
+        /// The interface root: its camera (the status bar places itself by it) and the two panels
+        /// that every manager finds by name and adds its views under (the status bar needs its
+        /// parent). Other scene objects are not made: views that look for them go to the root.
+        /// </summary>
+        static void Root()
+        {
+            GameObject root = new GameObject("UI Root");
+            root.layer = 5;
+            foreach (string name in new[] { "Camera", "scene_Panel", "popUp_Panel" })
+            {
+                GameObject child = new GameObject(name);
+                child.layer = 5;
+                child.transform.parent = root.transform;
+                if (name == "Camera") child.AddComponent<Camera>();
             }
         }
 

@@ -215,18 +215,18 @@ public static class MarketManager
         {
             BinaryFormatter formatter = new BinaryFormatter();
             formatter.Binder = new MarketSerializationBinder();
-            FileStream stream = File.Open(_closePath + "/tb_market_00.dat", FileMode.Open);
             // If the read or the cast fails, control falls through to the next file, so order
             // matters: tb_market_00, then tb_market_01, then the backup.
-            _Market = (Market)formatter.Deserialize(stream);
-            stream.Close();
+            using (FileStream stream = File.Open(_closePath + "/tb_market_00.dat", FileMode.Open))
+            {
+                _Market = (Market)formatter.Deserialize(stream);
+            }
 
             if (!string.IsNullOrEmpty(method)) Debug.Log(method + ": Loading First Market Data");
         }
         catch (System.Exception e)
         {
-            // Any exception, including a missing file, lands here. The stream opened before the
-            // failure is never closed on this path.
+            // Any exception, including a missing file, lands here.
             Debug.LogError("SerializationException: " + e.Message);
             try
             {

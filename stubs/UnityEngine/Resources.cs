@@ -30,13 +30,12 @@ namespace UnityEngine
 
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
 
-        /// <summary>Every asset of the type in the folder and below, in name order (views and text files only).</summary>
+        /// <summary>Every asset of the type in the folder and below, in name order (art: a blank placeholder for each file there).</summary>
         public static T[] LoadAll<T>(string path) where T : Object
         {
             string dir = Path.Combine(Root, path);
-            bool view = typeof(T) == typeof(Object) || typeof(T) == typeof(GameObject) || typeof(Component).IsAssignableFrom(typeof(T));
-            if (!Directory.Exists(dir) || !(view || typeof(T) == typeof(TextAsset))) return new T[0];
-            return Directory.GetFiles(dir, view ? "*.xml" : "*", SearchOption.AllDirectories)
+            if (!Directory.Exists(dir)) return new T[0];
+            return Directory.GetFiles(dir, "*.xml", SearchOption.AllDirectories)
                 .Select(f => Path.GetRelativePath(Root, f).Replace('\\', '/'))
                 .Select(f => f.Substring(0, f.Length - Path.GetExtension(f).Length))
                 .OrderBy(f => f, StringComparer.Ordinal)

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
@@ -21,6 +22,9 @@ namespace Game.Tests
             SaveFolder = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(SaveFolder);
             Engine.Boot(SaveFolder);
+            // Twice: an initialiser may read another type's statics (PlayerInfo_Solravio's folders come
+            // from Util.Other's cached path), which the first round may not have reset yet.
+            ResetStatics(typeof(LogoManager).Assembly);
             ResetStatics(typeof(LogoManager).Assembly);
         }
 
@@ -49,7 +53,15 @@ namespace Game.Tests
                         field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
                     }
                 }
-                type.TypeInitializer?.Invoke(null, null);
+                if (type.TypeInitializer != null)
+                {
+                    // Reflection runs a class constructor only once per process; a call from IL runs it again.
+                    var init = new DynamicMethod("init", null, Type.EmptyTypes, type.Module, true);
+                    ILGenerator il = init.GetILGenerator();
+                    il.Emit(OpCodes.Call, type.TypeInitializer);
+                    il.Emit(OpCodes.Ret);
+                    ((Action)init.CreateDelegate(typeof(Action)))();
+                }
             }
         }
 

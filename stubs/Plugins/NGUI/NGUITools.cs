@@ -19,11 +19,15 @@ public static class NGUITools
 		return go;
 	}
 
-	/// <summary>A clone of prefab ("name(Clone)") under parent, at its origin, unrotated, scale one.</summary>
+	/// <summary>A clone of prefab, named as the prefab, under parent, at its origin, unrotated, scale one.</summary>
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{
 		GameObject go = Object.Instantiate(prefab) as GameObject;
-		if (go != null) Attach(go, parent);
+		if (go != null)
+		{
+			go.name = prefab.name;
+			Attach(go, parent);
+		}
 		return go;
 	}
 
