@@ -521,21 +521,17 @@ public class CardManager : MonoBehaviour
         if (cardLevel == 1 && cardAmount == 1)
         {
             PlayerPref.AddInt("1x1CardPackCnt");
-            PlayerPref.AddInt("1x1CardPackCnt");
         }
         else if (cardLevel == 1 && cardAmount == 5)
         {
-            PlayerPref.AddInt("1x5CardPackCnt");
             PlayerPref.AddInt("1x5CardPackCnt");
         }
         else if (cardLevel == 2 && cardAmount == 1)
         {
             PlayerPref.AddInt("2x1CardPackCnt");
-            PlayerPref.AddInt("2x1CardPackCnt");
         }
         else if (cardLevel == 2 && cardAmount == 5)
         {
-            PlayerPref.AddInt("2x5CardPackCnt");
             PlayerPref.AddInt("2x5CardPackCnt");
         }
     }

@@ -116,9 +116,10 @@ public static class DataManager
         try
         {
             BinaryFormatter _binaryFormatter = new BinaryFormatter();
-            FileStream _fileStream = File.Open(_closePath + "/tb_card_00.dat", FileMode.Open);
-            _SavedCardList = (List<Card>)_binaryFormatter.Deserialize(_fileStream);
-            _fileStream.Close();
+            using (FileStream _fileStream = File.Open(_closePath + "/tb_card_00.dat", FileMode.Open))
+            {
+                _SavedCardList = (List<Card>)_binaryFormatter.Deserialize(_fileStream);
+            }
 
             if (!string.IsNullOrEmpty(method)) Debug.Log(method + ": Loading First Card Data");
         }
@@ -348,9 +349,10 @@ public static class DataManager
         try
         {
             BinaryFormatter _binaryFormatter = new BinaryFormatter();
-            FileStream _fileStream = File.Open(_closePath + "/tb_achievement_00.dat", FileMode.Open);
-            _SavedAchievementList = (List<Achievement>)_binaryFormatter.Deserialize(_fileStream);
-            _fileStream.Close();
+            using (FileStream _fileStream = File.Open(_closePath + "/tb_achievement_00.dat", FileMode.Open))
+            {
+                _SavedAchievementList = (List<Achievement>)_binaryFormatter.Deserialize(_fileStream);
+            }
 
             if (!string.IsNullOrEmpty(method)) Debug.Log(method + ": Loading First Achievement Data");
         }
@@ -460,9 +462,10 @@ public static class DataManager
         try
         {
             BinaryFormatter _binaryFormatter = new BinaryFormatter();
-            FileStream _fileStream = File.Open(_closePath + "/tb_present_00.dat", FileMode.Open);
-            _SavedPresentList = (List<Present>)_binaryFormatter.Deserialize(_fileStream);
-            _fileStream.Close();
+            using (FileStream _fileStream = File.Open(_closePath + "/tb_present_00.dat", FileMode.Open))
+            {
+                _SavedPresentList = (List<Present>)_binaryFormatter.Deserialize(_fileStream);
+            }
 
             if (!string.IsNullOrEmpty(method)) Debug.Log(method + ": Loading First Present Data");
         }
@@ -555,9 +558,10 @@ public static class DataManager
         try
         {
             BinaryFormatter _binaryFormatter = new BinaryFormatter();
-            FileStream _fileStream = File.Open(_closePath + "/tb_track_00.dat", FileMode.Open);
-            _SavedTrack = (DateTimeTrack)_binaryFormatter.Deserialize(_fileStream);
-            _fileStream.Close();
+            using (FileStream _fileStream = File.Open(_closePath + "/tb_track_00.dat", FileMode.Open))
+            {
+                _SavedTrack = (DateTimeTrack)_binaryFormatter.Deserialize(_fileStream);
+            }
 
             if (!string.IsNullOrEmpty(method)) Debug.Log(method + ": Loading First Track Data");
         }

@@ -150,9 +150,10 @@ public class PlayerInfo_Talnerix
         try
         {
             BinaryFormatter bf = new BinaryFormatter();
-            FileStream file = File.Open(_closePath + "/tb_playerServerInfo_00.dat", FileMode.Open);
-            _PlayerServerInfo = (PlayerServerInfo)bf.Deserialize(file);
-            file.Close();
+            using (FileStream file = File.Open(_closePath + "/tb_playerServerInfo_00.dat", FileMode.Open))
+            {
+                _PlayerServerInfo = (PlayerServerInfo)bf.Deserialize(file);
+            }
 
             if (!string.IsNullOrEmpty(method))
                 Debug.Log(method + ": Loading First PlayerServerInfo Data");

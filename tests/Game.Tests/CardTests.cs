@@ -29,6 +29,37 @@ namespace Game.Tests
 
         static void Click(string path) => GameObject.Find(path).SendMessage("OnClick");
 
+        void NoErrors() => Assert.True(_errors.Count == 0, string.Join("\n----\n", _errors));
+
+        /// <summary>
+        /// What the scene holds besides its manager: the UI root with its camera and the named panels. The audio
+        /// manager comes along from the title scene.
+        /// </summary>
+        static Transform Scene(params string[] panels)
+        {
+            _ = AudioManager.Instance;
+            var root = new GameObject("ui_Root").transform;
+            Add(root, "camera", typeof(Camera));
+            foreach (string panel in panels.Concat(new[] { "scene_Panel", "popUp_Panel", "effect_Panel", "loading_Panel" })) Add(root, panel);
+            Engine.Step();
+            return root;
+        }
+
+        /// <summary>The object at the path under root (made if missing), with the components added.</summary>
+        static GameObject Add(Transform root, string path, params System.Type[] components)
+        {
+            Transform t = root;
+            foreach (string name in path.Split('/'))
+            {
+                Transform child = t.Find(name);
+                if (child == null) (child = new GameObject(name).transform).parent = t;
+                t = child;
+            }
+            foreach (System.Type type in components) t.gameObject.AddComponent(type);
+            if (t.GetComponent<NGUILabel_Localization>() != null) t.GetComponent<NGUILabel_Localization>().i_fontSizeArray = new int[0];
+            return t.gameObject;
+        }
+
         /// <summary>A card pack tile of the card scene.</summary>
         static NGUICard_CardPack Pack(int level, int amount, int price)
         {
@@ -41,12 +72,49 @@ namespace Game.Tests
             return pack;
         }
 
+        /// <summary>The merge scene: its three panels as their scripts look them up, and the manager.</summary>
+        static MergeManager MergeScene()
+        {
+            Transform root = Scene("card_Panel", "select_Panel", "merge_Panel");
+            Transform cards = root.Find("card_Panel"), select = root.Find("select_Panel"), merge = root.Find("merge_Panel");
+            Add(cards, "card_ScrollView", typeof(UIScrollView));
+            Add(cards, "card_ScrollView/card_Grid", typeof(UIGrid));
+            cards.gameObject.AddComponent<NGUIMerge_CardPanel>();
+
+            var cardView = Resources.Load("Prefabs/NGUI/container_Card") as GameObject;
+            foreach (string slot in new[] { "mergeCards_Container/selectedCard1_Button", "mergeCards_Container/selectedCard2_Button",
+                "materialCards_Container/card1", "materialCards_Container/card2", "materialCards_Container/card3" })
+            {
+                GameObject parent = Add(select, slot.Substring(0, slot.IndexOf('/')));
+                NGUITools.AddChild(parent, cardView).name = slot.Substring(slot.IndexOf('/') + 1);
+            }
+            select.gameObject.AddComponent<NGUIMerge_SelectPanel>();
+
+            Add(merge, "infoArea_Container/infoIndicator_Sprite", typeof(UISprite), typeof(TweenAlpha), typeof(TweenScale));
+            Add(merge, "infoArea_Container", typeof(UIWidget), typeof(NGUIMerge_InfoArea));
+            Add(merge, "mergeInfo_Container/percent_Container/percentCnt_Label", typeof(UILabel));
+            const string skills = "mergeInfo_Container/skills_Container/";
+            foreach (string label in new[] { "mergeInfo_Container/name_Container/mainName_Label", "mergeInfo_Container/name_Container/subName_Label",
+                skills + "skillLabels_Container/skill0_Label", skills + "skillLabels_Container/skill1_Label", skills + "skillLabels_Container/skill2_Label",
+                skills + "skillLabels_Container/skill3_Label", skills + "skillLabels_Container/info_Label" })
+            {
+                Add(merge, label, typeof(UILabel), typeof(NGUILabel_Localization));
+            }
+            for (int i = 0; i < 4; i++) Add(merge, skills + "skill" + i + "_Sprite", typeof(UISprite));
+            merge.gameObject.AddComponent<NGUIMerge_MergePanel>();
+
+            MergeManager manager = MergeManager.Instance;
+            Engine.RunFrames(2);
+            return manager;
+        }
+
         [Fact]
         public void CardPack_DrawsItsCardsForCoins_AndTakesNothingWithoutEnough()
         {
             MarketManager.ChangeCoin("test", 500);
             List<Card> cards = DataManager.SavedCardList;
-            CardManager manager = CardManager.Instance;
+            Scene();
+            _ = CardManager.Instance;
             NGUICard_CardPack pack = Pack(CardManager.CardLevel.Rare, 5, 300);
             Engine.Step();
 
@@ -59,8 +127,9 @@ namespace Game.Tests
             Assert.Equal(200, MarketManager.SavedCoin);
             Assert.All(cards.Skip(5), c => Assert.Contains(c._cardInfoDictionary["level"], new[] { 2, 3, 4, 9 }));
             Assert.Equal(10, DataTests.Saved<List<Card>>(SaveFolder, "tb_card_00.dat").Count);
-            Assert.Empty(_errors);
+            NoErrors();
 
+            RunUntil(() => GameObject.Find("popUp_CardPack") == null);
             pack.OnClick();
             RunUntil(() => GameObject.Find("popUp_CardPack") != null);
             Engine.Step();
@@ -74,6 +143,7 @@ namespace Game.Tests
         public void CardPack_GivesTheCardLevelsItsOddsAllow()
         {
             List<Card> cards = DataManager.SavedCardList;
+            Scene();
             CardManager manager = CardManager.Instance;
             var allowed = new Dictionary<int, int[]>
             {
@@ -94,7 +164,80 @@ namespace Game.Tests
             }
             // The normal pack draws from the normal cards and skills only.
             Assert.All(cards.Skip(5).Take(20), c => Assert.InRange(c._cardInfoDictionary["cardNo"], 10001, 10010));
-            Assert.All(cards.Skip(5).Take(20), c => Assert.DoesNotContain(c._skillNoArray[0], new[] { 30007, 30008, 30009 }));
+            Assert.All(cards.Skip(5).Take(20), c => Assert.Empty(c._skillNoArray.Intersect(new[] { 30007, 30008, 30009 })));
+        }
+
+        [Fact]
+        public void Merge_SpendsTheCardsAndCoinsWhetherTheRollSucceedsOrFails()
+        {
+            MarketManager.ChangeCoin("test", 1000);
+            List<Card> cards = DataManager.SavedCardList;
+            for (int i = 0; i < 20; i++) cards.AddRange(new[] { Util.CardTools.NewFixedCard(1, 1), Util.CardTools.NewFixedCard(1, 2) });
+            MergeManager manager = MergeScene();
+            bool succeeded = false, failed = false;
+            while (!(succeeded && failed) && cards.Count(c => c._skillNoArray[0] == 30002) > 0)
+            {
+                Card father = cards.First(c => c._skillNoArray[0] == 30001), mother = cards.First(c => c._skillNoArray[0] == 30002);
+                int count = cards.Count, coins = MarketManager.SavedCoin;
+                manager.CardButton(father);
+                manager.CardButton(mother);
+                manager.MergeButton();
+                Engine.Step();
+                Click("popUp_Info/yes_Button");
+
+                Assert.Equal(coins - 20, MarketManager.SavedCoin);
+                Assert.DoesNotContain(father, cards);
+                Assert.DoesNotContain(mother, cards);
+                Card made = cards.Last();
+                if (cards.Count == count - 1)
+                {
+                    succeeded = true;
+                    Assert.Equal(2, made._cardInfoDictionary["level"]);
+                    Assert.Equal(10001, made._cardInfoDictionary["name"]);
+                }
+                else
+                {
+                    failed = true;
+                    Assert.Equal(count - 2, cards.Count);
+                }
+                Assert.Equal(cards.Count, DataTests.Saved<List<Card>>(SaveFolder, "tb_card_00.dat").Count);
+                Assert.NotNull(GameObject.Find("effect_MergeCard"));
+                RunUntil(() => GameObject.Find("popUp_Info") == null, 120);
+            }
+            Assert.True(succeeded && failed);
+            NoErrors();
+        }
+
+        [Fact]
+        public void MergePanel_PercentAndCostFollowTheLevelsOfTheChosenCards()
+        {
+            Card[] level1 = Enumerable.Range(1, 4).Select(i => Util.CardTools.NewFixedCard(1, i)).ToArray();
+            Card[] level5 = Enumerable.Range(1, 3).Select(i => Util.CardTools.NewFixedCard(5, i)).ToArray();
+            Card super = Util.CardTools.SuperSkillCard();
+            Card[] others = { Util.CardTools.NewFixedCard(2, 1), Util.CardTools.NewFixedCard(3, 1), Util.CardTools.NewFixedCard(4, 1) };
+            DataManager.SavedCardList.AddRange(level1.Concat(level5).Concat(others).Append(super));
+            MergeManager manager = MergeScene();
+            NGUIMerge_MergePanel panel = manager._MergePanel;
+
+            (int, int) Chosen(params Card[] chosen)
+            {
+                manager.ResetAllPanels();
+                foreach (Card card in chosen) manager.CardButton(card);
+                return (panel._mergePercent, panel._mergeCost);
+            }
+
+            Assert.Equal((20, 20), Chosen(level1[0]));
+            Assert.Equal((40, 20), Chosen(level1[0], level1[1]));
+            Assert.Equal((80, 20), Chosen(level1[0], level1[1], level1[2], level1[3]));
+            Assert.Equal((20, 100), Chosen(others[0]));
+            Assert.Equal((20, 500), Chosen(others[1]));
+            Assert.Equal((20, 2500), Chosen(others[2]));
+            Assert.Equal((100, 2500), Chosen(level5[0], level5[1]));
+            // At 100 no material is taken.
+            Assert.Equal((100, 2500), Chosen(level5[0], level5[1], level5[2]));
+            Assert.Null(manager._SelectPanel._MaterialCardArray[0]);
+            Assert.Equal((100, 2500), Chosen(level5[0], super));
+            Assert.Same(super, manager._SelectPanel._Mother);
         }
     }
 }

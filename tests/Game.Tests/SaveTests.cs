@@ -47,6 +47,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void CardList_IsReadBackFromTheSecondFileWhenTheFirstIsDamaged()
+        {
+            DataManager.SavedCardList.Add(Util.CardTools.NewFixedCard(2, 7));
+            DataManager.SaveCardList("test");
+            DataManager.SaveSecCardList();
+
+            Damage("tb_card_00.dat");
+            typeof(DataManager).GetField("_SavedCardList", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new List<Card>());
+            Assert.Equal(6, DataManager.SavedCardList.Count);
+        }
+
+        [Fact]
         public void MarketValidation_ResetsAWalletOfAnotherInstallAndKeepsOurOwn()
         {
             var wallet = new Market();

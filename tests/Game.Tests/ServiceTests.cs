@@ -16,13 +16,16 @@ namespace Game.Tests
     /// </summary>
     public class ServiceTests : GameTest, IClassFixture<ServerFixture>
     {
-        public ServiceTests(ServerFixture server)
+        public ServiceTests()
         {
             // The engine assembly is not reset by GameTest.
             UnityPurchasing.Paid = false;
             UnityPurchasing.PendingPurchases.Clear();
             // The game's first start makes this folder before the player's server data is saved.
             Directory.CreateDirectory(SaveFolder + Lib.Dir._openPath);
+            // Made and started by the logo scene, kept across scenes: the buttons play their clicks on it.
+            new GameObject("audioManager").AddComponent<AudioManager>();
+            Engine.RunFrames(1);
         }
 
         public override void Dispose()
@@ -42,7 +45,18 @@ namespace Game.Tests
         {
             GameObject child = new GameObject(name);
             child.transform.parent = parent.transform;
+            child.layer = parent.layer;
             return child;
+        }
+
+        /// <summary>The interface root every screen's scene holds: its camera and the panels found by name.</summary>
+        private static GameObject Root()
+        {
+            GameObject root = new GameObject("UI Root");
+            root.layer = 5;
+            Child(root, "Camera").AddComponent<Camera>();
+            Child(root, "popUp_Panel");
+            return Child(root, "scene_Panel");
         }
 
         /// <summary>
@@ -51,9 +65,7 @@ namespace Game.Tests
         /// </summary>
         private static bool BuyBricksInStore()
         {
-            GameObject scenePanel = new GameObject("scene_Panel");
-            new GameObject("popUp_Panel");
-            new GameObject("loading_Panel");
+            GameObject scenePanel = Root();
             new GameObject("bricksManager").AddComponent<BricksManager>();
             new GameObject("storeManager").AddComponent<StoreManager>();
             NGUIStore_ProductPack pack = Util.OtherNGUI.Product(scenePanel, 0, Lib.Str._25BricksPack, 40510, 12, 25, 0, 13, 0.99f);
@@ -131,9 +143,7 @@ namespace Game.Tests
         /// <summary>The achievements screen: its panel and list, then the manager.</summary>
         private static void OpenAchievements()
         {
-            new GameObject("scene_Panel");
-            new GameObject("popUp_Panel");
-            GameObject panel = new GameObject("achievements_Panel");
+            GameObject panel = Child(Root(), "achievements_Panel");
             GameObject scroll = Child(panel, "achievements_ScrollView");
             scroll.AddComponent<UIScrollView>();
             Child(scroll, "achievements_Grid").AddComponent<UIGrid>();
