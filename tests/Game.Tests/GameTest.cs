@@ -21,6 +21,12 @@ namespace Game.Tests
         {
             SaveFolder = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(SaveFolder);
+            Restart();
+        }
+
+        /// <summary>The engine and the game's memory as a new process has them, on the same save folder.</summary>
+        protected void Restart()
+        {
             Engine.Boot(SaveFolder);
             // Twice: an initialiser may read another type's statics (PlayerInfo_Solravio's folders come
             // from Util.Other's cached path), which the first round may not have reset yet.

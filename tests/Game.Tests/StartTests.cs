@@ -1,4 +1,4 @@
-using System.Reflection;
+using System.Collections.Generic;
 using Player;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -13,17 +13,25 @@ namespace Game.Tests
     public class StartTests : GameTest, IClassFixture<ServerFixture>
     {
         private readonly ServerFixture _server;
+        private readonly List<string> _log = new List<string>();
 
         public StartTests(ServerFixture server)
         {
             _server = server;
             Engine.SceneLoaded += Scenes.Setup;
+            Application.logMessageReceived += Collect;
         }
 
         public override void Dispose()
         {
             Engine.SceneLoaded -= Scenes.Setup;
+            Application.logMessageReceived -= Collect;
             base.Dispose();
+        }
+
+        private void Collect(string message, string stackTrace, LogType type)
+        {
+            _log.Add(message);
         }
 
         /// <summary>As player/Program.cs: scene 0's objects, then frames with a touch once the logo is ready.</summary>
@@ -51,9 +59,12 @@ namespace Game.Tests
             RunStart();
 
             Assert.True(TitleManager._firstPlay);
+            foreach (string data in new[] { "Card", "Achievement", "Present", "Market" })
+            {
+                Assert.Contains("logoManager: Restarting " + data + " Data", _log);
+            }
+            Assert.Contains("Server Initialized", _log);
             Assert.Equal(5, DataManager.SavedCardList.Count);
-            Assert.NotEmpty(DataManager.SavedAchievementList);
-            Assert.NotEmpty(DataManager.SavedPresentList);
             Assert.Equal(150, MarketManager.SavedCoin);
             string userNumber = PlayerInfo_Solravio.UserNumber;
             Assert.NotEqual(string.Empty, PlayerInfo_Solravio.ClientKey);
@@ -66,13 +77,12 @@ namespace Game.Tests
             DataManager.SaveCardList(string.Empty);
             MarketManager.ChangeCoin(string.Empty, 1);
             CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetBool("FirstPlay", false);
-            MethodInfo reset = typeof(GameTest).GetMethod("ResetStatics", BindingFlags.NonPublic | BindingFlags.Static);
-            Engine.Boot(SaveFolder);
-            reset.Invoke(null, new object[] { typeof(LogoManager).Assembly });
-            reset.Invoke(null, new object[] { typeof(LogoManager).Assembly });
+            Restart();
+            _log.Clear();
             RunStart();
 
             Assert.False(TitleManager._firstPlay);
+            Assert.DoesNotContain(_log, line => line.Contains("Restarting"));
             Assert.Equal(4, DataManager.SavedCardList.Count);
             Assert.Equal(151, MarketManager.SavedCoin);
             Assert.Equal(userNumber, PlayerInfo_Solravio.UserNumber);
