@@ -46,7 +46,7 @@ namespace Player
         /// that every manager finds by name and adds its views under (the status bar needs its
         /// parent). Other scene objects are not made: views that look for them go to the root.
         /// </summary>
-        static void Root()
+        public static void Root()
         {
             GameObject root = new GameObject("UI Root");
             root.layer = 5;

@@ -8,60 +8,13 @@ namespace Game.Tests
     /// <summary>The card draw as CardManager runs it and the merge as MergeManager runs it.</summary>
     public class CardTests : GameTest
     {
-        readonly List<string> _errors = new List<string>();
-
         public CardTests()
         {
-            Application.logMessageReceived += Collect;
             MarketManager.RestartMarketData("test");
         }
 
-        public override void Dispose()
-        {
-            Application.logMessageReceived -= Collect;
-            base.Dispose();
-        }
-
-        void Collect(string message, string stackTrace, LogType type)
-        {
-            if (type == LogType.Exception) _errors.Add(message + "\n" + stackTrace);
-        }
-
-        static void Click(string path) => GameObject.Find(path).SendMessage("OnClick");
-
-        void NoErrors() => Assert.True(_errors.Count == 0, string.Join("\n----\n", _errors));
-
-        /// <summary>
-        /// What the scene holds besides its manager: the UI root with its camera and the named panels. The audio
-        /// manager comes along from the title scene.
-        /// </summary>
-        static Transform Scene(params string[] panels)
-        {
-            _ = AudioManager.Instance;
-            var root = new GameObject("ui_Root").transform;
-            Add(root, "camera", typeof(Camera));
-            foreach (string panel in panels.Concat(new[] { "scene_Panel", "popUp_Panel", "effect_Panel", "loading_Panel" })) Add(root, panel);
-            Engine.Step();
-            return root;
-        }
-
-        /// <summary>The object at the path under root (made if missing), with the components added.</summary>
-        static GameObject Add(Transform root, string path, params System.Type[] components)
-        {
-            Transform t = root;
-            foreach (string name in path.Split('/'))
-            {
-                Transform child = t.Find(name);
-                if (child == null) (child = new GameObject(name).transform).parent = t;
-                t = child;
-            }
-            foreach (System.Type type in components) t.gameObject.AddComponent(type);
-            if (t.GetComponent<NGUILabel_Localization>() != null) t.GetComponent<NGUILabel_Localization>().i_fontSizeArray = new int[0];
-            return t.gameObject;
-        }
-
         /// <summary>A card pack tile of the card scene.</summary>
-        static NGUICard_CardPack Pack(int level, int amount, int price)
+        internal static NGUICard_CardPack Pack(int level, int amount, int price)
         {
             var pack = NGUITools.AddChild(null, Resources.Load("Prefabs/NGUI/container_CardPack") as GameObject).GetComponent<NGUICard_CardPack>();
             pack._currencyType = (int)Lib.Enum.Currency.Coin;
@@ -72,37 +25,41 @@ namespace Game.Tests
             return pack;
         }
 
-        /// <summary>The merge scene: its three panels as their scripts look them up, and the manager.</summary>
-        static MergeManager MergeScene()
+        /// <summary>The merge scene's three panels, as their scripts look them up.</summary>
+        internal static void MergePanels()
         {
-            Transform root = Scene("card_Panel", "select_Panel", "merge_Panel");
-            Transform cards = root.Find("card_Panel"), select = root.Find("select_Panel"), merge = root.Find("merge_Panel");
-            Add(cards, "card_ScrollView", typeof(UIScrollView));
-            Add(cards, "card_ScrollView/card_Grid", typeof(UIGrid));
-            cards.gameObject.AddComponent<NGUIMerge_CardPanel>();
+            Add("card_Panel/card_ScrollView", typeof(UIScrollView));
+            Add("card_Panel/card_ScrollView/card_Grid", typeof(UIGrid));
+            Add("card_Panel", typeof(NGUIMerge_CardPanel));
 
             var cardView = Resources.Load("Prefabs/NGUI/container_Card") as GameObject;
             foreach (string slot in new[] { "mergeCards_Container/selectedCard1_Button", "mergeCards_Container/selectedCard2_Button",
                 "materialCards_Container/card1", "materialCards_Container/card2", "materialCards_Container/card3" })
             {
-                GameObject parent = Add(select, slot.Substring(0, slot.IndexOf('/')));
-                NGUITools.AddChild(parent, cardView).name = slot.Substring(slot.IndexOf('/') + 1);
+                NGUITools.AddChild(Add("select_Panel/" + slot.Split('/')[0]), cardView).name = slot.Split('/')[1];
             }
-            select.gameObject.AddComponent<NGUIMerge_SelectPanel>();
+            Add("select_Panel", typeof(NGUIMerge_SelectPanel));
 
-            Add(merge, "infoArea_Container/infoIndicator_Sprite", typeof(UISprite), typeof(TweenAlpha), typeof(TweenScale));
-            Add(merge, "infoArea_Container", typeof(UIWidget), typeof(NGUIMerge_InfoArea));
-            Add(merge, "mergeInfo_Container/percent_Container/percentCnt_Label", typeof(UILabel));
-            const string skills = "mergeInfo_Container/skills_Container/";
-            foreach (string label in new[] { "mergeInfo_Container/name_Container/mainName_Label", "mergeInfo_Container/name_Container/subName_Label",
-                skills + "skillLabels_Container/skill0_Label", skills + "skillLabels_Container/skill1_Label", skills + "skillLabels_Container/skill2_Label",
-                skills + "skillLabels_Container/skill3_Label", skills + "skillLabels_Container/info_Label" })
+            Add("merge_Panel/infoArea_Container/infoIndicator_Sprite", typeof(UISprite), typeof(TweenAlpha), typeof(TweenScale));
+            Add("merge_Panel/infoArea_Container", typeof(UIWidget), typeof(NGUIMerge_InfoArea));
+            Add("merge_Panel/mergeInfo_Container/percent_Container/percentCnt_Label", typeof(UILabel));
+            Add("merge_Panel/mergeInfo_Container/name_Container/mainName_Label", typeof(UILabel), typeof(NGUILabel_Localization));
+            Add("merge_Panel/mergeInfo_Container/name_Container/subName_Label", typeof(UILabel), typeof(NGUILabel_Localization));
+            const string skills = "merge_Panel/mergeInfo_Container/skills_Container/";
+            for (int i = 0; i < 4; i++)
             {
-                Add(merge, label, typeof(UILabel), typeof(NGUILabel_Localization));
+                Add(skills + "skill" + i + "_Sprite", typeof(UISprite));
+                Add(skills + "skillLabels_Container/skill" + i + "_Label", typeof(UILabel), typeof(NGUILabel_Localization));
             }
-            for (int i = 0; i < 4; i++) Add(merge, skills + "skill" + i + "_Sprite", typeof(UISprite));
-            merge.gameObject.AddComponent<NGUIMerge_MergePanel>();
+            Add(skills + "skillLabels_Container/info_Label", typeof(UILabel), typeof(NGUILabel_Localization));
+            Add("merge_Panel", typeof(NGUIMerge_MergePanel));
+        }
 
+        /// <summary>The merge scene: its panels and the manager.</summary>
+        static MergeManager MergeScene()
+        {
+            Scene();
+            MergePanels();
             MergeManager manager = MergeManager.Instance;
             Engine.RunFrames(2);
             return manager;

@@ -49,14 +49,11 @@ namespace Game.Tests
             return child;
         }
 
-        /// <summary>The interface root every screen's scene holds: its camera and the panels found by name.</summary>
+        /// <summary>The interface root every screen's scene holds, as the player makes it; its scene_Panel.</summary>
         private static GameObject Root()
         {
-            GameObject root = new GameObject("UI Root");
-            root.layer = 5;
-            Child(root, "Camera").AddComponent<Camera>();
-            Child(root, "popUp_Panel");
-            return Child(root, "scene_Panel");
+            Player.Scenes.Root();
+            return GameObject.Find("scene_Panel");
         }
 
         /// <summary>

@@ -9,53 +9,12 @@ namespace Game.Tests
     /// <summary>The jobs whose result is reached through their views (Prefabs/NGUI), clicked as NGUI delivers clicks.</summary>
     public class ViewTests : GameTest, IClassFixture<ServerFixture>
     {
-        readonly List<string> _errors = new List<string>();
         readonly ServerFixture _server;
 
         public ViewTests(ServerFixture server)
         {
             _server = server;
-            Application.logMessageReceived += Collect;
-            new GameObject("camera").AddComponent<Camera>().gameObject.tag = "MainCamera";
-            foreach (string panel in new[] { "scene_Panel", "popUp_Panel", "loading_Panel", "effect_Panel" })
-            {
-                new GameObject(panel);
-            }
-            // The game's sound player, up since its first scene.
-            _ = AudioManager.Instance;
-            Engine.Step();
-        }
-
-        public override void Dispose()
-        {
-            Application.logMessageReceived -= Collect;
-            base.Dispose();
-        }
-
-        void Collect(string message, string stackTrace, LogType type)
-        {
-            if (type == LogType.Exception) _errors.Add(message + "\n" + stackTrace);
-        }
-
-        static void Click(GameObject go) => UICamera.Notify(go, "OnClick", null);
-
-        static void Click(string path) => Click(GameObject.Find(path));
-
-        /// <summary>A scene object at the path (made where missing; the first name is a scene root), with the components added.</summary>
-        static GameObject Add(string path, params System.Type[] components)
-        {
-            string[] names = path.Split('/');
-            Transform t = (GameObject.Find(names[0]) ?? new GameObject(names[0])).transform;
-            foreach (string name in names.Skip(1))
-            {
-                Transform child = t.Find(name);
-                if (child == null) (child = new GameObject(name).transform).parent = t;
-                t = child;
-            }
-            foreach (System.Type type in components) t.gameObject.AddComponent(type);
-            NGUILabel_Localization label = t.GetComponent<NGUILabel_Localization>();
-            if (label != null) label.i_fontSizeArray = new int[0];
-            return t.gameObject;
+            Scene();
         }
 
         [Fact]
@@ -80,7 +39,7 @@ namespace Game.Tests
             Engine.Step();
             Click("popUp_RewardInfo");
             RunUntil(() => GameObject.Find("popUp_RewardInfo") == null, 60);
-            Assert.True(_errors.Count == 0, string.Join("\n", _errors));
+            NoErrors();
         }
 
         [Fact]
@@ -111,7 +70,7 @@ namespace Game.Tests
             // Claimed once only: the row is rebuilt and a second click gives nothing.
             ClaimOnItsRow();
             Assert.Equal(coins + 100, MarketManager.SavedCoin);
-            Assert.True(_errors.Count == 0, string.Join("\n", _errors));
+            NoErrors();
         }
 
         [Fact]
@@ -119,12 +78,7 @@ namespace Game.Tests
         {
             // The card scene's manager, and one of its pack tiles: one normal card for 100 coins.
             _ = CardManager.Instance;
-            var pack = NGUITools.AddChild(null, Resources.Load("Prefabs/NGUI/container_CardPack") as GameObject).GetComponent<NGUICard_CardPack>();
-            pack._currencyType = 0;
-            pack._currencyAmount = 100;
-            pack._cardLevel = 1;
-            pack._cardAmount = 1;
-            pack._isActive = true;
+            NGUICard_CardPack pack = CardTests.Pack(1, 1, 100);
             MarketManager.ChangeCoin("test", 100);
             int coins = MarketManager.SavedCoin;
             Engine.Step();
@@ -143,36 +97,14 @@ namespace Game.Tests
             RunUntil(() => !effect._isEffectActive, 1000);
             Click("effect_SingleCardPack/ok_Button");
             RunUntil(() => effect == null, 60);
-            Assert.True(_errors.Count == 0, string.Join("\n", _errors));
+            NoErrors();
         }
 
         [Fact]
         public void Merge_ChosenOnTheCardPanel_PlaysEffectMergeCardToItsEnd()
         {
             // The merge scene's panels as their scripts look them up, and its merge button.
-            Add("card_Panel/card_ScrollView", typeof(UIScrollView));
-            Add("card_Panel/card_ScrollView/card_Grid", typeof(UIGrid));
-            Add("card_Panel", typeof(NGUIMerge_CardPanel));
-            var cardView = Resources.Load("Prefabs/NGUI/container_Card") as GameObject;
-            foreach (string slot in new[] { "mergeCards_Container/selectedCard1_Button", "mergeCards_Container/selectedCard2_Button",
-                "materialCards_Container/card1", "materialCards_Container/card2", "materialCards_Container/card3" })
-            {
-                NGUITools.AddChild(Add("select_Panel/" + slot.Split('/')[0]), cardView).name = slot.Split('/')[1];
-            }
-            Add("select_Panel", typeof(NGUIMerge_SelectPanel));
-            Add("merge_Panel/infoArea_Container/infoIndicator_Sprite", typeof(UISprite), typeof(TweenAlpha), typeof(TweenScale));
-            Add("merge_Panel/infoArea_Container", typeof(UIWidget), typeof(NGUIMerge_InfoArea));
-            Add("merge_Panel/mergeInfo_Container/percent_Container/percentCnt_Label", typeof(UILabel));
-            Add("merge_Panel/mergeInfo_Container/name_Container/mainName_Label", typeof(UILabel), typeof(NGUILabel_Localization));
-            Add("merge_Panel/mergeInfo_Container/name_Container/subName_Label", typeof(UILabel), typeof(NGUILabel_Localization));
-            const string skills = "merge_Panel/mergeInfo_Container/skills_Container/";
-            for (int i = 0; i < 4; i++)
-            {
-                Add(skills + "skill" + i + "_Sprite", typeof(UISprite));
-                Add(skills + "skillLabels_Container/skill" + i + "_Label", typeof(UILabel), typeof(NGUILabel_Localization));
-            }
-            Add(skills + "skillLabels_Container/info_Label", typeof(UILabel), typeof(NGUILabel_Localization));
-            Add("merge_Panel", typeof(NGUIMerge_MergePanel));
+            CardTests.MergePanels();
             foreach (string part in new[] { "merge_Sprite", "merge_Label", "cost_Label" })
             {
                 Add("merge_Button/" + part, part.EndsWith("Sprite") ? typeof(UISprite) : typeof(UILabel));
@@ -204,7 +136,7 @@ namespace Game.Tests
             RunUntil(() => ok.alpha >= 1f, 1000);
             Click(ok.gameObject);
             RunUntil(() => effect == null, 60);
-            Assert.True(_errors.Count == 0, string.Join("\n", _errors));
+            NoErrors();
         }
 
         [Fact]
@@ -224,7 +156,7 @@ namespace Game.Tests
             Assert.Equal("agent7", PlayerInfo_Solravio.UserID);
             Assert.Equal(PlayerInfo_Solravio.UserNumber + ",agent7", _server.Call("/GetUser.php?userNumber=" + PlayerInfo_Solravio.UserNumber + "&clientKey=" + PlayerInfo_Solravio.ClientKey));
             Assert.Equal("agent7", nickname.GetComponent<UILabel>().text);
-            Assert.True(_errors.Count == 0, string.Join("\n", _errors));
+            NoErrors();
         }
     }
 }
