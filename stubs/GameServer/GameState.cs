@@ -104,7 +104,8 @@ namespace GameServer
         };
 
         /// <summary>
-        /// Rank rewards per board (1 high score, 2 total score): coins (code 41) and keys (code 40).
+        /// Rank rewards per board (1 high score, 2 total score): coins (code 41) and super cards
+        /// (code 40).
         /// </summary>
         private static readonly RewardTier[] RewardTiers =
         {
@@ -122,6 +123,18 @@ namespace GameServer
         private static readonly int[] DailyRewards = { 41, 68, 42, 12, 43, 40, 44 };
 
         private const int RankingRows = 30;
+
+        /// <summary>
+        /// The product the game counts as bricks (BricksManager.ServerProductID: type 12, 100
+        /// bricks); the server credits them itself when it hands the product out. A rank reward
+        /// gives its own amount of the product's kind instead.
+        /// </summary>
+        private const int BricksProduct = 4;
+
+        private static void Hand(Player player, int productID, int amount = 100)
+        {
+            if (productID == BricksProduct) player.Bricks += amount;
+        }
 
         public GameState()
         {
@@ -310,6 +323,8 @@ namespace GameServer
             if (reward == null || reward.Received) return "-8";
 
             reward.Received = true;
+            Hand(player, reward.Tier.Reward1, reward.Tier.Amount1);
+            Hand(player, reward.Tier.Reward2, reward.Tier.Amount2);
             return "1";
         }
 
@@ -429,6 +444,7 @@ namespace GameServer
             if (!_coupons.TryGetValue(code, out productID)) return "-60";
             if (!player.UsedCoupons.Add(code)) return "-20";
 
+            Hand(player, productID);
             return productID.ToString(CultureInfo.InvariantCulture);
         }
 
@@ -455,6 +471,7 @@ namespace GameServer
             int product = DailyRewards[player.DailyRewardCount % DailyRewards.Length];
             player.DailyRewardCount++;
             player.LastDailyRewardDate = today;
+            Hand(player, product);
             return product + "," + DailyRewardTextNo;
         }
 
@@ -485,6 +502,7 @@ namespace GameServer
             foreach (Item item in items)
             {
                 player.ReceivedItems.Add(item.Id);
+                Hand(player, item.ProductID);
             }
             return Rows(items.Select(i => i.TextNo + "," + i.ProductID));
         }

@@ -125,6 +125,14 @@ namespace Game.Tests
             Assert.Equal(41, Coupon("SPRING"));
             Assert.Equal(-20, Coupon("SPRING"));
             Assert.Equal(-60, Coupon("AUTUMN"));
+
+            // A brick product's bricks are credited by the server as it hands the code out.
+            Assert.Equal("1", _server.Call("/test/coupon?code=BRICKS&productID=4"));
+            Assert.Equal(4, Coupon("BRICKS"));
+            Assert.Equal(-20, Coupon("BRICKS"));
+            Server.GetBricksBalance();
+            RunUntil(() => !Server._isGettingBricksBalance);
+            Assert.Equal(100, BricksManager.CurrentBricks);
         }
 
         [Fact]
