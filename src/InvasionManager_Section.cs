@@ -35,6 +35,8 @@ public class InvasionManager_Section : MonoBehaviour
     private int _activeBossCnt = 0;
     private bool _isFeverControl = false;
 
+    private NGUIInvasion_SectionBar _SectionBar;
+
     public static int SectionNo
     {
         get
@@ -50,6 +52,7 @@ public class InvasionManager_Section : MonoBehaviour
 
     void Start()
     {
+        _SectionBar = FindObjectOfType(typeof(NGUIInvasion_SectionBar)) as NGUIInvasion_SectionBar;
         StartCoroutine(SectionControl());
     }
 
@@ -69,6 +72,9 @@ public class InvasionManager_Section : MonoBehaviour
                 _feverTime -= Time.deltaTime;
             else if (_feverTime < 0)
                 _feverTime = 0;
+
+            // The section bar is given the progress from the previous threshold to the current one.
+            _SectionBar.FillAmount = Mathf.Clamp01(1f - (_maxScore - InvasionManager.Instance._score) / (float)_addScore);
         }
     }
 
@@ -181,8 +187,8 @@ public class InvasionManager_Section : MonoBehaviour
     }
 
     /// <summary>
-    /// Kills are ignored once play has ended. A boss kill also triggers fever, but only while the
-    /// player is alive.
+    /// Kills are ignored once play has ended. A boss kill also adds fever time and triggers fever,
+    /// but only while the player is alive; the fever loop is started once for the play.
     /// </summary>
     public void EnemyCnt(GameObject enemy, bool isMut, bool isBoss)
     {
@@ -196,6 +202,8 @@ public class InvasionManager_Section : MonoBehaviour
                 {
                     GameObject.Find("textBalloon_Container").GetComponent<NGUIGame_TextBalloon>().ShowFeverBalloons();
                     Fever();
+                    _feverTime += Lib.Bal._feverOnTime;
+                    StartCoroutine(FeverEffects());
                 }
             }
             SetScore(enemy, isMut, isBoss);

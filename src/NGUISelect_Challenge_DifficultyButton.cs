@@ -63,9 +63,9 @@ public class NGUISelect_Challenge_DifficultyButton : MonoBehaviour
 
 	private void OnClick()
 	{
-		// Levels at or above the best reached challenge level are locked, and levels 1 to 3 each
-		// show their own popup; other locked levels still fall through and get selected.
-		if (SelectManager.Instance._bestChellengeLevel <= _level)
+		// Levels above the best reached challenge level are locked, and levels 1 to 3 each show
+		// their own popup; other locked levels still fall through and get selected.
+		if (SelectManager.Instance._bestChellengeLevel < _level)
 		{
 			if (_level == 1)
 			{

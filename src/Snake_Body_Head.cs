@@ -239,6 +239,22 @@ public class Snake_Body_Head : Snake_Body
         }
     }
 
+    /// <summary>
+    /// A touch by an enemy or its shot takes one point of health unless invincible; with none
+    /// left the player is destroyed.
+    /// </summary>
+    private void OnTriggerEnter2D(Collider2D collider)
+    {
+        if (collider.gameObject.CompareTag("Enemy") || collider.gameObject.CompareTag("EnemyPawn") || collider.gameObject.CompareTag("Bullet"))
+        {
+            if (!_isInvincible && _invincibleTime <= 0)
+            {
+                _health -= 1F;
+                if (_health <= 0) DestroyPlayer();
+            }
+        }
+    }
+
 
     /// <summary>
     /// The first call owns the invincibility timer and colour effect. Later calls only add their
