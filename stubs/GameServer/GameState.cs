@@ -130,8 +130,9 @@ namespace GameServer
         /// gives its own amount of the product's kind instead.
         /// </summary>
         private const int BricksProduct = 4;
+        private const int BricksProductAmount = 100;
 
-        private static void Hand(Player player, int productID, int amount = 100)
+        private static void Hand(Player player, int productID, int amount = BricksProductAmount)
         {
             if (productID == BricksProduct) player.Bricks += amount;
         }
