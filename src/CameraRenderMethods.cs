@@ -64,6 +64,7 @@ public class CameraRenderMethods
         // to the screen.
         Camera.main.targetTexture = null;
         RenderTexture.active = null;
+        Object.Destroy(_RenderTex);
 
         return _Texture;
     }
@@ -93,5 +94,6 @@ public class CameraRenderMethods
 
         Camera.main.targetTexture = null;
         RenderTexture.active = null;
+        Object.Destroy(_RenderTex);
     }
 }
