@@ -2,6 +2,7 @@ using System;
 using System.Xml;
 using System.IO;
 using System.Collections.Generic;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 using CodeStage.AntiCheat.ObscuredTypes;
@@ -151,6 +152,7 @@ public static class DataManager
                 try
                 {
                     BinaryFormatter _binaryFormatter = new BinaryFormatter();
+                    _binaryFormatter.Binder = new SaveDataBinder();
                     FileStream _fileStream = File.Open(_openPath + "/config", FileMode.Open);
                     _SavedCardList = (List<Card>)_binaryFormatter.Deserialize(_fileStream);
                     _fileStream.Close();
@@ -366,6 +368,7 @@ public static class DataManager
             try
             {
                 BinaryFormatter _binaryFormatter = new BinaryFormatter();
+                _binaryFormatter.Binder = new SaveDataBinder();
                 FileStream _fileStream = File.Open(_openPath + "/services/ec71d4c4", FileMode.Open);
                 _SavedAchievementList = (List<Achievement>)_binaryFormatter.Deserialize(_fileStream);
                 _fileStream.Close();
@@ -479,6 +482,7 @@ public static class DataManager
             try
             {
                 BinaryFormatter _binaryFormatter = new BinaryFormatter();
+                _binaryFormatter.Binder = new SaveDataBinder();
                 FileStream _fileStream = File.Open(_openPath + "/services/ec71d4c6", FileMode.Open);
                 _SavedPresentList = (List<Present>)_binaryFormatter.Deserialize(_fileStream);
                 _fileStream.Close();
@@ -575,6 +579,7 @@ public static class DataManager
             try
             {
                 BinaryFormatter _binaryFormatter = new BinaryFormatter();
+                _binaryFormatter.Binder = new SaveDataBinder();
                 FileStream _fileStream = File.Open(_openPath + "/services/ec71d4c7", FileMode.Open);
                 _SavedTrack = (DateTimeTrack)_binaryFormatter.Deserialize(_fileStream);
                 _fileStream.Close();
@@ -670,6 +675,32 @@ public static class DataManager
     // Function
     private static string _openPath = Util.Other.Path(true) + "/Unity/09ac64ea-bf34-8ae6-db36-ac6d5fab1cda";
     private static string _closePath = Util.Other.Path(false);
+
+    internal sealed class SaveDataBinder : SerializationBinder
+    {
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            Type _type = Type.GetType(typeName + ", " + assemblyName);
+            if (_type == null || !IsAllowed(_type))
+                throw new SerializationException("Unexpected type: " + typeName);
+            return _type;
+        }
+
+        private static bool IsAllowed(Type type)
+        {
+            if (type.IsArray) return IsAllowed(type.GetElementType());
+            if (type.IsGenericType)
+            {
+                foreach (Type _arg in type.GetGenericArguments())
+                    if (!IsAllowed(_arg)) return false;
+                type = type.GetGenericTypeDefinition();
+            }
+            if (type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(DateTime) || type == typeof(TimeSpan) || type == typeof(decimal)) return true;
+            if (type.Assembly == typeof(DataManager).Assembly || type.Assembly == typeof(ObscuredInt).Assembly) return true;
+            if (type == typeof(List<>) || type == typeof(Dictionary<,>) || type == typeof(KeyValuePair<,>)) return true;
+            return type.Namespace == "System.Collections.Generic" && type.Name.Contains("Comparer");
+        }
+    }
 
     // Time
     public static DateTime CetDateTimeNow
