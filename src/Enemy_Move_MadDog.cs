@@ -195,6 +195,8 @@ public class Enemy_Move_MadDog : Enemy_Move
 				_defaultMoveSpeed = _moveSpeed * 1f;
 				_defaultTurnSpeed = _turnSpeed * 1f;
 				break;
+			default:
+				return;
 			}
 		} else if (SceneManager.GetActiveScene ().buildIndex == 5) {
 			_defaultMoveSpeed = _moveSpeed * ChallengeManager_Mission.EnemySpeed;
@@ -208,6 +210,10 @@ public class Enemy_Move_MadDog : Enemy_Move
 		} else {
 			_defaultMoveSpeed = _moveSpeed * 1f;
 			_defaultTurnSpeed = _turnSpeed * 1f;
+		}
+		if (_isBoss) {
+			_defaultMoveSpeed *= 1.2f;
+			_defaultTurnSpeed *= 1.2f;
 		}
 	}
 
