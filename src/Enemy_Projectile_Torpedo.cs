@@ -93,6 +93,9 @@ public class Enemy_Projectile_Torpedo : MonoBehaviour
 
 		// Start Realize
 
+		if (!_isActive)
+			yield break;
+
 		_isMoving = true;
 		_collider.enabled = true;
 
