@@ -84,7 +84,7 @@ public class GameManager_Event : MonoBehaviour
         yield return StartCoroutine(Coroutine.WaitForSecondsInPlay(10.0f));
 
         // This loop never ends by itself; only StopEventSpawn ends it. If every pillar stays
-        // active it spins with no yield and freezes the frame.
+        // active it waits one frame between picks.
         while (true)
         {
             _TargetPillar = _PillarArray[UnityEngine.Random.Range(0, _PillarArray.Length)];
@@ -97,6 +97,10 @@ public class GameManager_Event : MonoBehaviour
                 // inactive, then waits 20 seconds more.
                 yield return new WaitWhile(() => _Event._isActive);
                 yield return StartCoroutine(Coroutine.WaitForSecondsInPlay(20.0f));
+            }
+            else
+            {
+                yield return null;
             }
         }
     }
@@ -116,6 +120,10 @@ public class GameManager_Event : MonoBehaviour
 
                 yield return new WaitWhile(() => _Event._isActive);
                 yield return StartCoroutine(Coroutine.WaitForSecondsInPlay(coolTime));
+            }
+            else
+            {
+                yield return null;
             }
         }
     }

@@ -1,3 +1,5 @@
+using System;
+using System.Threading.Tasks;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Xunit;
@@ -89,6 +91,22 @@ namespace Game.Tests
 
             Assert.Equal(1, ChallengeManager_Mission.MissionIndex);
             Assert.Equal("4-2", Label("missionIndex_Label"));
+        }
+
+        [Fact]
+        public void EventSpawn_WaitsWhileEveryPillarHoldsAnEvent()
+        {
+            // As after the broken-event start, which puts an event on every pillar.
+            for (int i = 0; i < 3; i++)
+            {
+                GameObject pillar = new GameObject("pillar" + i);
+                pillar.AddComponent<CircleCollider2D>();
+                pillar.AddComponent<Pillar_Control>()._isActive = true;
+            }
+            new GameObject("eventManager").AddComponent<GameManager_Event>().ChallengeStartEventSpawn();
+
+            // The spawn loop starts picking after 10 seconds; frames must go on past that.
+            Assert.True(Task.Run(() => Engine.RunFrames(900)).Wait(TimeSpan.FromSeconds(30)), "the frame froze");
         }
     }
 }
