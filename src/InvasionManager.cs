@@ -154,6 +154,7 @@ public class InvasionManager : GameManager
                     if (go_PopUp != null)
                     {
                         go_PopUp.GetComponent<NGUIPopUp_Description>().OnClick();
+                        return;
                     }
 
                     //ItemCard Info창이 켜져있을경우 꺼지게하기
