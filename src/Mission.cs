@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 using Util;
 
 /// <summary>
@@ -27,10 +28,10 @@ public class Mission
 
         _monIndex = int.Parse(Other.FindText(_missionNode, "MONINDEX"));
         _cntCond = int.Parse(Other.FindText(_missionNode, "CNTCOND"));
-        _timeCond = float.Parse(Other.FindText(_missionNode, "TIMECOND"));
+        _timeCond = float.Parse(Other.FindText(_missionNode, "TIMECOND"), CultureInfo.InvariantCulture);
         _genCnt = int.Parse(Other.FindText(_missionNode, "GENCNT"));
-        _genRate = float.Parse(Other.FindText(_missionNode, "GENRATE"));
-        _monSpd = float.Parse(Other.FindText(_missionNode, "MONSPD"));
+        _genRate = float.Parse(Other.FindText(_missionNode, "GENRATE"), CultureInfo.InvariantCulture);
+        _monSpd = float.Parse(Other.FindText(_missionNode, "MONSPD"), CultureInfo.InvariantCulture);
     }
 
     /// <summary>
