@@ -75,13 +75,15 @@ public class NGUICard_Effect_ResultContainer : MonoBehaviour
     // \ Calls : ShowDescriptionSequence
     private void SetCardInfo(Card card)
     {
-        // Level 9 cards show no info at all; the whole info widget is switched off and stays off
-        // for later calls.
+        // Level 9 cards show no info at all; the whole info widget is switched off until a card of
+        // another level is shown.
         if (card._cardInfoDictionary["level"] == 9)
         {
             transform.Find("cardInfo_Widget").gameObject.SetActive(false);
             return;
         }
+
+        _CardInfoWidget.gameObject.SetActive(true);
 
         NGUILabel_Localization level = transform.Find("cardInfo_Widget/level_Label").GetComponent<NGUILabel_Localization>();
         NGUILabel_Localization name = transform.Find("cardInfo_Widget/cardName_Label").GetComponent<NGUILabel_Localization>();

@@ -95,6 +95,10 @@ namespace Game.Tests
             Click("effect_SingleCardPack/cardPacks_Button");
             Assert.True(effect._isEffectActive);
             RunUntil(() => !effect._isEffectActive, 1000);
+            // A redraw on the same screen after a super card shows the next card's info again.
+            effect.Description(Util.CardTools.SuperSkillCard());
+            effect.Description(DataManager.SavedCardList.Last());
+            Assert.True(effect.transform.Find("result_Container/cardInfo_Widget").gameObject.activeSelf);
             Click("effect_SingleCardPack/ok_Button");
             RunUntil(() => effect == null, 60);
             NoErrors();
