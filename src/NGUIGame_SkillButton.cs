@@ -12,6 +12,8 @@ public class NGUIGame_SkillButton : MonoBehaviour
     private Skill[] _ActiveSkillArray = new Skill[2];
     private Skill[] _PassiveSkillArray = new Skill[2];
 
+    private UnityEngine.Coroutine _SkillControlCoroutine;
+
     private void Awake()
     {
         _PassiveBackgroudSprite = transform.Find("passiveSkill_Background").GetComponent<UISprite>();
@@ -192,11 +194,14 @@ public class NGUIGame_SkillButton : MonoBehaviour
 
     public void SkillControl(bool isVisible)
     {
-        StartCoroutine(SkillControlSequence(isVisible));
+        if (_SkillControlCoroutine != null)
+        {
+            StopCoroutine(_SkillControlCoroutine);
+        }
+        _SkillControlCoroutine = StartCoroutine(SkillControlSequence(isVisible));
     }
     /// <summary>
-    /// The fade-in and fade-out are not cancelled against each other, so two overlapping calls both
-    /// change alpha in the same frame.
+    /// A new call stops the previous fade, so only one fade changes alpha at a time.
     /// </summary>
     private IEnumerator SkillControlSequence(bool isVisible)
     {

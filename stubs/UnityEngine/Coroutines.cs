@@ -15,6 +15,7 @@ namespace UnityEngine
         internal enum Kind { Running, NextFrame, Seconds, Custom, Async, Child, FixedUpdate, EndOfFrame }
 
         internal readonly MonoBehaviour m_Owner;
+        internal readonly IEnumerator m_Routine;
         readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal bool m_Done;               // finished or stopped
         bool m_Finished;                    // ran to its end
@@ -27,6 +28,7 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             m_Owner = owner;
+            m_Routine = routine;
             m_Stack.Push(routine);
         }
 

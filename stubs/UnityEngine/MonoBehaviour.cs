@@ -49,6 +49,20 @@ namespace UnityEngine
 
         public void StopAllCoroutines() => Coroutine.StopAll(this);
 
+        /// <summary>Stops a coroutine this script started, by its handle or by the routine it was given.</summary>
+        public void StopCoroutine(Coroutine routine)
+        {
+            if (routine != null && routine.m_Owner == (object)this) routine.m_Done = true;
+        }
+
+        public void StopCoroutine(IEnumerator routine)
+        {
+            foreach (Coroutine co in Engine.s_Coroutines)
+            {
+                if (co.m_Owner == (object)this && co.m_Routine == routine) co.m_Done = true;
+            }
+        }
+
         /// <summary>Calls the method of that name (any access) after time seconds of game time.</summary>
         public void Invoke(string methodName, float time)
         {
