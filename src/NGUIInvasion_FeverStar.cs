@@ -44,7 +44,7 @@ public class NGUIInvasion_FeverStar : MonoBehaviour {
                 _isActive = false;
             }
         }
-        if (_isActive) {
+        if (_isActive && GameManager.Instance._Player != null) {
             _PlayerPos = (Vector2)Camera.main.WorldToViewportPoint(GameManager.Instance._Player.transform.position);
             _PlayerPos = (Vector2)NGUITools.FindCameraForLayer(5).ViewportToWorldPoint(_PlayerPos);
             transform.localPosition = transform.parent.InverseTransformPoint(_PlayerPos);
