@@ -31,6 +31,7 @@ public class NGUIPopUp_RequestBox : MonoBehaviour
     private NGUILoad_LoadingWidget _LoadingWidget = null;
     public List<NGUIPopUp_RequestBox_Request> _RequestList = null;
     private bool _hasGivenRequests = false;
+    private UnityEngine.Coroutine _buildRoutine = null;
 
     private void Awake()
     {
@@ -105,13 +106,17 @@ public class NGUIPopUp_RequestBox : MonoBehaviour
             _checkedUserList.Clear();
             _checkedRequestList.Clear();
 
+            if (_buildRoutine != null)
+            {
+                StopCoroutine(_buildRoutine);
+            }
             if (_index == 0)
             {
-                StartCoroutine(InstantiateUsers(FacebookUnityPlugin._userList));
+                _buildRoutine = StartCoroutine(InstantiateUsers(FacebookUnityPlugin._userList));
             }
             else
             {
-                StartCoroutine(InstantiateRequests(FacebookUnityPlugin._requestList));
+                _buildRoutine = StartCoroutine(InstantiateRequests(FacebookUnityPlugin._requestList));
             }
         }
     }
@@ -133,12 +138,20 @@ public class NGUIPopUp_RequestBox : MonoBehaviour
         if (_index == 0)
         {
             yield return new WaitWhile(() => FacebookUnityPlugin._isGettingFriendList);
-            StartCoroutine(InstantiateUsers(FacebookUnityPlugin._userList));
+            if (_buildRoutine != null)
+            {
+                StopCoroutine(_buildRoutine);
+            }
+            _buildRoutine = StartCoroutine(InstantiateUsers(FacebookUnityPlugin._userList));
         }
         else
         {
             yield return new WaitWhile(() => FacebookUnityPlugin._isRequestingList);
-            StartCoroutine(InstantiateRequests(FacebookUnityPlugin._requestList));
+            if (_buildRoutine != null)
+            {
+                StopCoroutine(_buildRoutine);
+            }
+            _buildRoutine = StartCoroutine(InstantiateRequests(FacebookUnityPlugin._requestList));
         }
     }
 
