@@ -22,6 +22,10 @@ public class Pillar_Control : MonoBehaviour
 
 	private bool _isVisible = true;
 
+	private IEnumerator _visualizeRoutine;
+
+	private IEnumerator _fadeRoutine;
+
 
 
 	void Awake()
@@ -47,7 +51,12 @@ public class Pillar_Control : MonoBehaviour
 		// Repeated calls with the same state do nothing; opposite calls can overlap with a running
 		// sequence.
 		if (_isVisible != isVisible)
-			StartCoroutine(VisualizeSequence(isVisible));
+		{
+			if (_visualizeRoutine != null)
+				StopCoroutine(_visualizeRoutine);
+			_visualizeRoutine = VisualizeSequence(isVisible);
+			StartCoroutine(_visualizeRoutine);
+		}
 	}
 	#region Visualize
 
@@ -107,7 +116,10 @@ public class Pillar_Control : MonoBehaviour
 
 	public void FadeOut()
 	{
-		StartCoroutine(FadeOutSequence());
+		if (_fadeRoutine != null)
+			StopCoroutine(_fadeRoutine);
+		_fadeRoutine = FadeOutSequence();
+		StartCoroutine(_fadeRoutine);
 	}
 	#region FadeOut
 
@@ -148,7 +160,10 @@ public class Pillar_Control : MonoBehaviour
 
 	public void FadeIn()
 	{
-		StartCoroutine(FadeInSequence());
+		if (_isActive && _fadeRoutine != null)
+			StopCoroutine(_fadeRoutine);
+		_fadeRoutine = FadeInSequence();
+		StartCoroutine(_fadeRoutine);
 	}
 	#region FadeIn
 
