@@ -17,6 +17,7 @@ public class Pillar_PrimMove : MonoBehaviour
 
 
 	private bool _isVisible = true;
+	private IEnumerator _VisualizeRoutine;
 
 
 
@@ -43,7 +44,12 @@ public class Pillar_PrimMove : MonoBehaviour
 	public void Visualize(bool isVisible)
 	{
 		if (_isVisible != isVisible)
-			StartCoroutine(VisualizeSequence(isVisible));
+		{
+			if (_VisualizeRoutine != null)
+				StopCoroutine(_VisualizeRoutine);
+			_VisualizeRoutine = VisualizeSequence(isVisible);
+			StartCoroutine(_VisualizeRoutine);
+		}
 	}
 	#region Visualize
 
