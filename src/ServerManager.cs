@@ -85,7 +85,7 @@ public class ServerManager : MonoBehaviour
         var _www = new WWW(_url);
         yield return WaitWWW(_www);
 
-        var _output = _www.text.Trim();
+        var _output = _www.isDone ? _www.text.Trim() : null;
 
         // A timeout or empty response both count as offline.
         if (!_www.isDone || string.IsNullOrEmpty(_output)) // 오프라인 상태일 경우
