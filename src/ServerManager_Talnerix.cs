@@ -33,9 +33,11 @@ public class ServerManager_Talnerix : ServerManager {
 
 	public bool _isGettingAvailableRewards;
 	public int _getAvailableRewardsApiCode;
+	public JsonData _availableRewardsData;
 
 	public bool _isGettingReward;
 	public int _getRewardApiCode;
+	public JsonData _getRewardResultData;
 
 	public bool _isGettingBricksBalance;
 	public int _getBricksBalanceApiCode;
@@ -474,7 +476,7 @@ public class ServerManager_Talnerix : ServerManager {
 				JsonData data = JsonMapper.ToObject(_www.text);
 				_getAvailableRewardsApiCode = (int)data["api"]["code"];
 				if(_getAvailableRewardsApiCode == 100) {
-					GarneTixLeaderboard.SetTotalScoreBoardData(data["result"]);
+					_availableRewardsData = data["result"];
 
 					Debug.Log("GetAvailableRewards: " + data["api"]["codeMsg"] + "(" + _getAvailableRewardsApiCode + ")");
 				}
@@ -527,7 +529,7 @@ public class ServerManager_Talnerix : ServerManager {
 				JsonData data = JsonMapper.ToObject(_www.text);
 				_getRewardApiCode = (int)data["api"]["code"];
 				if(_getRewardApiCode == 100) {
-					GarneTixLeaderboard.SetTotalScoreBoardData(data["result"]);
+					_getRewardResultData = data["result"];
 
 					Debug.Log("GetReward: " + data["api"]["codeMsg"] + "(" + _getRewardApiCode + ")");
 				}
