@@ -39,7 +39,7 @@ public class Skill_Active_DetachLastBomb : Skill
             }
 
 			// Outside a Section3 mission the reload runs at triple speed.
-			if (SceneManager.GetActiveScene().buildIndex == (int)Util.Scene.Section3 && !ChallengeManager_Mission.InMission)
+			if (!GameManager._isPause && SceneManager.GetActiveScene().buildIndex == (int)Util.Scene.Section3 && !ChallengeManager_Mission.InMission)
             {
 				_reloadTimer += Time.deltaTime * 2f;
             }
