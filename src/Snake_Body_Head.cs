@@ -23,6 +23,7 @@ public class Snake_Body_Head : Snake_Body
     public List<Snake_Body> _BodyList = new List<Snake_Body>();
 
     private bool _isSpurOn;
+    private UnityEngine.Coroutine _spurRoutine;
 
     [HideInInspector]
     public Color _OriginalColor = new Color32(0, 239, 221, 255);
@@ -151,7 +152,7 @@ public class Snake_Body_Head : Snake_Body
     public void StartJoint()
     {
         if (!_isSpurOn)
-            StartCoroutine(JointSpur());
+            _spurRoutine = StartCoroutine(JointSpur());
     }
 
     public void StopJoint()
@@ -159,6 +160,8 @@ public class Snake_Body_Head : Snake_Body
         if (_isSpurOn)
         {
             _isSpurOn = false;
+            if (_spurRoutine != null) StopCoroutine(_spurRoutine);
+            _spurRoutine = null;
 
             if (_BodyList.Count > 0)
             {
