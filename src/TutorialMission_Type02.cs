@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using UnityEngine;
 
@@ -44,7 +45,7 @@ public class TutorialMission_Type02 : TutorialMission
             int _startNo = 0;
             for(int i = 0; i < nodeList.Count; i++)
             {
-                float _floatKeyNo = float.Parse(nodeList[i].SelectSingleNode("KEYNO").InnerText);
+                float _floatKeyNo = float.Parse(nodeList[i].SelectSingleNode("KEYNO").InnerText, CultureInfo.InvariantCulture);
                 int _intKeyNo = Mathf.FloorToInt(_floatKeyNo);
                 if (_intKeyNo >= 90)
                 {
