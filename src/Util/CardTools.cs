@@ -222,11 +222,11 @@ namespace Util {
                 if(Random.Range(0.0f, 99.9f) < 50.0f) {
                     if(!IsSpecial(newCard._skillNoArray[0])) {
                         newCard._skillNoArray[0] = ToSpecialSkill(newCard._skillNoArray[0]);
-                    } else if(!IsSpecial(newCard._skillNoArray[1])) {
+                    } else if(newCard._skillNoArray[1] != 0 && !IsSpecial(newCard._skillNoArray[1])) {
                         newCard._skillNoArray[1] = ToSpecialSkill(newCard._skillNoArray[1]);
                     }
                 } else {
-                    if(!IsSpecial(newCard._skillNoArray[1])) {
+                    if(newCard._skillNoArray[1] != 0 && !IsSpecial(newCard._skillNoArray[1])) {
                         newCard._skillNoArray[1] = ToSpecialSkill(newCard._skillNoArray[1]);
                     } else if(!IsSpecial(newCard._skillNoArray[0])) {
                         newCard._skillNoArray[0] = ToSpecialSkill(newCard._skillNoArray[0]);

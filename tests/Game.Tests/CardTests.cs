@@ -166,6 +166,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void SuperMerge_OfACardWithOneSkillAlreadySpecial_KeepsItsSkills()
+        {
+            MarketManager.ChangeCoin("test", 2500);
+            Card card = Util.CardTools.NewFixedCard(5, 1), super = Util.CardTools.SuperSkillCard();
+            card._skillNoArray[0] = Util.CardTools.ToSpecialSkill(card._skillNoArray[0]);
+            card._skillNoArray[1] = 0;
+            DataManager.SavedCardList.AddRange(new[] { card, super });
+            MergeManager manager = MergeScene();
+
+            manager.CardButton(card);
+            manager.CardButton(super);
+            manager.MergeButton();
+            Engine.Step();
+            Click("popUp_Info/yes_Button");
+
+            Assert.Equal(new[] { 30101, 0 }, DataManager.SavedCardList.Last()._skillNoArray);
+            Assert.DoesNotContain(super, DataManager.SavedCardList);
+            NoErrors();
+        }
+
+        [Fact]
         public void MergePanel_PercentAndCostFollowTheLevelsOfTheChosenCards()
         {
             Card[] level1 = Enumerable.Range(1, 4).Select(i => Util.CardTools.NewFixedCard(1, i)).ToArray();
