@@ -122,6 +122,7 @@ public class PlayerInfo_Solravio{
             UnityEngine.Debug.LogError("SerializationException: " + e.Message);
             try {
                 BinaryFormatter bf = new BinaryFormatter();
+                bf.Binder = new DataManager.SaveDataBinder();
                 FileStream file = File.Open(_openPath + "/server", FileMode.Open);
                 _PlayerServerInfo = (PlayerServerInfo)bf.Deserialize(file);
                 file.Close();

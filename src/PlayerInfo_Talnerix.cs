@@ -165,6 +165,7 @@ public class PlayerInfo_Talnerix
             try
             {
                 BinaryFormatter bf = new BinaryFormatter();
+                bf.Binder = new DataManager.SaveDataBinder();
                 FileStream file = File.Open(_openPath + "/server", FileMode.Open);
                 _PlayerServerInfo = (PlayerServerInfo)bf.Deserialize(file);
                 file.Close();
