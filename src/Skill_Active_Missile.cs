@@ -30,7 +30,7 @@ public class Skill_Active_Missile : Skill
                 _reloadTimer += Time.deltaTime;
 
             // if challenge and not in mission, double speed
-            if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == (int)SceneManagement.Element.Challenge && !ChallengeManager_Mission.InMission)
+            if (!GameManager._isPause && UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == (int)SceneManagement.Element.Challenge && !ChallengeManager_Mission.InMission)
                 _reloadTimer += 2 * Time.deltaTime;
         }
         else

@@ -25,9 +25,9 @@ public class Skill_Active_Slow : Skill
                 _reloadTimer += Time.deltaTime;
 
             // if challenge or tutorial and not in mission, double speed
-            if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == (int)SceneManagement.Element.Challenge && !ChallengeManager_Mission.InMission)
+            if (!GameManager._isPause && UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == (int)SceneManagement.Element.Challenge && !ChallengeManager_Mission.InMission)
                 _reloadTimer += 2 * Time.deltaTime;
-            else if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == (int)SceneManagement.Element.Tutorial && !TutorialManager_Mission.InMission)
+            else if (!GameManager._isPause && UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == (int)SceneManagement.Element.Tutorial && !TutorialManager_Mission.InMission)
                 _reloadTimer += 2 * Time.deltaTime;
         }
         else
