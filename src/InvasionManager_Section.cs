@@ -120,8 +120,8 @@ public class InvasionManager_Section : MonoBehaviour
             _addScore = int.Parse(Other.FindText(_SectionNode, "STNSCORE"));
             _bossCnt = int.Parse(Other.FindText(_SectionNode, "BOSSCNT"));
             _genCnt = int.Parse(Other.FindText(_SectionNode, "GENCNT"));
-            _genRate = float.Parse(Other.FindText(_SectionNode, "GENRATE"));
-            _monSpd = float.Parse(Other.FindText(_SectionNode, "MONSPD"));
+            _genRate = float.Parse(Other.FindText(_SectionNode, "GENRATE"), System.Globalization.CultureInfo.InvariantCulture);
+            _monSpd = float.Parse(Other.FindText(_SectionNode, "MONSPD"), System.Globalization.CultureInfo.InvariantCulture);
             _mutPer = int.Parse(Other.FindText(_SectionNode, "MUTPER"));
             _bossMin = int.Parse(Other.FindText(_SectionNode, "BOSSMIN"));
             _bossMax = int.Parse(Other.FindText(_SectionNode, "BOSSMAX"));

@@ -86,7 +86,7 @@ public class NGUIPopUp_StoryText : MonoBehaviour
 
     private int KeyNo(XmlNode node)
     {
-        return Mathf.FloorToInt(float.Parse(node.SelectSingleNode("KEYNO").InnerText));
+        return Mathf.FloorToInt(float.Parse(node.SelectSingleNode("KEYNO").InnerText, System.Globalization.CultureInfo.InvariantCulture));
     }
 
     private void ShowLine(int lineIndex)

@@ -39,7 +39,7 @@ public class TutorialMission_Type04 : TutorialMission {
 			int												showTextNo		= 0;
 
 			for(int i = 0; i < storyTalkList.Count; i++) {
-				float										keyNo			= float.Parse(storyTalkList[i].SelectSingleNode("KEYNO").InnerText);
+				float										keyNo			= float.Parse(storyTalkList[i].SelectSingleNode("KEYNO").InnerText, System.Globalization.CultureInfo.InvariantCulture);
 				int											keyInt			= Mathf.FloorToInt(keyNo);
 
 				// Picks the first entry with a key above the last one shown and stores that key,

@@ -116,7 +116,7 @@ namespace Util {
                 } else {
                     // Looks up the skill's base value in column "LEVEL"+level; for example, level
                     // 3 reads "LEVEL3". float.Parse throws if the text is not a number.
-                    float _skillValue = float.Parse(Other.FindText(DataManager.SkillNodeList, "SKILLNO", _skillNo, "LEVEL" + _skillLevel.ToString()));
+                    float _skillValue = float.Parse(Other.FindText(DataManager.SkillNodeList, "SKILLNO", _skillNo, "LEVEL" + _skillLevel.ToString()), System.Globalization.CultureInfo.InvariantCulture);
                     newCard._skillValueArray[i] = _skillValue + newCard._encryptionFloatArray[i];
                 }
             }
@@ -164,7 +164,7 @@ namespace Util {
                 if(_skillNo == 0) {
                     continue;
                 } else {
-                    float _skillValue = float.Parse(Other.FindText(DataManager.SkillNodeList, "SKILLNO", _skillNo, "LEVEL" + _skillLevel.ToString()));
+                    float _skillValue = float.Parse(Other.FindText(DataManager.SkillNodeList, "SKILLNO", _skillNo, "LEVEL" + _skillLevel.ToString()), System.Globalization.CultureInfo.InvariantCulture);
                     newCard._skillValueArray[i] = _skillValue + newCard._encryptionFloatArray[i];
                 }
             }
@@ -242,7 +242,7 @@ namespace Util {
                     if(_skillNo == 0) {
                         continue;
                     } else {
-                        float _skillValue = float.Parse(Other.FindText(DataManager.SkillNodeList, "SKILLNO", _skillNo, "LEVEL" + _skillLevel.ToString()));
+                        float _skillValue = float.Parse(Other.FindText(DataManager.SkillNodeList, "SKILLNO", _skillNo, "LEVEL" + _skillLevel.ToString()), System.Globalization.CultureInfo.InvariantCulture);
                         newCard._skillValueArray[i] = _skillValue + newCard._encryptionFloatArray[i];
                     }
                 }
@@ -294,7 +294,7 @@ namespace Util {
                     if(_skillNo == 0) {
                         continue;
                     } else {
-                        float _skillValue = float.Parse(Other.FindText(DataManager.SkillNodeList, "SKILLNO", _skillNo, "LEVEL" + _skillLevel.ToString()));
+                        float _skillValue = float.Parse(Other.FindText(DataManager.SkillNodeList, "SKILLNO", _skillNo, "LEVEL" + _skillLevel.ToString()), System.Globalization.CultureInfo.InvariantCulture);
                         newCard._skillValueArray[i] = _skillValue + newCard._encryptionFloatArray[i];
                     }
                 }

@@ -75,6 +75,18 @@ namespace Game.Tests
                     }
                 }
             }
+
+            // A device whose locale writes decimals with a comma reads the data's dots the same: 30001 is 3.5 at level 2.
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Card fixedCard = Util.CardTools.NewFixedCard(2, 1);
+                Assert.Equal(3.5f, fixedCard._skillValueArray[0] - fixedCard._encryptionFloatArray[0], 2);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+            }
         }
 
         [Fact]
