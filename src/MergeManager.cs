@@ -363,8 +363,8 @@ public class MergeManager : MonoBehaviour
             Util.PlayerPref.SetHighestInt("HighestFailPercent", percent);
         }
 
-        // Merge counters use the first matching parent-level pair, so mixed-level pairs add
-        // nothing here.
+        // Merge counters use the first matching parent-level pair; the only mixed pair that counts
+        // is a level 5 card with a super card (level 9), the super merge.
         if (father._cardInfoDictionary["level"] == 1 && mother._cardInfoDictionary["level"] == 1)
         {
             Util.PlayerPref.AddInt("Lvl1MergeCnt");
