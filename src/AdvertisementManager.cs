@@ -31,9 +31,9 @@ public class AdvertisementManager {
 			_isInitialized = true;
 
 			Debug.Log ("Initializing AdColony");
-			AppOptions _AdOptions = new AppOptions ();
-			_AdOptions.AdOrientation = AdOrientationType.AdColonyOrientationLandscape;
-			Ads.Configure (_adColonyAppID, _AdOptions, new string[] { _adColonyZoneID });
+			AppOptions _AppOptions = new AppOptions ();
+			_AppOptions.AdOrientation = AdOrientationType.AdColonyOrientationLandscape;
+			Ads.Configure (_adColonyAppID, _AppOptions, new string[] { _adColonyZoneID });
 			RegisterForAdsCallbacks ();
 
 			Debug.Log ("Initializing UnityAds");

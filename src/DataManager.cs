@@ -193,18 +193,18 @@ public static class DataManager
 
                 else
                 {
-                    int _maxArray = 0;
+                    int _maxType = 0;
 
                     for (int i = 0; i < _SavedAchievementList.Count; i++)
                     {
-                        if (_SavedAchievementList[i]._achievementInfoArray[1] > _maxArray)
-                            _maxArray = _SavedAchievementList[i]._achievementInfoArray[1];
+                        if (_SavedAchievementList[i]._achievementInfoArray[1] > _maxType)
+                            _maxType = _SavedAchievementList[i]._achievementInfoArray[1];
                     }
 
                     bool _updated = false;
-                    _maxArray += 1;
+                    _maxType += 1;
 
-                    for (int i = _maxArray; i < AchievementNodeList.Count; i++)
+                    for (int i = _maxType; i < AchievementNodeList.Count; i++)
                     {
                         XmlNode _XmlNode = Util.Other.FindNode(AchievementNodeList, "TYPE", i);
 

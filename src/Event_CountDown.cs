@@ -16,12 +16,12 @@ public class Event_CountDown : MonoBehaviour
 
     IEnumerator CountDown()
     {
-        // _startTime is the end point: 30 s after FadeIn, measured on GameManager's timer.
-        float _startTime = GameManager.Instance._timer + 30f;
-        while(GameManager.Instance._timer < _startTime)
+        // _endTime is the end point: 30 s after FadeIn, measured on GameManager's timer.
+        float _endTime = GameManager.Instance._timer + 30f;
+        while(GameManager.Instance._timer < _endTime)
         {
             // Remaining time is rounded, so 12.6 s left shows "13".
-            _Text.text = Mathf.RoundToInt((_startTime) - GameManager.Instance._timer).ToString();
+            _Text.text = Mathf.RoundToInt((_endTime) - GameManager.Instance._timer).ToString();
             yield return Coroutine.WaitPause;
         }
         // The loop ends before it draws a zero, so the zero is set here.

@@ -158,17 +158,17 @@ public class InvasionManager : GameManager
                     }
 
                     //ItemCard Info창이 켜져있을경우 꺼지게하기
-                    GameObject go_InfoPopUp = GameObject.Find("popUp_CardInfo");
-                    if (go_InfoPopUp != null)
+                    GameObject go_CardInfoPopUp = GameObject.Find("popUp_CardInfo");
+                    if (go_CardInfoPopUp != null)
                     {
-                        go_InfoPopUp.GetComponent<NGUIPopUp_CardInfo>().OnClick();
+                        go_CardInfoPopUp.GetComponent<NGUIPopUp_CardInfo>().OnClick();
                         return;
                     }
 
-                    GameObject go_Idol = GameObject.Find("popUp_Keyboard");
-                    if(go_Idol!=null)
+                    GameObject go_Keyboard = GameObject.Find("popUp_Keyboard");
+                    if(go_Keyboard!=null)
                     {
-                        go_Idol.GetComponent<NGUIPopUp_Keyboard>().ExitButton();
+                        go_Keyboard.GetComponent<NGUIPopUp_Keyboard>().ExitButton();
                         return;
                     }
                     LoadScene(12);

@@ -20,9 +20,9 @@ public class Item_General_AddTail : Item_General
     private void AddTail()
     {
         _isActive = false;
-        Snake_Body_Head _Trail = GameManager.Instance._Player;
+        Snake_Body_Head _Head = GameManager.Instance._Player;
         // Queues five joints that the player adds later, not all at once.
-        _Trail._waitJointCnt += 5;
+        _Head._waitJointCnt += 5;
         NGUIGame_CntPool.Instance.CntForWorld(new Color(104f/255f, 229f/255f, 1f), 5, transform.position);
 
         if (SceneManager.GetActiveScene().buildIndex == 11)

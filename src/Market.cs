@@ -356,12 +356,12 @@ public static class MarketManager
             TimeSpan resultTime = thisTime - DataManager.UtcDateTimeNow;
 
             // 기존에는 가장 마지막(4) 값을 토글시켰는데, 이제는 첫번째(0) 값이다.
-            string notificationID = Other.FindText(DataManager.TextNodeList, "NO", 40900, "KEYNO", 0, OptionManager.Language);
+            string notificationTitle = Other.FindText(DataManager.TextNodeList, "NO", 40900, "KEYNO", 0, OptionManager.Language);
             string notificationMessage = Other.FindText(DataManager.TextNodeList, "NO", 40900, "KEYNO", 1, OptionManager.Language);
 
             // Id 10010 is shared with the cancel calls, so scheduling again replaces the earlier
             // heart reminder.
-            Other.Notification(10010, notificationID, notificationMessage, resultTime);
+            Other.Notification(10010, notificationTitle, notificationMessage, resultTime);
         }
     }
 
@@ -407,10 +407,10 @@ public static class MarketManager
                 resultTime = thisTime - DataManager.UtcDateTimeNow;
             }
 
-            string notificationID = Other.FindText(DataManager.TextNodeList, "NO", 40900, "KEYNO", 0, OptionManager.Language);
+            string notificationTitle = Other.FindText(DataManager.TextNodeList, "NO", 40900, "KEYNO", 0, OptionManager.Language);
             string notificationMessage = Other.FindText(DataManager.TextNodeList, "NO", 40900, "KEYNO", 1, OptionManager.Language);
 
-            Other.Notification(10010, notificationID, notificationMessage, resultTime);
+            Other.Notification(10010, notificationTitle, notificationMessage, resultTime);
         }
     }
 
@@ -492,10 +492,10 @@ public static class MarketManager
             thisTime = thisTime.AddMinutes(60.0f * (3 - keyValue - 1));
             TimeSpan resultTime = thisTime - DataManager.UtcDateTimeNow;
 
-            string notificationID = Other.FindText(DataManager.TextNodeList, "NO", 40901, "KEYNO", 0, OptionManager.Language);
+            string notificationTitle = Other.FindText(DataManager.TextNodeList, "NO", 40901, "KEYNO", 0, OptionManager.Language);
             string notificationMessage = Other.FindText(DataManager.TextNodeList, "NO", 40901, "KEYNO", 1, OptionManager.Language);
 
-            Other.Notification(10011, notificationID, notificationMessage, resultTime);
+            Other.Notification(10011, notificationTitle, notificationMessage, resultTime);
         }
     }
 
@@ -536,10 +536,10 @@ public static class MarketManager
                 resultTime = thisTime - DataManager.UtcDateTimeNow;
             }
 
-            string notificationID = Other.FindText(DataManager.TextNodeList, "NO", 40901, "KEYNO", 0, OptionManager.Language);
+            string notificationTitle = Other.FindText(DataManager.TextNodeList, "NO", 40901, "KEYNO", 0, OptionManager.Language);
             string notificationMessage = Other.FindText(DataManager.TextNodeList, "NO", 40901, "KEYNO", 1, OptionManager.Language);
 
-            Other.Notification(10011, notificationID, notificationMessage, resultTime);
+            Other.Notification(10011, notificationTitle, notificationMessage, resultTime);
         }
     }
 

@@ -144,34 +144,34 @@ public class MergeManager : MonoBehaviour
         }
 
         // Counts cards already in the selection: father, mother and each filled material slot.
-        int temp = 0;
+        int _selectedCnt = 0;
 
         if (_SelectPanel._Father != null)
         {
-            temp++;
+            _selectedCnt++;
         }
 
         if (_SelectPanel._Mother != null)
         {
-            temp++;
+            _selectedCnt++;
         }
 
         foreach (Card card in _SelectPanel._MaterialCardArray)
         {
             if(card != null)
             {
-                temp++;
+                _selectedCnt++;
             }
         }
 
         // Counts panel cards that are not level 9.
-        int temp2 = 0;
+        int _eligibleCnt = 0;
 
         for (int i = 0; i < _CardPanel._NGUICardArray.Length; i++)
         {
             if (_CardPanel._NGUICardArray[i].Card._cardInfoDictionary["level"] != 9)
             {
-                temp2++;
+                _eligibleCnt++;
             }
         }
 
@@ -180,7 +180,7 @@ public class MergeManager : MonoBehaviour
             // The cast truncates, so 99.9 counts as 99 and a card can still be added. For example,
             // 5 eligible cards with 3 selected gives 5 - 3 = 2, which is allowed. With 4 selected
             // it gives 1, so popup 50004 is shown.
-            if ((int)_MergePanel._mergePercent < 100 && temp2 - temp > 1)
+            if ((int)_MergePanel._mergePercent < 100 && _eligibleCnt - _selectedCnt > 1)
             {
                 AudioManager.Instance.PlayClip(13, 0.9f);
                 _SelectPanel.AssociateCard(targetCard);
@@ -191,7 +191,7 @@ public class MergeManager : MonoBehaviour
             {
                 Util.OtherNGUI.InfoPopUp(GameObject.Find("popUp_Panel"), 50008);
             }
-            else if (temp2 - temp <= 1)
+            else if (_eligibleCnt - _selectedCnt <= 1)
             {
                 Util.OtherNGUI.InfoPopUp(GameObject.Find("popUp_Panel"), 50004);
             }
