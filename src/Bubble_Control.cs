@@ -106,7 +106,7 @@ public class Bubble_Control : MonoBehaviour
 		// in.
 		if(_Sprite.color.a > 0)
 		{
-			transform.position = (Vector2)transform.position + (Vector2)(_Dir * _speed * Time.fixedDeltaTime);
+			transform.position = (Vector2)transform.position + _Dir * _speed * Time.fixedDeltaTime;
 		}
 	}
 

@@ -129,7 +129,7 @@ public class Enemy_Move_Raiden : Enemy_Move
 						StartCoroutine(ShootBullets(0.5f, 4));
 					}
 					
-					GameObject _PawnClone = (GameObject) Instantiate(_Pawn, transform.position, transform.rotation);
+					GameObject _PawnClone = Instantiate(_Pawn, transform.position, transform.rotation);
 					// The next launch waits until this pawn is destroyed, so only one main pawn
 					// per Raiden is alive at a time.
 					yield return new WaitUntil(() => _PawnClone == null);

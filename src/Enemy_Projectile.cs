@@ -232,7 +232,7 @@ public class Enemy_Projectile : MonoBehaviour
             	PerSceneWrap ();
 			// Removed before deactivation, so the active list never holds a disabled shot from
 			// this path.
-			GameManager.Instance._EnemyManager._ActiveProjectileList.Remove (this as Enemy_Projectile);         // Remove ActiveList
+			GameManager.Instance._EnemyManager._ActiveProjectileList.Remove (this);         // Remove ActiveList
             this.gameObject.SetActive(false);
         }
     }

@@ -508,15 +508,13 @@ public class GameManager_Enemy : MonoBehaviour {
 								if(Vector2.Distance(_Position, GameManager.Instance._Player.transform.position) > 7)
 								{
 									//인스턴스 생성
-									GameObject	_Enemy	= Instantiate(_EnemyArray[enemyIndex], _Position, _Rotation);
-									return _Enemy;
+									return Instantiate(_EnemyArray[enemyIndex], _Position, _Rotation);
 								}
 							}
 							else
 							{
 								//인스턴스 생성
-								GameObject	_Enemy	= Instantiate(_EnemyArray[enemyIndex], _Position, _Rotation);
-								return _Enemy;
+								return Instantiate(_EnemyArray[enemyIndex], _Position, _Rotation);
 							}
 						}
 					}
