@@ -207,7 +207,7 @@ public class ClassicManager : GameManager
                         return;
                     }
 
-                    LoadScene(2);
+                    LoadScene(Lib.Scn._02ClassicSelect);
                 }
             }
         }

@@ -30,7 +30,7 @@ public class Cloud_Control : MonoBehaviour
 
         // The scene is picked by build index, so reordering scenes in the build settings changes
         // which palette is used.
-        if (SceneManager.GetActiveScene().buildIndex == 3) // Classic
+        if (SceneManager.GetActiveScene().buildIndex == Lib.Scn._03ClassicPlay) // Classic
         {
             string[] _heavyHexArray = new string[] { "#EC5300",
             "#DB6B7A",
@@ -74,7 +74,7 @@ public class Cloud_Control : MonoBehaviour
 
             }
         }
-        else if (SceneManager.GetActiveScene().buildIndex == 5) // Challenge_Mission
+        else if (SceneManager.GetActiveScene().buildIndex == Lib.Scn._05ChallengePlay) // Challenge_Mission
         {
             if (_depth < 3)
             {
@@ -85,7 +85,7 @@ public class Cloud_Control : MonoBehaviour
                 _Sprite.color = HexToColor("#E1D8DB");
             }
         }
-        else if (SceneManager.GetActiveScene().buildIndex == 11) // Challenge_Tutorial
+        else if (SceneManager.GetActiveScene().buildIndex == Lib.Scn._11TutorialPlay) // Challenge_Tutorial
         {
             if (_depth < 3)
             {
@@ -96,7 +96,7 @@ public class Cloud_Control : MonoBehaviour
                 _Sprite.color = HexToColor("#F7B52C");
             }
         }
-        else if (SceneManager.GetActiveScene().buildIndex == 13) // Challenge_Infinity
+        else if (SceneManager.GetActiveScene().buildIndex == Lib.Scn._13InvasionPlay) // Challenge_Infinity
         {
             if (_depth < 3)
             {

@@ -51,13 +51,13 @@ public class EditorManager : MonoBehaviour
 
     private void Update()
     {
-        if (SceneManager.GetActiveScene().buildIndex != 3)
+        if (SceneManager.GetActiveScene().buildIndex != Lib.Scn._03ClassicPlay)
         {
-            if (SceneManager.GetActiveScene().buildIndex != 5)
+            if (SceneManager.GetActiveScene().buildIndex != Lib.Scn._05ChallengePlay)
             {
-                if (SceneManager.GetActiveScene().buildIndex != 11)
+                if (SceneManager.GetActiveScene().buildIndex != Lib.Scn._11TutorialPlay)
                 {
-                    if (SceneManager.GetActiveScene().buildIndex != 13)
+                    if (SceneManager.GetActiveScene().buildIndex != Lib.Scn._13InvasionPlay)
                     {
                         if (Time.timeScale != 1)
                             Time.timeScale = 1;
@@ -121,10 +121,10 @@ public class EditorManager : MonoBehaviour
                 DataManager.SavedCardList.Add(Util.CardTools.SuperSkillCard());
             }
 
-            if (SceneManager.GetActiveScene().buildIndex == 3 || 
-                SceneManager.GetActiveScene().buildIndex == 5 ||
-                SceneManager.GetActiveScene().buildIndex == 11 ||
-                SceneManager.GetActiveScene().buildIndex == 13)
+            if (SceneManager.GetActiveScene().buildIndex == Lib.Scn._03ClassicPlay || 
+                SceneManager.GetActiveScene().buildIndex == Lib.Scn._05ChallengePlay ||
+                SceneManager.GetActiveScene().buildIndex == Lib.Scn._11TutorialPlay ||
+                SceneManager.GetActiveScene().buildIndex == Lib.Scn._13InvasionPlay)
             {
                 if (!_isFast)
                 {

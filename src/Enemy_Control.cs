@@ -13,7 +13,7 @@ public class Enemy_Control : MonoBehaviour
     private void Awake()
     {
         // Only this component is removed in build index 1; the GameObject itself stays.
-        if (SceneManager.GetActiveScene().buildIndex == 1)
+        if (SceneManager.GetActiveScene().buildIndex == Lib.Scn._01Title)
         {
             Destroy(this);
         }
@@ -44,7 +44,7 @@ public class Enemy_Control : MonoBehaviour
             }
         }
 
-        if (SceneManager.GetActiveScene().buildIndex == 5)
+        if (SceneManager.GetActiveScene().buildIndex == Lib.Scn._05ChallengePlay)
         {
             // There is a 3 × deltaTime chance per frame, about 0.05 at 60 fps, so enemies outside
             // a mission are cleared after roughly a third of a second on average.
@@ -53,7 +53,7 @@ public class Enemy_Control : MonoBehaviour
                 EnemyClean();
             }
         }
-        else if (SceneManager.GetActiveScene().buildIndex == 11)
+        else if (SceneManager.GetActiveScene().buildIndex == Lib.Scn._11TutorialPlay)
         {
             // In the tutorial every enemy is cleared on the first frame outside a mission.
             if(!TutorialManager_Mission.InMission)
@@ -119,7 +119,7 @@ public class Enemy_Control : MonoBehaviour
             }
             else if (gameObject.CompareTag("EnemyPawn"))
             {
-                if (SceneManager.GetActiveScene().buildIndex == 5)
+                if (SceneManager.GetActiveScene().buildIndex == Lib.Scn._05ChallengePlay)
                 {
                     // In build index 5, pawns show the effect only during a mission or after play
                     // ends.
@@ -152,7 +152,7 @@ public class Enemy_Control : MonoBehaviour
             }
             else if (gameObject.CompareTag("EnemyPawn"))
             {
-                if (SceneManager.GetActiveScene().buildIndex == 5)
+                if (SceneManager.GetActiveScene().buildIndex == Lib.Scn._05ChallengePlay)
                 {
                     if (ChallengeManager_Mission.InMission || !GameManager.Instance._isPlaying)
                         CreateObject.EnemyDestroy(transform.position, transform.localScale.x * 2);
@@ -170,26 +170,26 @@ public class Enemy_Control : MonoBehaviour
 
     void DestroyPerScene()
     {
-        if (SceneManager.GetActiveScene().buildIndex == 3)
+        if (SceneManager.GetActiveScene().buildIndex == Lib.Scn._03ClassicPlay)
         {
             if(ClassicManager.Instance._isPlaying)
                 ClassicManager.Instance._score += _score;
         }
-        else if (SceneManager.GetActiveScene().buildIndex == 5)
+        else if (SceneManager.GetActiveScene().buildIndex == Lib.Scn._05ChallengePlay)
         {
             if (gameObject.CompareTag("Enemy"))
             {
                 ChallengeManager.Instance._MissionManager.EnemyCnt(gameObject.name, GetComponent<Enemy_Move>()._isMut);
             }
         }
-        else if(SceneManager.GetActiveScene().buildIndex == 11)
+        else if(SceneManager.GetActiveScene().buildIndex == Lib.Scn._11TutorialPlay)
         {
             if (gameObject.CompareTag("Enemy"))
             {
                 TutorialManager.Instance._MissionManager.EnemyCnt();
             }
         }
-        else if (SceneManager.GetActiveScene().buildIndex == 13)
+        else if (SceneManager.GetActiveScene().buildIndex == Lib.Scn._13InvasionPlay)
         {
             if (gameObject.CompareTag("Enemy"))
             {

@@ -30,7 +30,7 @@ public class Enemy_Move : MonoBehaviour
 		_Rigidbody.freezeRotation = true;
 		// Build index 1 only scatters enemies randomly within radius 20 and does not register them
 		// with the EnemyManager.
-		if (SceneManager.GetActiveScene().buildIndex == 1) 
+		if (SceneManager.GetActiveScene().buildIndex == Lib.Scn._01Title) 
 		{
 			transform.parent = GameObject.Find ("enemyContainer").transform;
 
@@ -50,7 +50,7 @@ public class Enemy_Move : MonoBehaviour
 		if (_isMoving)
 			if (_collisionTimer > 0f) _collisionTimer -= Time.deltaTime;
 			
-		if (SceneManager.GetActiveScene ().buildIndex != 1)
+		if (SceneManager.GetActiveScene ().buildIndex != Lib.Scn._01Title)
 		{
 			// While slow is on, speeds fall at twice their default per second down to a floor of
 			// 10%; from default this takes about 0.45 s.
@@ -179,7 +179,7 @@ public class Enemy_Move : MonoBehaviour
 	{
 		// Scene 3 scales by difficulty; scenes 5 and 13 use their managers' speed factors, scene
 		// 11 uses a flat 0.7, and all others use proPercent.
-		if (SceneManager.GetActiveScene ().buildIndex == 3) 
+		if (SceneManager.GetActiveScene ().buildIndex == Lib.Scn._03ClassicPlay) 
 		{
 			switch (ClassicManager._level) 
 			{
@@ -197,17 +197,17 @@ public class Enemy_Move : MonoBehaviour
 				break;
 			}
 		} 
-		else if (SceneManager.GetActiveScene ().buildIndex == 5) 
+		else if (SceneManager.GetActiveScene ().buildIndex == Lib.Scn._05ChallengePlay) 
 		{
 			_defaultMoveSpeed = _moveSpeed * ChallengeManager_Mission.EnemySpeed;
 			_defaultTurnSpeed = _turnSpeed * ChallengeManager_Mission.EnemySpeed;
 		}
-		else if (SceneManager.GetActiveScene ().buildIndex == 11) 
+		else if (SceneManager.GetActiveScene ().buildIndex == Lib.Scn._11TutorialPlay) 
 		{
 			_defaultMoveSpeed = _moveSpeed * 0.7f;
 			_defaultTurnSpeed = _turnSpeed * 0.7f;
 		}
-		else if (SceneManager.GetActiveScene ().buildIndex == 13) 
+		else if (SceneManager.GetActiveScene ().buildIndex == Lib.Scn._13InvasionPlay) 
 		{
 			_defaultMoveSpeed = _moveSpeed * InvasionManager.Instance._SectionManager._monSpd;
 			_defaultTurnSpeed = _turnSpeed * InvasionManager.Instance._SectionManager._monSpd;

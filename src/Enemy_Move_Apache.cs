@@ -49,7 +49,7 @@ public class Enemy_Move_Apache : Enemy_Move
 		}
 
 		// In scene 1 alpha stays as it is, so a sprite that is already opaque skips the fade.
-		if (SceneManager.GetActiveScene ().buildIndex != 1)
+		if (SceneManager.GetActiveScene ().buildIndex != Lib.Scn._01Title)
 			_Color.a = 0f;
 
 		while (_Color.a < 1f) 
@@ -69,7 +69,7 @@ public class Enemy_Move_Apache : Enemy_Move
 		StartCoroutine (CircularMove (0.5f, 1f));
 
 		// Only these game-mode scenes give the enemy weapons.
-		if (SceneManager.GetActiveScene ().buildIndex == 3 || SceneManager.GetActiveScene ().buildIndex == 5 || SceneManager.GetActiveScene ().buildIndex == 11 || SceneManager.GetActiveScene().buildIndex == 13) 
+		if (SceneManager.GetActiveScene ().buildIndex == Lib.Scn._03ClassicPlay || SceneManager.GetActiveScene ().buildIndex == Lib.Scn._05ChallengePlay || SceneManager.GetActiveScene ().buildIndex == Lib.Scn._11TutorialPlay || SceneManager.GetActiveScene().buildIndex == Lib.Scn._13InvasionPlay) 
 		{
 			Enemy_Action _EnemyAction = gameObject.AddComponent <Enemy_Action> ();
 

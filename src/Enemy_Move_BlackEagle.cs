@@ -41,7 +41,7 @@ public class Enemy_Move_BlackEagle : Enemy_Move
 		}
 		// Scene 1 keeps the prefab's alpha; every other scene starts fully transparent and fades
 		// in.
-		if (SceneManager.GetActiveScene ().buildIndex != 1) {
+		if (SceneManager.GetActiveScene ().buildIndex != Lib.Scn._01Title) {
 			_Color.a = 0;
 		}
 		// Alpha rises by deltaTime, so the fade takes about one second from zero.
@@ -56,10 +56,10 @@ public class Enemy_Move_BlackEagle : Enemy_Move
 		_Collider.enabled = true;
 		// Movement coroutines only start in scenes 3, 5, 11 and 13; elsewhere the enemy stays
 		// still after fading in.
-		if (SceneManager.GetActiveScene ().buildIndex == 3 ||
-		    SceneManager.GetActiveScene ().buildIndex == 5 ||
-		    SceneManager.GetActiveScene ().buildIndex == 11 ||
-		    SceneManager.GetActiveScene ().buildIndex == 13) {
+		if (SceneManager.GetActiveScene ().buildIndex == Lib.Scn._03ClassicPlay ||
+		    SceneManager.GetActiveScene ().buildIndex == Lib.Scn._05ChallengePlay ||
+		    SceneManager.GetActiveScene ().buildIndex == Lib.Scn._11TutorialPlay ||
+		    SceneManager.GetActiveScene ().buildIndex == Lib.Scn._13InvasionPlay) {
 			if (_isMut) {
 				StartCoroutine (AggressiveMove ());
 			} else if (_isBoss) {

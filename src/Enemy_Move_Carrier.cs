@@ -33,7 +33,7 @@ public class Enemy_Move_Carrier : Enemy_Move
 			_Aura.transform.localScale = new Vector2 (0.55f, 0.55f);
 			this.GetComponent<Enemy_Control> ()._health = 90;
 		}
-		if (SceneManager.GetActiveScene ().buildIndex != 1) {
+		if (SceneManager.GetActiveScene ().buildIndex != Lib.Scn._01Title) {
 			_Color.a = 0;
 		}
 		while (_Color.a < 1f) {
@@ -50,10 +50,10 @@ public class Enemy_Move_Carrier : Enemy_Move
 		StartCoroutine (InstantiatePawn ());
 		StartCoroutine (CircularMove (1.5f, 3f));
 
-		if (SceneManager.GetActiveScene ().buildIndex == 3 ||
-		    SceneManager.GetActiveScene ().buildIndex == 5 ||
-		    SceneManager.GetActiveScene ().buildIndex == 11 ||
-		    SceneManager.GetActiveScene ().buildIndex == 13) {
+		if (SceneManager.GetActiveScene ().buildIndex == Lib.Scn._03ClassicPlay ||
+		    SceneManager.GetActiveScene ().buildIndex == Lib.Scn._05ChallengePlay ||
+		    SceneManager.GetActiveScene ().buildIndex == Lib.Scn._11TutorialPlay ||
+		    SceneManager.GetActiveScene ().buildIndex == Lib.Scn._13InvasionPlay) {
 			if (_isBoss) {
 				Enemy_Action _Action =	gameObject.AddComponent<Enemy_Action> ();
 				_Action.StartCoroutine (_Action.ShootBulletsTwdOrCircular (15, 10, 5));

@@ -50,10 +50,10 @@ public class Enemy_Move_CarrierPawn : Enemy_Move
 		_isMoving = true;
 		_Collider.enabled = true;
 
-		if (SceneManager.GetActiveScene ().buildIndex == 3 ||
-		    SceneManager.GetActiveScene ().buildIndex == 5 ||
-		    SceneManager.GetActiveScene ().buildIndex == 11 ||
-		    SceneManager.GetActiveScene ().buildIndex == 13) {
+		if (SceneManager.GetActiveScene ().buildIndex == Lib.Scn._03ClassicPlay ||
+		    SceneManager.GetActiveScene ().buildIndex == Lib.Scn._05ChallengePlay ||
+		    SceneManager.GetActiveScene ().buildIndex == Lib.Scn._11TutorialPlay ||
+		    SceneManager.GetActiveScene ().buildIndex == Lib.Scn._13InvasionPlay) {
 			if (_isMut) {
 				Enemy_Action _Action =	gameObject.AddComponent<Enemy_Action> ();
 				_Action.StartCoroutine (_Action.ShootBulletFwd (20, 1, 5));

@@ -38,7 +38,7 @@ public class Enemy_Move_MadDog : Enemy_Move
 			_defaultTurnSpeed *= 1.2f;
 			_currentTurnSpeed = _defaultTurnSpeed;
 		}
-		if (SceneManager.GetActiveScene ().buildIndex != 1) {
+		if (SceneManager.GetActiveScene ().buildIndex != Lib.Scn._01Title) {
 			_Color.a = 0;
 		}
 		while (_Color.a < 1) {
@@ -51,10 +51,10 @@ public class Enemy_Move_MadDog : Enemy_Move
 		_isMoving = true;
 		_Collider.enabled = true;
 		StartCoroutine (CircularMove ());
-		if (SceneManager.GetActiveScene ().buildIndex == 3 ||
-		    SceneManager.GetActiveScene ().buildIndex == 5 ||
-		    SceneManager.GetActiveScene ().buildIndex == 11 ||
-		    SceneManager.GetActiveScene ().buildIndex == 13) {
+		if (SceneManager.GetActiveScene ().buildIndex == Lib.Scn._03ClassicPlay ||
+		    SceneManager.GetActiveScene ().buildIndex == Lib.Scn._05ChallengePlay ||
+		    SceneManager.GetActiveScene ().buildIndex == Lib.Scn._11TutorialPlay ||
+		    SceneManager.GetActiveScene ().buildIndex == Lib.Scn._13InvasionPlay) {
 			if (_isBoss) {
 				StartCoroutine (ShootBulletFwd (0.2f));
 			}
@@ -180,7 +180,7 @@ public class Enemy_Move_MadDog : Enemy_Move
 	/// </summary>
 	protected void SpeedReCheck ()
 	{
-		if (SceneManager.GetActiveScene ().buildIndex == 3) {
+		if (SceneManager.GetActiveScene ().buildIndex == Lib.Scn._03ClassicPlay) {
 			// A level outside 0 to 2 leaves the speeds at their charge values.
 			switch (ClassicManager._level) {
 			case 0:
@@ -198,13 +198,13 @@ public class Enemy_Move_MadDog : Enemy_Move
 			default:
 				return;
 			}
-		} else if (SceneManager.GetActiveScene ().buildIndex == 5) {
+		} else if (SceneManager.GetActiveScene ().buildIndex == Lib.Scn._05ChallengePlay) {
 			_defaultMoveSpeed = _moveSpeed * ChallengeManager_Mission.EnemySpeed;
 			_defaultTurnSpeed = _turnSpeed * ChallengeManager_Mission.EnemySpeed;
-		} else if (SceneManager.GetActiveScene ().buildIndex == 11) {
+		} else if (SceneManager.GetActiveScene ().buildIndex == Lib.Scn._11TutorialPlay) {
 			_defaultMoveSpeed = _moveSpeed * 0.7f;
 			_defaultTurnSpeed = _turnSpeed * 0.7f;
-		} else if (SceneManager.GetActiveScene ().buildIndex == 13) {
+		} else if (SceneManager.GetActiveScene ().buildIndex == Lib.Scn._13InvasionPlay) {
 			_defaultMoveSpeed = _moveSpeed * InvasionManager.Instance._SectionManager._monSpd;
 			_defaultTurnSpeed = _turnSpeed * InvasionManager.Instance._SectionManager._monSpd;
 		} else {

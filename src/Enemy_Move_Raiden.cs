@@ -57,7 +57,7 @@ public class Enemy_Move_Raiden : Enemy_Move
 		
 		// In build index 1 the sprite keeps its prefab alpha, so if that is already 1 the fade
 		// loop is skipped entirely.
-		if (SceneManager.GetActiveScene().buildIndex != 1)
+		if (SceneManager.GetActiveScene().buildIndex != Lib.Scn._01Title)
 			_Color.a = 0;
 		while (_Color.a < 1)
 		{

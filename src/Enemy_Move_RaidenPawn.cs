@@ -37,7 +37,7 @@ public class Enemy_Move_RaidenPawn : Enemy_Move
 			GetComponent<Enemy_Control>()._health = 50;
 		}
 		
-		if (SceneManager.GetActiveScene().buildIndex != 1)
+		if (SceneManager.GetActiveScene().buildIndex != Lib.Scn._01Title)
 			_Color.a = 0;
 		while (_Color.a < 1)
 		{

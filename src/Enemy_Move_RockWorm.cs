@@ -39,7 +39,7 @@ public class Enemy_Move_RockWorm : Enemy_Move
 			GetComponent<Enemy_Control>()._health = 80;
 		}
 		
-		if (SceneManager.GetActiveScene().buildIndex != 1)
+		if (SceneManager.GetActiveScene().buildIndex != Lib.Scn._01Title)
 			_Color.a = 0;
 		while (_Color.a < 1)
 		{
@@ -56,8 +56,8 @@ public class Enemy_Move_RockWorm : Enemy_Move
 		StartCoroutine(CircularMove(0.5f, 1f));
 
 		// Start shooting bullets only in selected levels
-		if (SceneManager.GetActiveScene().buildIndex == 3 || SceneManager.GetActiveScene().buildIndex == 5
-                                                          || SceneManager.GetActiveScene().buildIndex == 11 || SceneManager.GetActiveScene().buildIndex == 13)
+		if (SceneManager.GetActiveScene().buildIndex == Lib.Scn._03ClassicPlay || SceneManager.GetActiveScene().buildIndex == Lib.Scn._05ChallengePlay
+                                                          || SceneManager.GetActiveScene().buildIndex == Lib.Scn._11TutorialPlay || SceneManager.GetActiveScene().buildIndex == Lib.Scn._13InvasionPlay)
 		{
 			if (_isBoss)
 			{

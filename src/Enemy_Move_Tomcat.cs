@@ -41,7 +41,7 @@ public class Enemy_Move_Tomcat : Enemy_Move
 			_currentMoveSpeed = _defaultMoveSpeed;
 		}
 		
-		if (SceneManager.GetActiveScene().buildIndex != 1)
+		if (SceneManager.GetActiveScene().buildIndex != Lib.Scn._01Title)
 			_Color.a = 0;
 		while (_Color.a < 1)
 		{
@@ -57,8 +57,8 @@ public class Enemy_Move_Tomcat : Enemy_Move
 		_Collider.enabled = true;
 
 		// Start special attacks only in selected levels
-		if (SceneManager.GetActiveScene().buildIndex == 3 || SceneManager.GetActiveScene().buildIndex == 5
-                                                          || SceneManager.GetActiveScene().buildIndex == 11 || SceneManager.GetActiveScene().buildIndex == 13)
+		if (SceneManager.GetActiveScene().buildIndex == Lib.Scn._03ClassicPlay || SceneManager.GetActiveScene().buildIndex == Lib.Scn._05ChallengePlay
+                                                          || SceneManager.GetActiveScene().buildIndex == Lib.Scn._11TutorialPlay || SceneManager.GetActiveScene().buildIndex == Lib.Scn._13InvasionPlay)
 		{
 			if (_isMut)
 			{

@@ -43,7 +43,7 @@ public class Enemy_Move_Valkyrie : Enemy_Move
 			_currentTurnSpeed = _defaultTurnSpeed;
 		}
 		
-		if (SceneManager.GetActiveScene().buildIndex != 1)
+		if (SceneManager.GetActiveScene().buildIndex != Lib.Scn._01Title)
 			_Color.a = 0;
 		while (_Color.a < 1)
 		{
@@ -60,8 +60,8 @@ public class Enemy_Move_Valkyrie : Enemy_Move
 		StartCoroutine(CircularMove(2.5f, 5));
 
 		// Start shooting bullets only in selected levels
-		if (SceneManager.GetActiveScene().buildIndex == 3 || SceneManager.GetActiveScene().buildIndex == 5
-                                                          || SceneManager.GetActiveScene().buildIndex == 11 || SceneManager.GetActiveScene().buildIndex == 13)
+		if (SceneManager.GetActiveScene().buildIndex == Lib.Scn._03ClassicPlay || SceneManager.GetActiveScene().buildIndex == Lib.Scn._05ChallengePlay
+                                                          || SceneManager.GetActiveScene().buildIndex == Lib.Scn._11TutorialPlay || SceneManager.GetActiveScene().buildIndex == Lib.Scn._13InvasionPlay)
 		{
 			// One Enemy_Action is added and every shooting coroutine runs on it, so they stop
 			// together when that component or object goes away.

@@ -38,7 +38,7 @@ public class Enemy_Move_Wraith : Enemy_Move
 			GetComponent<Enemy_Control>()._health = 70;
 		}
 		
-		if (SceneManager.GetActiveScene().buildIndex != 1)
+		if (SceneManager.GetActiveScene().buildIndex != Lib.Scn._01Title)
 			_Color.a = 0;
 		while (_Color.a < 1)
 		{
@@ -55,8 +55,8 @@ public class Enemy_Move_Wraith : Enemy_Move
 		StartCoroutine(CircularMove(1f, 2f));
 
 		// Start shooting only in selected levels
-		if (SceneManager.GetActiveScene().buildIndex == 3 || SceneManager.GetActiveScene().buildIndex == 5
-                                                          || SceneManager.GetActiveScene().buildIndex == 11 || SceneManager.GetActiveScene().buildIndex == 13)
+		if (SceneManager.GetActiveScene().buildIndex == Lib.Scn._03ClassicPlay || SceneManager.GetActiveScene().buildIndex == Lib.Scn._05ChallengePlay
+                                                          || SceneManager.GetActiveScene().buildIndex == Lib.Scn._11TutorialPlay || SceneManager.GetActiveScene().buildIndex == Lib.Scn._13InvasionPlay)
 		{
 			Enemy_Action _action = gameObject.AddComponent<Enemy_Action>();
 			if (_isMut)

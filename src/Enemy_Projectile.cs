@@ -129,7 +129,7 @@ public class Enemy_Projectile : MonoBehaviour
 
 		switch (SceneManager.GetActiveScene().buildIndex)
 		{
-		case 11:									// Tutorial
+		case Lib.Scn._11TutorialPlay:									// Tutorial
 
 			if (!TutorialManager_Mission.InMission)
 			{
@@ -138,11 +138,11 @@ public class Enemy_Projectile : MonoBehaviour
 
 			break;
 
-		case 13:									// Invasion
+		case Lib.Scn._13InvasionPlay:									// Invasion
 
 			break;
 
-		case 5:										// Mission
+		case Lib.Scn._05ChallengePlay:										// Mission
 
 			// Between missions each frame removes the shot with chance 3 * deltaTime, about 0.05
 			// at 60 fps, with no score.
@@ -244,7 +244,7 @@ public class Enemy_Projectile : MonoBehaviour
         switch(SceneManager.GetActiveScene().buildIndex)
         {
 		// Only Classic awards points: 2 for a missile, 1 for a plain shot.
-		case 3:										// Classic
+		case Lib.Scn._03ClassicPlay:										// Classic
 
 			if (ClassicManager.Instance._isPlaying)
 			{
@@ -256,15 +256,15 @@ public class Enemy_Projectile : MonoBehaviour
 
 			break;
 
-		case 11:									// Tutorial
+		case Lib.Scn._11TutorialPlay:									// Tutorial
 
 			break;
 
-		case 13:									// Invasion
+		case Lib.Scn._13InvasionPlay:									// Invasion
 
 			break;
 
-		case 5:										// Mission
+		case Lib.Scn._05ChallengePlay:										// Mission
 
 			break;
 
@@ -282,14 +282,14 @@ public class Enemy_Projectile : MonoBehaviour
 		// zero on first use.
 		switch (SceneManager.GetActiveScene ().buildIndex)
 		{
-		case 11:										// Tutorial
+		case Lib.Scn._11TutorialPlay:										// Tutorial
 		
 			_defaultMoveSpeed = _moveSpeed * normalPercent;
 			_defaultTurnSpeed = _turnSpeed * normalPercent;
 
 			break;
 		
-		case 3:											// Classic
+		case Lib.Scn._03ClassicPlay:											// Classic
 
 			switch (ClassicManager._level)
 			{
@@ -321,14 +321,14 @@ public class Enemy_Projectile : MonoBehaviour
 
 			break;
 
-		case 5:											// Mission
+		case Lib.Scn._05ChallengePlay:											// Mission
 		
 			_defaultMoveSpeed = _moveSpeed * ChallengeManager_Mission.EnemySpeed;
 			_defaultTurnSpeed = _turnSpeed * ChallengeManager_Mission.EnemySpeed;
 
 			break;
 
-		case 13:  										// Invasion
+		case Lib.Scn._13InvasionPlay:  										// Invasion
 
 			_defaultMoveSpeed = _moveSpeed * InvasionManager.Instance._SectionManager._monSpd;
 			_defaultTurnSpeed = _turnSpeed * InvasionManager.Instance._SectionManager._monSpd;

@@ -149,7 +149,7 @@ public class Enemy_Projectile_Torpedo : MonoBehaviour
 		}
 			
         // Between missions it is removed with chance 3 * deltaTime per frame, without score.
-        if (SceneManager.GetActiveScene().buildIndex == 5)
+        if (SceneManager.GetActiveScene().buildIndex == Lib.Scn._05ChallengePlay)
         {
 			if (!ChallengeManager_Mission.InMission)
 			{
@@ -203,7 +203,7 @@ public class Enemy_Projectile_Torpedo : MonoBehaviour
     {
         switch(SceneManager.GetActiveScene().buildIndex)
         {
-		case 3:											// Classic
+		case Lib.Scn._03ClassicPlay:											// Classic
 
 			if (ClassicManager.Instance._isPlaying)
 			{
@@ -213,11 +213,11 @@ public class Enemy_Projectile_Torpedo : MonoBehaviour
 
 			break;
 
-		case 11:										// Tutorial
+		case Lib.Scn._11TutorialPlay:										// Tutorial
 
 			break;
 
-		case 13:										// Invasion
+		case Lib.Scn._13InvasionPlay:										// Invasion
 			if (InvasionManager.Instance._isPlaying)
 			{
 				Debug.Log ("Score Not Set");
@@ -225,7 +225,7 @@ public class Enemy_Projectile_Torpedo : MonoBehaviour
 
 			break;
 
-		case 5:											// Mission
+		case Lib.Scn._05ChallengePlay:											// Mission
 
 			break;
 		
@@ -332,14 +332,14 @@ public class Enemy_Projectile_Torpedo : MonoBehaviour
 	{
 		switch (SceneManager.GetActiveScene ().buildIndex)
 		{
-		case 11:										// Tutorial
+		case Lib.Scn._11TutorialPlay:										// Tutorial
 
 			_defaultMoveSpeed = _moveSpeed * normalPercent;
 			_defaultTurnSpeed = _turnSpeed * normalPercent;
 
 			break;
 		
-		case 3:											// Classic
+		case Lib.Scn._03ClassicPlay:											// Classic
 
 			switch (ClassicManager._level)
 			{
@@ -371,14 +371,14 @@ public class Enemy_Projectile_Torpedo : MonoBehaviour
 
 			break;
 
-		case 5:											// Mission
+		case Lib.Scn._05ChallengePlay:											// Mission
 		
 			_defaultMoveSpeed = _moveSpeed * ChallengeManager_Mission.EnemySpeed;
 			_defaultTurnSpeed = _turnSpeed * ChallengeManager_Mission.EnemySpeed;
 
 			break;
 
-		case 13:  										// Invasion
+		case Lib.Scn._13InvasionPlay:  										// Invasion
 
 			_defaultMoveSpeed = _moveSpeed * InvasionManager.Instance._SectionManager._monSpd;
 			_defaultTurnSpeed = _turnSpeed * InvasionManager.Instance._SectionManager._monSpd;

@@ -70,7 +70,7 @@ public class Event_General : MonoBehaviour
     protected void ParentUpdate()
     {
         // mission에서 발동 안할시 카운트 증가 방지
-        if (SceneManager.GetActiveScene().buildIndex == 5)
+        if (SceneManager.GetActiveScene().buildIndex == Lib.Scn._05ChallengePlay)
         {
             // This is called every frame, but EventDisable only acts once because of the _isActive
             // guard.
@@ -79,7 +79,7 @@ public class Event_General : MonoBehaviour
                 StartCoroutine(EventDisable());
             }
         }
-        else if (SceneManager.GetActiveScene().buildIndex == 11)
+        else if (SceneManager.GetActiveScene().buildIndex == Lib.Scn._11TutorialPlay)
         {
             if (!TutorialManager_Mission.InMission)
             {

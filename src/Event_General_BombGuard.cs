@@ -93,7 +93,7 @@ public class Event_General_BombGuard : Event_General
             _Head.StartCoroutine(_Head.BombGuard(this.transform.position));
             GameObject.Find("textBalloon_Container").GetComponent<NGUIGame_TextBalloon>().ShowEventBalloons(0);
 
-            if (SceneManager.GetActiveScene().buildIndex == 5)
+            if (SceneManager.GetActiveScene().buildIndex == Lib.Scn._05ChallengePlay)
             {
                 ChallengeManager.Instance._MissionManager.EventCnt(this.name);
             }

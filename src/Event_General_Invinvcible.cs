@@ -92,7 +92,7 @@ public class Event_General_Invinvcible : Event_General
             _Head.StartCoroutine(_Head.Invincible(11f));
             GameObject.Find("textBalloon_Container").GetComponent<NGUIGame_TextBalloon>().ShowEventBalloons(1);
 
-            if (SceneManager.GetActiveScene().buildIndex == 5)
+            if (SceneManager.GetActiveScene().buildIndex == Lib.Scn._05ChallengePlay)
             {
                 // Only build index 5 counts this zone for missions. The tutorial scene does not
                 // count it.

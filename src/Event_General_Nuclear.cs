@@ -91,11 +91,11 @@ public class Event_General_Nuclear : Event_General
 
             // Unlike the other zones, this one also counts in the tutorial scene, through the
             // parameterless EventCnt.
-            if (SceneManager.GetActiveScene().buildIndex == 11)
+            if (SceneManager.GetActiveScene().buildIndex == Lib.Scn._11TutorialPlay)
             {
                 TutorialManager.Instance._MissionManager.EventCnt();
             }
-            else if (SceneManager.GetActiveScene().buildIndex == 5)
+            else if (SceneManager.GetActiveScene().buildIndex == Lib.Scn._05ChallengePlay)
             {
                 ChallengeManager.Instance._MissionManager.EventCnt(this.name);
             }

@@ -113,7 +113,7 @@ public class GameManager_Item : MonoBehaviour
                                 GameObject _Item = Instantiate(_ItemArray[UnityEngine.Random.Range(0, _ItemArray.Length)], _Pos, Quaternion.identity);
                                 // Build index 11 gets an on-screen indicator for each spawned
                                 // item.
-                                if (SceneManager.GetActiveScene().buildIndex == 11)
+                                if (SceneManager.GetActiveScene().buildIndex == Lib.Scn._11TutorialPlay)
                                 {
                                     Util.GameNGUI.TutorialIndicator(GameObject.Find("game_Panel"), _Item.transform, false);
                                 }

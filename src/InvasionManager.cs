@@ -171,7 +171,7 @@ public class InvasionManager : GameManager
                         go_Keyboard.GetComponent<NGUIPopUp_Keyboard>().ExitButton();
                         return;
                     }
-                    LoadScene(12);
+                    LoadScene(Lib.Scn._12InvasionSelect);
                 }
             }
         }

@@ -44,10 +44,10 @@ public class Item_General : MonoBehaviour
         // the timer ends the wait loop in Appear.
         switch (SceneManager.GetActiveScene().buildIndex)
         {
-            case 5:
+            case Lib.Scn._05ChallengePlay:
                 if (!ChallengeManager_Mission.InMission) _enabledTime = 0f;
                 break;
-            case 11:
+            case Lib.Scn._11TutorialPlay:
                 if (!TutorialManager_Mission.InMission) _enabledTime = 0f;
                 break;
         }

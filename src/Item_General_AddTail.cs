@@ -25,7 +25,7 @@ public class Item_General_AddTail : Item_General
         _Head._waitJointCnt += 5;
         NGUIGame_CntPool.Instance.CntForWorld(new Color(104f/255f, 229f/255f, 1f), 5, transform.position);
 
-        if (SceneManager.GetActiveScene().buildIndex == 11)
+        if (SceneManager.GetActiveScene().buildIndex == Lib.Scn._11TutorialPlay)
         {
             TutorialManager.Instance._MissionManager.ItemCnt();
         }

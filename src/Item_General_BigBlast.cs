@@ -23,7 +23,7 @@ public class Item_General_BigBlast : Item_General
             Util.CreateObject.Bomb(transform.position, Random.Range(1f, 2.5f), 1f, 1f);
         }
 
-        if (SceneManager.GetActiveScene().buildIndex == 11)
+        if (SceneManager.GetActiveScene().buildIndex == Lib.Scn._11TutorialPlay)
         {
             TutorialManager.Instance._MissionManager.ItemCnt();
         }

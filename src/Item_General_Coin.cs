@@ -26,7 +26,7 @@ public class Item_General_Coin : Item_General
         // nothing.
         switch (SceneManager.GetActiveScene().buildIndex)
         {
-            case 3:
+            case Lib.Scn._03ClassicPlay:
                 if (_isBigCoin)
                 {
                     ClassicManager.Instance._coins += 15;

@@ -19,7 +19,7 @@ public class Item_General_Document : Item_General
 
         switch (SceneManager.GetActiveScene().buildIndex)
         {
-            case 5:
+            case Lib.Scn._05ChallengePlay:
                 // The object name is passed to the mission manager, so renaming document objects
                 // changes what gets counted.
                 ChallengeManager.Instance._MissionManager.ItemCnt(name);

@@ -130,7 +130,7 @@ public class LogoManager : MonoBehaviour
 
     public void LoadTitle()
     {
-        _SceneLoad.LoadWithWhite(1);
+        _SceneLoad.LoadWithWhite(Lib.Enum.SceneNum.MainMenu);
     }
 
     public void InitializeAssets()

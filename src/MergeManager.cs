@@ -309,13 +309,13 @@ public class MergeManager : MonoBehaviour
 
     public void BackButton()
     {
-        _SceneLoad.LoadWithBlack(1);
+        _SceneLoad.LoadWithBlack(SceneNum.MainMenu);
     }
 
     void ToStore()
     {
         StoreManager.TabIndex = 1;
-        _SceneLoad.LoadWithBlack(8);
+        _SceneLoad.LoadWithBlack(SceneNum.Store);
     }
 
     public void ResetAllPanels()

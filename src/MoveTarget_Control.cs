@@ -21,7 +21,7 @@ public class MoveTarget_Control : MonoBehaviour
 
     private void Start()
     {
-        if (SceneManager.GetActiveScene().buildIndex != 11)
+        if (SceneManager.GetActiveScene().buildIndex != Lib.Scn._11TutorialPlay)
         {
             // No arrow is made in scene 11, so every later use of _NGUIIndicator must check the
             // same scene.
@@ -40,7 +40,7 @@ public class MoveTarget_Control : MonoBehaviour
             _isTouched = true;
             Appear(false);
 
-            if (SceneManager.GetActiveScene().buildIndex != 11)
+            if (SceneManager.GetActiveScene().buildIndex != Lib.Scn._11TutorialPlay)
             {
                 _NGUIIndicator._isActive = false;
             }
