@@ -188,7 +188,7 @@ public class CardManager : MonoBehaviour
     {
         // The pack popup is blocked once the saved collection holds more than 200 cards. At
         // exactly 200, one more pack is allowed, so a 5-card pack can bring the total to 205.
-        if (DataManager.SavedCardList.Count > 200)
+        if (DataManager.SavedCardList.Count > Lib.Bal._maxSavedCard)
         {
             OtherNGUI.InfoPopUp(GameObject.Find("popUp_Panel"), 50005);
             return;
@@ -202,7 +202,7 @@ public class CardManager : MonoBehaviour
     {
         // The same card limit is checked for Repick, which reopens the last selected pack without
         // the click sound.
-        if (DataManager.SavedCardList.Count > 200)
+        if (DataManager.SavedCardList.Count > Lib.Bal._maxSavedCard)
         {
             OtherNGUI.InfoPopUp(GameObject.Find("popUp_Panel"), 50005);
             return;

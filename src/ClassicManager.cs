@@ -130,9 +130,9 @@ public class ClassicManager : GameManager
 
                 // Every 5000 points past the last switch moves to the next track; _bgmCounter only
                 // grows, so each threshold fires once.
-                if ((int)_score - _bgmCounter > 5000)
+                if ((int)_score - _bgmCounter > Lib.Bal._bgmChangeScore)
                 {
-                    _bgmCounter += 5000;
+                    _bgmCounter += Lib.Bal._bgmChangeScore;
                     SwitchBGM();
                 }
             }

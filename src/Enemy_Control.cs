@@ -30,7 +30,7 @@ public class Enemy_Control : MonoBehaviour
                     // Blast damage is applied once per frame and then reset, so it continues only
                     // while OnTriggerStay2D keeps setting it. With damage 2 at 60 fps this takes
                     // 15 × (1/60) × 2 = 0.5 health per frame.
-                    _health -= 15.0f * Time.deltaTime * _blastDamage;
+                    _health -= Lib.Bal._blastDamage * Time.deltaTime * _blastDamage;
 
                     _blastDamage = 0f;
                 }
@@ -66,7 +66,7 @@ public class Enemy_Control : MonoBehaviour
         if (collider.gameObject.CompareTag("Player") || collider.gameObject.CompareTag("Bomb"))
         {
             // This deals a flat 10 once per contact entry, not per frame.
-            _health -= 10f;
+            _health -= Lib.Bal._bombDamage;
         }
     }
 

@@ -7,7 +7,7 @@ public class Enemy_Move_Apache : Enemy_Move
 	private IEnumerator Start ()
 	{
 		// Speeds must be set first, as the boss boost below multiplies the defaults.
-		SpeedLevelCheck (0.5f, 0.75f, 1f);
+		SpeedLevelCheck (Lib.Bal._easyApache, Lib.Bal._normalApache, Lib.Bal._hardApache);
 
 		Collider2D _Collider = GetComponent <Collider2D> ();
 		// The collider stays off during the fade-in so the enemy can't be hit or bounce while
@@ -75,15 +75,15 @@ public class Enemy_Move_Apache : Enemy_Move
 
 			if (_isMut) 
 			{
-				_EnemyAction.StartCoroutine (_EnemyAction.ShootBulletFwd (20f, 3f, 6f));
+				_EnemyAction.StartCoroutine (_EnemyAction.ShootBulletFwd (20f, Lib.Bal._hardApacheBulletsCnt, Lib.Bal._hardApacheReloadTime));
 			} 
 			else if (_isBoss) 
 			{
-				_EnemyAction.StartCoroutine (_EnemyAction.ShootConeBulletTwd (20f, 5f, 5f));
+				_EnemyAction.StartCoroutine (_EnemyAction.ShootConeBulletTwd (20f, Lib.Bal._bossApacheBulletsCnt, Lib.Bal._bossApacheReloadTime));
 			} 
 			else 
 			{
-				_EnemyAction.StartCoroutine (_EnemyAction.ShootBulletFwd (20f, 1f, 6f));
+				_EnemyAction.StartCoroutine (_EnemyAction.ShootBulletFwd (20f, 1f, Lib.Bal._apacheReloadTime));
 			}
 		}
 	}

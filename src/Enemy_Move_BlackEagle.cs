@@ -12,7 +12,7 @@ public class Enemy_Move_BlackEagle : Enemy_Move
 
 	private IEnumerator Start ()
 	{
-		SpeedLevelCheck (0.5f, 0.75f, 1);
+		SpeedLevelCheck (Lib.Bal._easyBlackEagle, Lib.Bal._normalBlackEagle, Lib.Bal._hardBlackEagle);
 		// The collider stays off until the fade-in completes, so the enemy cannot be hit or
 		// collide while still invisible.
 		Collider2D _Collider = this.GetComponent<Collider2D> ();

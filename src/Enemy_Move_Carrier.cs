@@ -15,7 +15,7 @@ public class Enemy_Move_Carrier : Enemy_Move
 
 	private IEnumerator Start ()
 	{
-		SpeedLevelCheck (1f, 1f, 1f);
+		SpeedLevelCheck (Lib.Bal._easyCarrier, Lib.Bal._normalCarrier, Lib.Bal._hardCarrier);
 		Collider2D _Collider = this.GetComponent<Collider2D> ();
 		_Collider.enabled = false;
 		SpriteRenderer[] _RendererArray = this.GetComponentsInChildren<SpriteRenderer> ();
@@ -56,7 +56,7 @@ public class Enemy_Move_Carrier : Enemy_Move
 		    SceneManager.GetActiveScene ().buildIndex == Lib.Scn._13InvasionPlay) {
 			if (_isBoss) {
 				Enemy_Action _Action =	gameObject.AddComponent<Enemy_Action> ();
-				_Action.StartCoroutine (_Action.ShootBulletsTwdOrCircular (15, 10, 5));
+				_Action.StartCoroutine (_Action.ShootBulletsTwdOrCircular (15, Lib.Bal._bossCarrierBulletsCnt, Lib.Bal._bossCarrierReloadTime));
 			}
 		}
 		yield break;
@@ -87,7 +87,7 @@ public class Enemy_Move_Carrier : Enemy_Move
 			// The count only rises in the new pawn's Start, so the check right after Instantiate
 			// may not include it yet.
 			yield return new WaitUntil (() => _pawnCnt < 8);
-			yield return StartCoroutine (Coroutine.WaitForSecondsInPlay (3f));
+			yield return StartCoroutine (Coroutine.WaitForSecondsInPlay (Lib.Bal._carrierPawnRegenerateTime));
 		}
 	}
 }

@@ -22,7 +22,7 @@ public class Enemy_Move_CarrierPawn : Enemy_Move
 			this.transform.position = _Carrier.transform.position;
 			this.transform.rotation = Quaternion.Euler (0f, 0f, Random.Range (-180f, 180f));
 		}
-		SpeedLevelCheck (0.5f, 0.75f, 1);
+		SpeedLevelCheck (Lib.Bal._easyCarrierPawn, Lib.Bal._normalCarrierPawn, Lib.Bal._hardCarrierPawn);
 		Collider2D _Collider = this.GetComponent<Collider2D> ();
 		_Collider.enabled = false;
 		SpriteRenderer[] _RendererArray = this.GetComponentsInChildren<SpriteRenderer> ();

@@ -16,7 +16,7 @@ public class Enemy_Move_MadDog : Enemy_Move
 
 	private IEnumerator Start ()
 	{
-		SpeedLevelCheck (0.5f, 0.75f, 1);
+		SpeedLevelCheck (Lib.Bal._easyMadDog, Lib.Bal._normalMadDog, Lib.Bal._hardMadDog);
 		Collider2D _Collider = this.GetComponent<Collider2D> ();
 		_Collider.enabled = false;
 		SpriteRenderer[] _RendererArray = this.GetComponentsInChildren<SpriteRenderer> ();
@@ -184,16 +184,16 @@ public class Enemy_Move_MadDog : Enemy_Move
 			// A level outside 0 to 2 leaves the speeds at their charge values.
 			switch (ClassicManager._level) {
 			case 0:
-				_defaultMoveSpeed = _moveSpeed * 0.5f;
-				_defaultTurnSpeed = _turnSpeed * 0.5f;
+				_defaultMoveSpeed = _moveSpeed * Lib.Bal._easyMadDog;
+				_defaultTurnSpeed = _turnSpeed * Lib.Bal._easyMadDog;
 				break;
 			case 1:
-				_defaultMoveSpeed = _moveSpeed * 0.75f;
-				_defaultTurnSpeed = _turnSpeed * 0.75f;
+				_defaultMoveSpeed = _moveSpeed * Lib.Bal._normalMadDog;
+				_defaultTurnSpeed = _turnSpeed * Lib.Bal._normalMadDog;
 				break;
 			case 2:
-				_defaultMoveSpeed = _moveSpeed * 1f;
-				_defaultTurnSpeed = _turnSpeed * 1f;
+				_defaultMoveSpeed = _moveSpeed * Lib.Bal._hardMadDog;
+				_defaultTurnSpeed = _turnSpeed * Lib.Bal._hardMadDog;
 				break;
 			default:
 				return;

@@ -22,7 +22,7 @@ public class Enemy_Move_Raiden : Enemy_Move
 		_Line.enabled = false;
 		
 		// Override enemy speed based on level progress
-		SpeedLevelCheck(0.5f, 0.75f, 1f);
+		SpeedLevelCheck(Lib.Bal._easyRaiden, Lib.Bal._normalRaiden, Lib.Bal._hardRaiden);
 		
 		Collider2D _Collider = GetComponent<Collider2D> ();
 		// The collider stays off during the fade-in so a half-visible enemy cannot be hit or deal

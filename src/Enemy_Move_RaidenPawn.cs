@@ -11,7 +11,7 @@ public class Enemy_Move_RaidenPawn : Enemy_Move
 	IEnumerator Start () 
 	{
 		// Override enemy speed based on level progress
-		SpeedLevelCheck(0.5f, 0.75f, 1f);
+		SpeedLevelCheck(Lib.Bal._easyRaidenPawn, Lib.Bal._normalRaidenPawn, Lib.Bal._hardRaidenPawn);
 		
 		// The aim line is drawn once from the spawn pose, so it shows the initial heading and does
 		// not follow later turns.

@@ -11,7 +11,7 @@ public class Enemy_Move_RockWorm : Enemy_Move
 	IEnumerator Start () 
 	{
 		// Override enemy speed based on level progress
-		SpeedLevelCheck(1f, 1f, 1f);
+		SpeedLevelCheck(Lib.Bal._easyRockWorm, Lib.Bal._normalRockWorm, Lib.Bal._hardRockWorm);
 		
 		Collider2D _Collider = GetComponent<Collider2D> ();
 		_Collider.enabled = false;
@@ -62,7 +62,7 @@ public class Enemy_Move_RockWorm : Enemy_Move
 			if (_isBoss)
 			{
 				Enemy_Action _action = gameObject.AddComponent<Enemy_Action>();
-				_action.StartCoroutine(_action.ShootBulletsCircular(20f, 7.5f));
+				_action.StartCoroutine(_action.ShootBulletsCircular(Lib.Bal._bossRockWormBulletsCnt, Lib.Bal._bossRockWormReloadTime));
 			}
 		}
 	}

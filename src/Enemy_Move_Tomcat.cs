@@ -11,7 +11,7 @@ public class Enemy_Move_Tomcat : Enemy_Move
 	IEnumerator Start ()
 	{
 		// Override enemy speed based on level progress
-		SpeedLevelCheck(0.5f, 0.7f, 1f);
+		SpeedLevelCheck(Lib.Bal._easyTomcat, Lib.Bal._normalTomcat, Lib.Bal._hardTomcat);
 		
 		Collider2D _Collider = GetComponent<Collider2D> ();
 		_Collider.enabled = false;

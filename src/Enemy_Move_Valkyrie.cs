@@ -12,7 +12,7 @@ public class Enemy_Move_Valkyrie : Enemy_Move
 	IEnumerator Start ()
 	{
 		// Override enemy speed based on level progress
-		SpeedLevelCheck(0.5f, 0.75f, 1f);
+		SpeedLevelCheck(Lib.Bal._easyValkyrie, Lib.Bal._normalValkyrie, Lib.Bal._hardValkyrie);
 		
 		Collider2D _Collider = GetComponent<Collider2D> ();
 		_Collider.enabled = false;
@@ -68,17 +68,17 @@ public class Enemy_Move_Valkyrie : Enemy_Move
 			Enemy_Action _action = gameObject.AddComponent<Enemy_Action>();
 			if (_isMut)
 			{
-				_action.StartCoroutine(_action.ShootBulletsTwdOrCircular(15f, 10f, 7.5f));
+				_action.StartCoroutine(_action.ShootBulletsTwdOrCircular(15f, Lib.Bal._valkyrieBulletsCnt, Lib.Bal._hardValkyrieReloadTime));
 			}
 			else if (_isBoss)
 			{
 				// The boss runs an aimed stream and a circular pattern at the same time.
-				_action.StartCoroutine(_action.ShootBulletTwd(50f, 10f, 12f));
+				_action.StartCoroutine(_action.ShootBulletTwd(Lib.Bal._valkyrieDistance, Lib.Bal._valkyrieBulletsCnt, 12f));
 				_action.StartCoroutine(_action.ShootBulletsCircular(20f, 7.5f));
 			}
 			else
 			{
-				_action.StartCoroutine(_action.ShootBulletTwd(50f, 10f, 10f));
+				_action.StartCoroutine(_action.ShootBulletTwd(Lib.Bal._valkyrieDistance, Lib.Bal._valkyrieBulletsCnt, Lib.Bal._valkyrieReloadTime));
 			}
 		}
 	}

@@ -12,7 +12,7 @@ public class Enemy_Move_Wraith : Enemy_Move
 	IEnumerator Start ()
 	{
 		// Override enemy speed based on level progress
-		SpeedLevelCheck(0.5f, 0.75f, 1f);
+		SpeedLevelCheck(Lib.Bal._easyWraith, Lib.Bal._normalWraith, Lib.Bal._hardWraith);
 		
 		Collider2D _Collider = GetComponent<Collider2D> ();
 		_Collider.enabled = false;
@@ -61,18 +61,18 @@ public class Enemy_Move_Wraith : Enemy_Move
 			Enemy_Action _action = gameObject.AddComponent<Enemy_Action>();
 			if (_isMut)
 			{
-				_action.StartCoroutine(_action.ShootMissile(7.5f, 3f));
+				_action.StartCoroutine(_action.ShootMissile(Lib.Bal._hardWraithReloadTime, Lib.Bal._hardWraithMissilesCnt));
 			}
 			else if (_isBoss)
 			{
 				// The boss fires an aimed stream alongside missiles, using shorter arguments than
 				// the mutant's missile call.
-				_action.StartCoroutine(_action.ShootBulletTwd(20f, 1f, 2f));
-				_action.StartCoroutine(_action.ShootMissile(7f, 3f));
+				_action.StartCoroutine(_action.ShootBulletTwd(20f, 1f, Lib.Bal._bossWraithBulletsReloadTime));
+				_action.StartCoroutine(_action.ShootMissile(Lib.Bal._bossWraithMissilesReloadTime, Lib.Bal._bossWraithMissilesCnt));
 			}
 			else
 			{
-				_action.StartCoroutine(_action.ShootMissile(5f, 1f));
+				_action.StartCoroutine(_action.ShootMissile(Lib.Bal._wraithReloadTime, 1f));
 			}
 		}
 	}

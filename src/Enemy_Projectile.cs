@@ -52,7 +52,7 @@ public class Enemy_Projectile : MonoBehaviour
 	{
 		// Runs on every reuse from the pool, so speeds follow the current scene and difficulty. It
 		// also resets current speeds to full.
-		SpeedLevelCheck (0.5f, 0.7f, 1f);
+		SpeedLevelCheck (Lib.Bal._easyProjectile, Lib.Bal._normalProjectile, Lib.Bal._hardProjectile);
 
 		// Pairs with the Remove in DestroyProjectile.
 		GameManager.Instance._EnemyManager._ActiveProjectileList.Add(this);		// Add ActiveList
@@ -89,7 +89,7 @@ public class Enemy_Projectile : MonoBehaviour
             {
 				// Cleared every frame. OnTriggerStay2D sets it again only while the shot still
 				// overlaps a blast.
-				_health -= 15f * Time.deltaTime;
+				_health -= Lib.Bal._blastDamage * Time.deltaTime;
                 _inBlast = false;
             }
 
@@ -198,7 +198,7 @@ public class Enemy_Projectile : MonoBehaviour
 
 		if (collider.gameObject.CompareTag("Player") || collider.gameObject.CompareTag("Bomb"))
         {
-			_health -= 10;
+			_health -= Lib.Bal._bombDamage;
         }
 
         // playerEMP

@@ -114,7 +114,7 @@ public class Enemy_Projectile_Torpedo : MonoBehaviour
             {
                 // _blastDamage is a multiplier, so damage is 15 * multiplier per second: the EMP's
                 // 2 gives 30 per second.
-                _health -= 15 * Time.deltaTime * _blastDamage;
+                _health -= Lib.Bal._blastDamage * Time.deltaTime * _blastDamage;
                 // Cleared every frame. OnTriggerStay2D sets it again while the overlap lasts.
                 _blastDamage = 0;
             }
@@ -303,7 +303,7 @@ public class Enemy_Projectile_Torpedo : MonoBehaviour
         if (collider.gameObject.CompareTag("Player") || collider.gameObject.CompareTag("Bomb"))
         {
             // Lethal hits depend on the inspector-set _health. With 10 or less, one hit suffices.
-            _health -= 10;
+            _health -= Lib.Bal._bombDamage;
         }
     }
 

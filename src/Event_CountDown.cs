@@ -17,7 +17,7 @@ public class Event_CountDown : MonoBehaviour
     IEnumerator CountDown()
     {
         // _endTime is the end point: 30 s after FadeIn, measured on GameManager's timer.
-        float _endTime = GameManager.Instance._timer + 30f;
+        float _endTime = GameManager.Instance._timer + Lib.Bal._eventOnTime;
         while(GameManager.Instance._timer < _endTime)
         {
             // Remaining time is rounded, so 12.6 s left shows "13".

@@ -141,7 +141,7 @@ public class Event_General : MonoBehaviour
         if (_isBroken)
         {
             _activationTime = 6;
-            _deactivationTime = 2;
+            _deactivationTime = Lib.Bal._eventDeactivationTime;
 
             // Broken zones never count down, so the countdown object is removed. EventDisable then
             // skips it because of the null check.
@@ -149,12 +149,12 @@ public class Event_General : MonoBehaviour
         }
         else
         {
-            _activationTime = 3;
-            _deactivationTime = 2;
+            _activationTime = Lib.Bal._eventActivationTime;
+            _deactivationTime = Lib.Bal._eventDeactivationTime;
 
             _CountDown.FadeIn();
 
-            yield return Coroutine.WaitForSecondsInPlay(30f);
+            yield return Coroutine.WaitForSecondsInPlay(Lib.Bal._eventOnTime);
             StartCoroutine(EventDisable());
         }
     }

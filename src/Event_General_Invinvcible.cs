@@ -89,7 +89,7 @@ public class Event_General_Invinvcible : Event_General
             _Head.StartCoroutine(Util.Player.Invincible(2f));
             // This 11-second effect runs alongside the 2-second Util.Player.Invincible started
             // above.
-            _Head.StartCoroutine(_Head.Invincible(11f));
+            _Head.StartCoroutine(_Head.Invincible(Lib.Bal._invincibleTime));
             GameObject.Find("textBalloon_Container").GetComponent<NGUIGame_TextBalloon>().ShowEventBalloons(1);
 
             if (SceneManager.GetActiveScene().buildIndex == Lib.Scn._05ChallengePlay)

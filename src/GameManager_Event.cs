@@ -96,7 +96,7 @@ public class GameManager_Event : MonoBehaviour
                 // Only one event lives at a time: the next pick waits until this one goes
                 // inactive, then waits 20 seconds more.
                 yield return new WaitWhile(() => _Event._isActive);
-                yield return StartCoroutine(Coroutine.WaitForSecondsInPlay(20.0f));
+                yield return StartCoroutine(Coroutine.WaitForSecondsInPlay(Lib.Bal._eventCoolTime));
             }
             else
             {

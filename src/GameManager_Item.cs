@@ -276,7 +276,7 @@ public class GameManager_Item : MonoBehaviour
         Vector2 _Pos;
         float _percent = 0.0f;
 
-        yield return StartCoroutine(Coroutine.WaitForSecondsInPlay(30.0f));
+        yield return StartCoroutine(Coroutine.WaitForSecondsInPlay(Lib.Bal._keyInterval));
 
         while (GameManager.Instance._Player)
         {
@@ -310,7 +310,7 @@ public class GameManager_Item : MonoBehaviour
                                     Instantiate(_CoinArray[2], _Pos, Quaternion.identity);
                                 }
 
-                                yield return StartCoroutine(Coroutine.WaitForSecondsInPlay(30.0f));
+                                yield return StartCoroutine(Coroutine.WaitForSecondsInPlay(Lib.Bal._keyInterval));
                             }
                         }
                     }

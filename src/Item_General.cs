@@ -13,7 +13,7 @@ public class Item_General : MonoBehaviour
     [HideInInspector]
     public Rigidbody2D _Rigidbody;
     [HideInInspector]
-    public float _enabledTime = 5f;
+    public float _enabledTime = Lib.Bal._itemEnableTime;
     protected bool _isActive = true;
 
     private SpriteRenderer _Renderer;

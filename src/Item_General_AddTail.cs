@@ -22,8 +22,8 @@ public class Item_General_AddTail : Item_General
         _isActive = false;
         Snake_Body_Head _Head = GameManager.Instance._Player;
         // Queues five joints that the player adds later, not all at once.
-        _Head._waitJointCnt += 5;
-        NGUIGame_CntPool.Instance.CntForWorld(new Color(104f/255f, 229f/255f, 1f), 5, transform.position);
+        _Head._waitJointCnt += Lib.Bal._addTailAmount;
+        NGUIGame_CntPool.Instance.CntForWorld(new Color(104f/255f, 229f/255f, 1f), Lib.Bal._addTailAmount, transform.position);
 
         if (SceneManager.GetActiveScene().buildIndex == Lib.Scn._11TutorialPlay)
         {

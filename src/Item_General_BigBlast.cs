@@ -18,7 +18,7 @@ public class Item_General_BigBlast : Item_General
         _isActive = false;
 
         // Ten bombs at the same point, each with a random value between 1 and 2.5.
-        for (int a = 0; a < 10; ++a)
+        for (int a = 0; a < Lib.Bal._bigBombAmount; ++a)
         {
             Util.CreateObject.Bomb(transform.position, Random.Range(1f, 2.5f), 1f, 1f);
         }

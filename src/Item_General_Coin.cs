@@ -29,13 +29,13 @@ public class Item_General_Coin : Item_General
             case Lib.Scn._03ClassicPlay:
                 if (_isBigCoin)
                 {
-                    ClassicManager.Instance._coins += 15;
-                    NGUIGame_CntPool.Instance.CntForWorld(Color.yellow, 15, transform.position);
+                    ClassicManager.Instance._coins += Lib.Bal._coinsAmount;
+                    NGUIGame_CntPool.Instance.CntForWorld(Color.yellow, Lib.Bal._coinsAmount, transform.position);
                 }
                 else
                 {
-                    ClassicManager.Instance._coins += 5;
-                    NGUIGame_CntPool.Instance.CntForWorld(Color.yellow, 5, transform.position);
+                    ClassicManager.Instance._coins += Lib.Bal._coinAmount;
+                    NGUIGame_CntPool.Instance.CntForWorld(Color.yellow, Lib.Bal._coinAmount, transform.position);
                 }
                 break;
         }

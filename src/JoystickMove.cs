@@ -121,7 +121,7 @@ public class JoystickMove
             }
             else
             {
-                _Joystick.RecoilJoystickPos(0.5f);
+                _Joystick.RecoilJoystickPos(Lib.Bal._joystickRecoilSpeed);
             }
 
             _Joystick.Move(GameManager.Instance._Player);
@@ -256,7 +256,7 @@ public class JoystickMove
             }
             else
             {
-                _Joystick.RecoilJoystickPos(0.5f);
+                _Joystick.RecoilJoystickPos(Lib.Bal._joystickRecoilSpeed);
             }
 
             _Joystick.Move(GameManager.Instance._Player);

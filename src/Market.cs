@@ -287,7 +287,7 @@ public static class MarketManager
             // ObscuredPrefs.DeleteKey("HeartDateTime") 진행하면 안됨.
             if (tempTime == DateTime.MaxValue.ToString() /* 상징적 수치 */)
             {
-                tempTime = DataManager.UtcDateTimeNow.AddMinutes(30.0f).ToString();
+                tempTime = DataManager.UtcDateTimeNow.AddMinutes(Lib.Bal._getHeartMinutes).ToString();
                 ObscuredPrefs.SetString("HeartDateTime", tempTime);
             }
 
@@ -295,11 +295,11 @@ public static class MarketManager
             // the current time.
             if (string.IsNullOrEmpty(tempTime))
             {
-                tempValue += 5;
-                ChangeHeart("marketManager", 5);
+                tempValue += Lib.Bal._maxHeart;
+                ChangeHeart("marketManager", Lib.Bal._maxHeart);
                 ObscuredPrefs.SetString("HeartDateTime", DataManager.UtcDateTimeNow.ToString());
             }
-            else if (tempValue < 5)
+            else if (tempValue < Lib.Bal._maxHeart)
             {
                 // SaveMarketData =========== 살짝 불안+_+ 
                 DateTime thisTime = Convert.ToDateTime(tempTime);
@@ -309,9 +309,9 @@ public static class MarketManager
                 // ObscuredPrefs 저장/불러오기를 통해서, 내 기기의 시간을 조작해도 반영이 된다. (6가지 정상)
                 // 결국 광고가 보이면서, UtcDataTimeNow를 다시 돌리는 작업중에 적용 시켜줘야 한다. (불러왔다가 변경하면 염두한 기점과 어긋남)
 
-                while (resultTime.TotalSeconds <= 0.0f && tempValue < 5)
+                while (resultTime.TotalSeconds <= 0.0f && tempValue < Lib.Bal._maxHeart)
                 {
-                    thisTime = thisTime.AddMinutes(30.0f);
+                    thisTime = thisTime.AddMinutes(Lib.Bal._getHeartMinutes);
                     resultTime = thisTime - DataManager.UtcDateTimeNow;
                     tempValue++;
                     ChangeHeart("marketManager", 1);
@@ -319,9 +319,9 @@ public static class MarketManager
 
                 // Once full, the timer is moved to now plus 30 minutes so the next spend starts a
                 // fresh cycle, and the reminder is cancelled.
-                if (tempValue >= 5)
+                if (tempValue >= Lib.Bal._maxHeart)
                 {
-                    thisTime = DataManager.UtcDateTimeNow.AddMinutes(30.0f);
+                    thisTime = DataManager.UtcDateTimeNow.AddMinutes(Lib.Bal._getHeartMinutes);
                     Other.CancelNotification(10010);
                 }
 
@@ -342,7 +342,7 @@ public static class MarketManager
         heartValue += value;
         ChangeHeart("marketManager", value);
 
-        if (heartValue >= 5)
+        if (heartValue >= Lib.Bal._maxHeart)
         {
             Other.CancelNotification(10010);
         }
@@ -352,7 +352,7 @@ public static class MarketManager
             DateTime thisTime = Convert.ToDateTime(tempTime);
             // Full time is the next due time plus 30 minutes for each remaining missing heart.
             // Example: 3 hearts, next due in 10 minutes, gives 10 + 30×1 = 40 minutes.
-            thisTime = thisTime.AddMinutes(30.0f * (5 - heartValue - 1));
+            thisTime = thisTime.AddMinutes(Lib.Bal._getHeartMinutes * (Lib.Bal._maxHeart - heartValue - 1));
             TimeSpan resultTime = thisTime - DataManager.UtcDateTimeNow;
 
             // 기존에는 가장 마지막(4) 값을 토글시켰는데, 이제는 첫번째(0) 값이다.
@@ -374,7 +374,7 @@ public static class MarketManager
         heartValue -= value;
         ChangeHeart("marketManager", -value);
 
-        if (heartValue >= 5)
+        if (heartValue >= Lib.Bal._maxHeart)
         {
             Other.CancelNotification(10010);
         }
@@ -386,24 +386,24 @@ public static class MarketManager
 
             // At 4 after spending, the player was full a moment ago, so the due time may be stale
             // or already past; it is pushed to at least now plus 30 minutes and stored.
-            if (heartValue == 4)
+            if (heartValue == Lib.Bal._maxHeart - 1)
             {
                 // 비교 대상이 이미 검증되었을 것이다. 
                 // 설령 비교했는 데 MAX였어도 이거와 연동한 SavedHeart에서 이미 밀어줬을 것이기 때문에, 현재의 UTCTimeNow가 선행할 수는 없다.
                 // 결국, 이미 밀렸어야(시간적으로 선행) 하는 시간이 아직 현재사도 사이클에 돌아오지 않았다는 의미이다.
-                if (DataManager.UtcDateTimeNow.AddMinutes(30.0f) > thisTime)
+                if (DataManager.UtcDateTimeNow.AddMinutes(Lib.Bal._getHeartMinutes) > thisTime)
                 {
-                    thisTime = DataManager.UtcDateTimeNow.AddMinutes(30.0f);
+                    thisTime = DataManager.UtcDateTimeNow.AddMinutes(Lib.Bal._getHeartMinutes);
                 }
 
                 resultTime = thisTime - DataManager.UtcDateTimeNow;
                 ObscuredPrefs.SetString("HeartDateTime", thisTime.ToString());
             }
-            else if (heartValue < 5)
+            else if (heartValue < Lib.Bal._maxHeart)
             {
                 // Below 4, the due time stays as stored, and only the reminder moves later by 30
                 // minutes for each missing heart beyond the next one.
-                thisTime = thisTime.AddMinutes(30.0f * (5 - heartValue - 1));
+                thisTime = thisTime.AddMinutes(Lib.Bal._getHeartMinutes * (Lib.Bal._maxHeart - heartValue - 1));
                 resultTime = thisTime - DataManager.UtcDateTimeNow;
             }
 
@@ -430,17 +430,17 @@ public static class MarketManager
             string tempTime = ObscuredPrefs.GetString("KeyDateTime");
             if (tempTime == DateTime.MaxValue.ToString()/* 상징적 수치 */)
             {
-                tempTime = DataManager.UtcDateTimeNow.AddMinutes(60.0f).ToString();
+                tempTime = DataManager.UtcDateTimeNow.AddMinutes(Lib.Bal._getKeyMinutes).ToString();
                 ObscuredPrefs.SetString("KeyDateTime", tempTime);
             }
 
             if (string.IsNullOrEmpty(tempTime))
             {
-                tempValue += 3;
-                ChangeKey("marketManager", 3);
+                tempValue += Lib.Bal._maxKey;
+                ChangeKey("marketManager", Lib.Bal._maxKey);
                 ObscuredPrefs.SetString("KeyDateTime", DataManager.UtcDateTimeNow.ToString());
             }
-            else if (tempValue < 3)
+            else if (tempValue < Lib.Bal._maxKey)
             {
                 // SaveMarketData =========== 살짝 불안+_+ 
                 DateTime thisTime = Convert.ToDateTime(tempTime);
@@ -449,18 +449,18 @@ public static class MarketManager
 
                 // Example: 0 keys, due 130 minutes ago; the steps fall at -130, -70 and -10
                 // minutes, so 3 keys are added and the loop stops at the cap.
-                while (resultTime.TotalSeconds <= 0.0f && tempValue < 3)
+                while (resultTime.TotalSeconds <= 0.0f && tempValue < Lib.Bal._maxKey)
                 {
-                    thisTime = thisTime.AddMinutes(60.0f);
+                    thisTime = thisTime.AddMinutes(Lib.Bal._getKeyMinutes);
                     resultTime = thisTime - DataManager.UtcDateTimeNow;
                     tempValue++;
                     ChangeKey("marketManager", 1);
                 }
 
-                if(tempValue >= 3)
+                if(tempValue >= Lib.Bal._maxKey)
                 {
                     // 새로운 thisTime을 갱신
-                    thisTime = DataManager.UtcDateTimeNow.AddMinutes(60.0f);
+                    thisTime = DataManager.UtcDateTimeNow.AddMinutes(Lib.Bal._getKeyMinutes);
                     Other.CancelNotification(10011);
                 }
 
@@ -480,7 +480,7 @@ public static class MarketManager
         keyValue += value;
         ChangeKey("marketManager", value);
 
-        if (keyValue >= 3)
+        if (keyValue >= Lib.Bal._maxKey)
         {
             Other.CancelNotification(10011);
         }
@@ -489,7 +489,7 @@ public static class MarketManager
             string tempTime = ObscuredPrefs.GetString("KeyDateTime");
             DateTime thisTime = Convert.ToDateTime(tempTime);
             // Example: 1 key, next due in 15 minutes, gives 15 + 60×1 = 75 minutes until full.
-            thisTime = thisTime.AddMinutes(60.0f * (3 - keyValue - 1));
+            thisTime = thisTime.AddMinutes(Lib.Bal._getKeyMinutes * (Lib.Bal._maxKey - keyValue - 1));
             TimeSpan resultTime = thisTime - DataManager.UtcDateTimeNow;
 
             string notificationTitle = Other.FindText(DataManager.TextNodeList, "NO", 40901, "KEYNO", 0, OptionManager.Language);
@@ -508,7 +508,7 @@ public static class MarketManager
         keyValue -= value;
         ChangeKey("marketManager", -value);
 
-        if (keyValue >= 3)
+        if (keyValue >= Lib.Bal._maxKey)
         {
             Other.CancelNotification(10011);
         }
@@ -520,19 +520,19 @@ public static class MarketManager
 
             // At 2 the player was just full, so the due time restarts from now plus 60 minutes
             // unless the stored time is already later.
-            if (keyValue == 2)
+            if (keyValue == Lib.Bal._maxKey - 1)
             {
-                if (DataManager.UtcDateTimeNow.AddMinutes(60.0f) > thisTime)
+                if (DataManager.UtcDateTimeNow.AddMinutes(Lib.Bal._getKeyMinutes) > thisTime)
                 {
-                    thisTime = DataManager.UtcDateTimeNow.AddMinutes(60.0f);
+                    thisTime = DataManager.UtcDateTimeNow.AddMinutes(Lib.Bal._getKeyMinutes);
                 }
 
                 resultTime = thisTime - DataManager.UtcDateTimeNow;
                 ObscuredPrefs.SetString("KeyDateTime", thisTime.ToString());
             }
-            else if (keyValue < 3)
+            else if (keyValue < Lib.Bal._maxKey)
             {
-                thisTime = thisTime.AddMinutes(60.0f * (3 - keyValue - 1));
+                thisTime = thisTime.AddMinutes(Lib.Bal._getKeyMinutes * (Lib.Bal._maxKey - keyValue - 1));
                 resultTime = thisTime - DataManager.UtcDateTimeNow;
             }
 
