@@ -11,7 +11,7 @@ public class Enemy_Action : MonoBehaviour
 	{
 		// Raycasts see only layers 9 and 16, so a shot is taken only when the first hit among
 		// those layers is the player.
-		int _layerMask = (1 << 9) + (1 << 16);
+		int _layerMask = Lib.Layer._subPlayerLayer | Lib.Layer._wallLayer;
 
 		// The first volley waits one full reload, so a freshly spawned enemy never fires at once.
 		yield return Coroutine.WaitForSecondsInPlay (reloadTime);
@@ -72,7 +72,7 @@ public class Enemy_Action : MonoBehaviour
 	{
 		// Layer 22 is added here, so a ray stopped by a layer-22 collider still counts as a reason
 		// to fire.
-		int _layerMask = (1 << 9) + (1 << 16) + (1 << 22);
+		int _layerMask = Lib.Layer._subPlayerLayer | Lib.Layer._wallLayer | Lib.Layer._bombLayer;
 
 		yield return Coroutine.WaitForSecondsInPlay (reloadTime);
 
@@ -105,7 +105,7 @@ public class Enemy_Action : MonoBehaviour
 
 	public IEnumerator ShootConeBulletTwd(float distance, float bulletsCnt, float reloadTime)
 	{
-		int _layerMask = (1 << 9) + (1 << 16);
+		int _layerMask = Lib.Layer._subPlayerLayer | Lib.Layer._wallLayer;
 
 		yield return Coroutine.WaitForSecondsInPlay (reloadTime);
 
@@ -139,7 +139,7 @@ public class Enemy_Action : MonoBehaviour
 
 	public IEnumerator ShootBulletTwd (float distance, float bulletsCnt, float reloadTime) 
 	{
-		int _layerMask = (1 << 9) + (1 << 16);
+		int _layerMask = Lib.Layer._subPlayerLayer | Lib.Layer._wallLayer;
 
 		yield return Coroutine.WaitForSecondsInPlay (reloadTime);
 
@@ -214,7 +214,7 @@ public class Enemy_Action : MonoBehaviour
 
 	public IEnumerator ShootBulletsTwdOrCircular(float distance, float bulletsCnt, float reloadTime)
 	{
-		int _layerMask = (1 << 9) + (1 << 16);
+		int _layerMask = Lib.Layer._subPlayerLayer | Lib.Layer._wallLayer;
 
 		yield return Coroutine.WaitForSecondsInPlay (reloadTime);
 

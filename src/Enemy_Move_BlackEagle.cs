@@ -78,7 +78,7 @@ public class Enemy_Move_BlackEagle : Enemy_Move
 	{
 		_direction = Util.Other.RandomSign;
 		var _randomTime = Random.Range (1.5f, 3f);
-		int i_layerMask = 66048;
+		int i_layerMask = Lib.Layer._subPlayerLayer | Lib.Layer._wallLayer;
 		while (true) {
 			while (_randomTime > 0) {
 				if (!GameManager._isPause) {
@@ -114,7 +114,7 @@ public class Enemy_Move_BlackEagle : Enemy_Move
 	{
 		_direction = Util.Other.RandomSign;
 		var _randomTime = Random.Range (1.5f, 3f);
-		int i_layerMask = 66048;
+		int i_layerMask = Lib.Layer._subPlayerLayer | Lib.Layer._wallLayer;
 		while (true) {
 			while (_randomTime > 0) {
 				if (!GameManager._isPause) {

@@ -82,7 +82,7 @@ public class Enemy_Move_CarrierPawn : Enemy_Move
 					if (_Carrier != null) {
 						RaycastHit2D _Hit = Physics2D.Raycast (transform.position + transform.TransformDirection (Vector2.up),
 							                    transform.TransformDirection (Vector2.up),
-							                    100f, 2048);
+							                    100f, Lib.Layer._enemyLayer);
 						if (_Hit.collider != null) {
 							if (_Hit.collider.gameObject == _Carrier.gameObject) {
 								_isAligned = true;
@@ -114,7 +114,7 @@ public class Enemy_Move_CarrierPawn : Enemy_Move
 			// off the wall.
 			if (_Carrier != null) {
 				_Point = (_Carrier.transform.position - transform.position).normalized;
-				_layerMask = 67584;
+				_layerMask = Lib.Layer._wallLayer | Lib.Layer._enemyLayer;
 				// The ray starts one unit towards the carrier so it does not hit the pawn's own
 				// collider.
 				_Hit = Physics2D.Raycast (transform.position + (Vector3)_Point, _Point, 100, _layerMask);

@@ -68,7 +68,7 @@ public class Enemy_Move_MadDog : Enemy_Move
 		_direction = Util.Other.RandomSign;
 		// Allows at most one charge per turning phase; it is set again when a new phase starts.
 		var _isAttackReady = true;
-		int _layerMask = 66048;
+		int _layerMask = Lib.Layer._subPlayerLayer | Lib.Layer._wallLayer;
 		while (true) {
 			while (_randomTime > 0) {
 				if (!GameManager._isPause) {
@@ -142,7 +142,7 @@ public class Enemy_Move_MadDog : Enemy_Move
 					if (GameManager.Instance._Player) {
 						_Point = (GameManager.Instance._Player.transform.position - transform.position).normalized;
 						RaycastHit2D _Hit = Physics2D.Raycast (transform.position, _Point,
-							                    100, 66048);
+							                    100, Lib.Layer._subPlayerLayer | Lib.Layer._wallLayer);
 						if (_Hit.collider != null) {
 							if (_Hit.collider.CompareTag ("Player")) {
 								_Point = (GameManager.Instance._Player.transform.position - transform.position).normalized;

@@ -78,7 +78,7 @@ public class Enemy_Move_Raiden : Enemy_Move
 
 	IEnumerator InstantiatePawn()
 	{
-		int _layerMask = 66048;
+		int _layerMask = Lib.Layer._subPlayerLayer | Lib.Layer._wallLayer;
 		yield return Coroutine.WaitForSecondsInPlay(3f);
 		while (GameManager.Instance._Player)
 		{

@@ -59,7 +59,7 @@ public class Enemy_Move_RaidenPawn : Enemy_Move
 		_Line.sortingLayerName = "Env";
 		_Line.sortingOrder = 1;
 		_Line.SetPosition(0, transform.position + transform.TransformDirection(Vector2.up));
-		RaycastHit2D _Hit = Physics2D.Raycast(transform.position + transform.TransformDirection(Vector2.up), transform.TransformDirection(Vector2.up), 100f, 65536);
+		RaycastHit2D _Hit = Physics2D.Raycast(transform.position + transform.TransformDirection(Vector2.up), transform.TransformDirection(Vector2.up), 100f, Lib.Layer._wallLayer);
 		// If the ray hits nothing within 100 units, the end point keeps whatever the LineRenderer
 		// already held.
 		if (_Hit.collider != null)

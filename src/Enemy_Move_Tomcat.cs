@@ -79,7 +79,7 @@ public class Enemy_Move_Tomcat : Enemy_Move
 	{
 		while (GameManager.Instance._Player)
 		{
-			RaycastHit2D _Hit = Physics2D.Raycast(transform.position + transform.TransformDirection(Vector2.up), transform.TransformDirection(Vector2.up), 20f, 512);
+			RaycastHit2D _Hit = Physics2D.Raycast(transform.position + transform.TransformDirection(Vector2.up), transform.TransformDirection(Vector2.up), 20f, Lib.Layer._subPlayerLayer);
 			if (_Hit.collider != null)
 			{
 				yield return StartCoroutine(Coroutine.WaitForSecondsInPlay(1f));

@@ -247,7 +247,7 @@ public class Enemy_Projectile_Torpedo : MonoBehaviour
 		_Line.SetPosition(0, transform.position);
 
 		// Ray for RaycastHit2D
-		RaycastHit2D rh2d_Hit = Physics2D.Raycast(transform.position + transform.TransformDirection(Vector2.up), transform.TransformDirection(Vector2.up), 100, 65536);
+		RaycastHit2D rh2d_Hit = Physics2D.Raycast(transform.position + transform.TransformDirection(Vector2.up), transform.TransformDirection(Vector2.up), 100, Lib.Layer._wallLayer);
 		
 
 		// if something was hit, the RaycastHit2D.collider will not be null.

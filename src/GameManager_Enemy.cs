@@ -90,13 +90,13 @@ public class GameManager_Enemy : MonoBehaviour {
 			Quaternion		_Rotation			= Quaternion.Euler(0, 0, UnityEngine.Random.Range(-180f, 180f));			
 			// Casts four rays of 1 unit, all on layer 16 only. A position is rejected if any ray
 			// hits, which keeps enemies from appearing inside or against those colliders.
-			if(Physics2D.Raycast(_Position, Vector2.up, 1, 1 << 16).collider == null)
+			if(Physics2D.Raycast(_Position, Vector2.up, 1, Lib.Layer._wallLayer).collider == null)
 			{
-				if(Physics2D.Raycast(_Position, Vector2.down, 1, 1 << 16).collider == null)
+				if(Physics2D.Raycast(_Position, Vector2.down, 1, Lib.Layer._wallLayer).collider == null)
 				{
-					if(Physics2D.Raycast(_Position, Vector2.right, 1, 1 << 16).collider == null)
+					if(Physics2D.Raycast(_Position, Vector2.right, 1, Lib.Layer._wallLayer).collider == null)
 					{
-						if(Physics2D.Raycast(_Position, Vector2.left, 1, 1 << 16).collider == null)
+						if(Physics2D.Raycast(_Position, Vector2.left, 1, Lib.Layer._wallLayer).collider == null)
 						{
 							// Positions closer than 10 units to the player are discarded and
 							// retried. Each mode uses its own minimum distance.
@@ -159,13 +159,13 @@ public class GameManager_Enemy : MonoBehaviour {
 				_Position						= UnityEngine.Random.insideUnitCircle * 22;
 			
 			Quaternion		_Rotation			= Quaternion.Euler(0, 0, UnityEngine.Random.Range(-180f, 180f));
-			if(Physics2D.Raycast(_Position, Vector2.up, 1, 1 << 16).collider == null)
+			if(Physics2D.Raycast(_Position, Vector2.up, 1, Lib.Layer._wallLayer).collider == null)
 			{
-				if(Physics2D.Raycast(_Position, Vector2.down, 1, 1 << 16).collider == null)
+				if(Physics2D.Raycast(_Position, Vector2.down, 1, Lib.Layer._wallLayer).collider == null)
 				{
-					if(Physics2D.Raycast(_Position, Vector2.right, 1, 1 << 16).collider == null)
+					if(Physics2D.Raycast(_Position, Vector2.right, 1, Lib.Layer._wallLayer).collider == null)
 					{
-						if(Physics2D.Raycast(_Position, Vector2.left, 1, 1 << 16).collider == null)
+						if(Physics2D.Raycast(_Position, Vector2.left, 1, Lib.Layer._wallLayer).collider == null)
 						{
 							if(Vector2.Distance(_Position, GameManager.Instance._Player.transform.position) > 7.5f) // 튜토리얼 
 							{
@@ -250,13 +250,13 @@ public class GameManager_Enemy : MonoBehaviour {
 			//위치 계산
 			Vector2			_Position			= UnityEngine.Random.insideUnitCircle * 22;
 			Quaternion		_Rotation			= Quaternion.Euler(0, 0, UnityEngine.Random.Range(-180f, 180f));			
-			if(Physics2D.Raycast(_Position, Vector2.up, 1, 1 << 16).collider == null)
+			if(Physics2D.Raycast(_Position, Vector2.up, 1, Lib.Layer._wallLayer).collider == null)
 			{
-				if(Physics2D.Raycast(_Position, Vector2.down, 1, 1 << 16).collider == null)
+				if(Physics2D.Raycast(_Position, Vector2.down, 1, Lib.Layer._wallLayer).collider == null)
 				{
-					if(Physics2D.Raycast(_Position, Vector2.right, 1, 1 << 16).collider == null)
+					if(Physics2D.Raycast(_Position, Vector2.right, 1, Lib.Layer._wallLayer).collider == null)
 					{
-						if(Physics2D.Raycast(_Position, Vector2.left, 1, 1 << 16).collider == null)
+						if(Physics2D.Raycast(_Position, Vector2.left, 1, Lib.Layer._wallLayer).collider == null)
 						{
 							if(Vector2.Distance(_Position, GameManager.Instance._Player.transform.position) > 10)
 							{
@@ -352,13 +352,13 @@ public class GameManager_Enemy : MonoBehaviour {
 			//위치 계산
 			Vector2			_Position			= UnityEngine.Random.insideUnitCircle * 22;
 			Quaternion		_Rotation			= Quaternion.Euler(0, 0, UnityEngine.Random.Range(-180f, 180f));
-			if(Physics2D.Raycast(_Position, Vector2.up, 1, 1 << 16).collider == null)
+			if(Physics2D.Raycast(_Position, Vector2.up, 1, Lib.Layer._wallLayer).collider == null)
 			{
-				if(Physics2D.Raycast(_Position, Vector2.down, 1, 1 << 16).collider == null)
+				if(Physics2D.Raycast(_Position, Vector2.down, 1, Lib.Layer._wallLayer).collider == null)
 				{
-					if(Physics2D.Raycast(_Position, Vector2.right, 1, 1 << 16).collider == null)
+					if(Physics2D.Raycast(_Position, Vector2.right, 1, Lib.Layer._wallLayer).collider == null)
 					{
-						if(Physics2D.Raycast(_Position, Vector2.left, 1, 1 << 16).collider == null)
+						if(Physics2D.Raycast(_Position, Vector2.left, 1, Lib.Layer._wallLayer).collider == null)
 						{
 							if(Vector2.Distance(_Position, GameManager.Instance._Player.transform.position) > 5)
 							{
@@ -493,13 +493,13 @@ public class GameManager_Enemy : MonoBehaviour {
 			//위치 계산
 			Vector2			_Position			= UnityEngine.Random.insideUnitCircle * 26;
 			Quaternion		_Rotation			= Quaternion.Euler(0, 0, UnityEngine.Random.Range(-180f, 180f));			
-			if(Physics2D.Raycast(_Position, Vector2.up, 1, 1 << 16).collider == null)
+			if(Physics2D.Raycast(_Position, Vector2.up, 1, Lib.Layer._wallLayer).collider == null)
 			{
-				if(Physics2D.Raycast(_Position, Vector2.down, 1, 1 << 16).collider == null)
+				if(Physics2D.Raycast(_Position, Vector2.down, 1, Lib.Layer._wallLayer).collider == null)
 				{
-					if(Physics2D.Raycast(_Position, Vector2.right, 1, 1 << 16).collider == null)
+					if(Physics2D.Raycast(_Position, Vector2.right, 1, Lib.Layer._wallLayer).collider == null)
 					{
-						if(Physics2D.Raycast(_Position, Vector2.left, 1, 1 << 16).collider == null)
+						if(Physics2D.Raycast(_Position, Vector2.left, 1, Lib.Layer._wallLayer).collider == null)
 						{
 							if(GameManager.Instance._Player)
 							{
@@ -547,13 +547,13 @@ public class GameManager_Enemy : MonoBehaviour {
 			//위치 계산
 			Vector2			_Position			= UnityEngine.Random.insideUnitCircle * 26;
 			Quaternion		_Rotation			= Quaternion.Euler(0, 0, UnityEngine.Random.Range(-180f, 180f));
-			if(Physics2D.Raycast(_Position, Vector2.up, 1, 1 << 16).collider == null)
+			if(Physics2D.Raycast(_Position, Vector2.up, 1, Lib.Layer._wallLayer).collider == null)
 			{
-				if(Physics2D.Raycast(_Position, Vector2.down, 1, 1 << 16).collider == null)
+				if(Physics2D.Raycast(_Position, Vector2.down, 1, Lib.Layer._wallLayer).collider == null)
 				{
-					if(Physics2D.Raycast(_Position, Vector2.right, 1, 1 << 16).collider == null)
+					if(Physics2D.Raycast(_Position, Vector2.right, 1, Lib.Layer._wallLayer).collider == null)
 					{
-						if(Physics2D.Raycast(_Position, Vector2.left, 1, 1 << 16).collider == null)
+						if(Physics2D.Raycast(_Position, Vector2.left, 1, Lib.Layer._wallLayer).collider == null)
 						{
 							if(Vector2.Distance(_Position, GameManager.Instance._Player.transform.position) > 7)
 							{
@@ -626,13 +626,13 @@ public class GameManager_Enemy : MonoBehaviour {
 			//위치 계산
 			Vector2			_Position			= UnityEngine.Random.insideUnitCircle * 26;
 			Quaternion		_Rotation			= Quaternion.Euler(0, 0, UnityEngine.Random.Range(-180f, 180f));
-			if(Physics2D.Raycast(_Position, Vector2.up, 1, 1 << 16).collider == null)
+			if(Physics2D.Raycast(_Position, Vector2.up, 1, Lib.Layer._wallLayer).collider == null)
 			{
-				if(Physics2D.Raycast(_Position, Vector2.down, 1, 1 << 16).collider == null)
+				if(Physics2D.Raycast(_Position, Vector2.down, 1, Lib.Layer._wallLayer).collider == null)
 				{
-					if(Physics2D.Raycast(_Position, Vector2.right, 1, 1 << 16).collider == null)
+					if(Physics2D.Raycast(_Position, Vector2.right, 1, Lib.Layer._wallLayer).collider == null)
 					{
-						if(Physics2D.Raycast(_Position, Vector2.left, 1, 1 << 16).collider == null)
+						if(Physics2D.Raycast(_Position, Vector2.left, 1, Lib.Layer._wallLayer).collider == null)
 						{
 							if(Vector2.Distance(_Position, GameManager.Instance._Player.transform.position) > 7)
 							{
@@ -691,13 +691,13 @@ public class GameManager_Enemy : MonoBehaviour {
 			//위치 계산
 			Vector2			_Position			= UnityEngine.Random.insideUnitCircle * 26;
 			Quaternion		_Rotation			= Quaternion.Euler(0, 0, UnityEngine.Random.Range(-180f, 180f));
-			if(Physics2D.Raycast(_Position, Vector2.up, 1, 1 << 16).collider == null)
+			if(Physics2D.Raycast(_Position, Vector2.up, 1, Lib.Layer._wallLayer).collider == null)
 			{
-				if(Physics2D.Raycast(_Position, Vector2.down, 1, 1 << 16).collider == null)
+				if(Physics2D.Raycast(_Position, Vector2.down, 1, Lib.Layer._wallLayer).collider == null)
 				{
-					if(Physics2D.Raycast(_Position, Vector2.right, 1, 1 << 16).collider == null)
+					if(Physics2D.Raycast(_Position, Vector2.right, 1, Lib.Layer._wallLayer).collider == null)
 					{
-						if(Physics2D.Raycast(_Position, Vector2.left, 1, 1 << 16).collider == null)
+						if(Physics2D.Raycast(_Position, Vector2.left, 1, Lib.Layer._wallLayer).collider == null)
 						{
 							if(Vector2.Distance(_Position, GameManager.Instance._Player.transform.position) > 7)
 							{
@@ -770,13 +770,13 @@ public class GameManager_Enemy : MonoBehaviour {
 			//위치 계산
 			Vector2			_Position			= UnityEngine.Random.insideUnitCircle * 26;
 			Quaternion		_Rotation			= Quaternion.Euler(0, 0, UnityEngine.Random.Range(-180f, 180f));
-			if(Physics2D.Raycast(_Position, Vector2.up, 1, 1 << 16).collider == null)
+			if(Physics2D.Raycast(_Position, Vector2.up, 1, Lib.Layer._wallLayer).collider == null)
 			{
-				if(Physics2D.Raycast(_Position, Vector2.down, 1, 1 << 16).collider == null)
+				if(Physics2D.Raycast(_Position, Vector2.down, 1, Lib.Layer._wallLayer).collider == null)
 				{
-					if(Physics2D.Raycast(_Position, Vector2.right, 1, 1 << 16).collider == null)
+					if(Physics2D.Raycast(_Position, Vector2.right, 1, Lib.Layer._wallLayer).collider == null)
 					{
-						if(Physics2D.Raycast(_Position, Vector2.left, 1, 1 << 16).collider == null)
+						if(Physics2D.Raycast(_Position, Vector2.left, 1, Lib.Layer._wallLayer).collider == null)
 						{
 							if(Vector2.Distance(_Position, GameManager.Instance._Player.transform.position) > 7)
 							{
@@ -838,13 +838,13 @@ public class GameManager_Enemy : MonoBehaviour {
 			//위치 계산
 			Vector2			_Position			= UnityEngine.Random.insideUnitCircle * 26;
 			Quaternion		_Rotation			= Quaternion.Euler(0, 0, UnityEngine.Random.Range(-180f, 180f));
-			if(Physics2D.Raycast(_Position, Vector2.up, 1, 1 << 16).collider == null)
+			if(Physics2D.Raycast(_Position, Vector2.up, 1, Lib.Layer._wallLayer).collider == null)
 			{
-				if(Physics2D.Raycast(_Position, Vector2.down, 1, 1 << 16).collider == null)
+				if(Physics2D.Raycast(_Position, Vector2.down, 1, Lib.Layer._wallLayer).collider == null)
 				{
-					if(Physics2D.Raycast(_Position, Vector2.right, 1, 1 << 16).collider == null)
+					if(Physics2D.Raycast(_Position, Vector2.right, 1, Lib.Layer._wallLayer).collider == null)
 					{
-						if(Physics2D.Raycast(_Position, Vector2.left, 1, 1 << 16).collider == null)
+						if(Physics2D.Raycast(_Position, Vector2.left, 1, Lib.Layer._wallLayer).collider == null)
 						{
 							if(Vector2.Distance(_Position, GameManager.Instance._Player.transform.position) > 7)
 							{

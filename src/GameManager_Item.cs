@@ -98,13 +98,13 @@ public class GameManager_Item : MonoBehaviour
 
             // Four 2 unit rays on layer 16 keep the spawn point clear of blocking geometry in
             // every axis direction.
-            if (!Physics2D.Raycast(_Pos, Vector2.up, 2.0f, 1 << 16).collider)
+            if (!Physics2D.Raycast(_Pos, Vector2.up, 2.0f, Lib.Layer._wallLayer).collider)
             {
-                if (!Physics2D.Raycast(_Pos, Vector2.down, 2.0f, 1 << 16).collider)
+                if (!Physics2D.Raycast(_Pos, Vector2.down, 2.0f, Lib.Layer._wallLayer).collider)
                 {
-                    if (!Physics2D.Raycast(_Pos, Vector2.right, 2.0f, 1 << 16).collider)
+                    if (!Physics2D.Raycast(_Pos, Vector2.right, 2.0f, Lib.Layer._wallLayer).collider)
                     {
-                        if (!Physics2D.Raycast(_Pos, Vector2.left, 2.0f, 1 << 16).collider)
+                        if (!Physics2D.Raycast(_Pos, Vector2.left, 2.0f, Lib.Layer._wallLayer).collider)
                         {
                             // Points within 10 units of the player are rejected so nothing appears
                             // on top of it.
@@ -136,13 +136,13 @@ public class GameManager_Item : MonoBehaviour
         {
             _Pos = UnityEngine.Random.insideUnitCircle * 20.0f;
 
-            if (!Physics2D.Raycast(_Pos, Vector2.up, 2.0f, 1 << 16).collider)
+            if (!Physics2D.Raycast(_Pos, Vector2.up, 2.0f, Lib.Layer._wallLayer).collider)
             {
-                if (!Physics2D.Raycast(_Pos, Vector2.down, 2.0f, 1 << 16).collider)
+                if (!Physics2D.Raycast(_Pos, Vector2.down, 2.0f, Lib.Layer._wallLayer).collider)
                 {
-                    if (!Physics2D.Raycast(_Pos, Vector2.right, 2.0f, 1 << 16).collider)
+                    if (!Physics2D.Raycast(_Pos, Vector2.right, 2.0f, Lib.Layer._wallLayer).collider)
                     {
-                        if (!Physics2D.Raycast(_Pos, Vector2.left, 2.0f, 1 << 16).collider)
+                        if (!Physics2D.Raycast(_Pos, Vector2.left, 2.0f, Lib.Layer._wallLayer).collider)
                         {
                             if (Vector2.Distance(_Pos, GameManager.Instance._Player.transform.position) > 10.0f)
                             {
@@ -171,13 +171,13 @@ public class GameManager_Item : MonoBehaviour
         {
             _Pos = UnityEngine.Random.insideUnitCircle * 20.0f;
 
-            if (!Physics2D.Raycast(_Pos, Vector2.up, 2.0f, 1 << 16).collider)
+            if (!Physics2D.Raycast(_Pos, Vector2.up, 2.0f, Lib.Layer._wallLayer).collider)
             {
-                if (!Physics2D.Raycast(_Pos, Vector2.down, 2.0f, 1 << 16).collider)
+                if (!Physics2D.Raycast(_Pos, Vector2.down, 2.0f, Lib.Layer._wallLayer).collider)
                 {
-                    if (!Physics2D.Raycast(_Pos, Vector2.right, 2.0f, 1 << 16).collider)
+                    if (!Physics2D.Raycast(_Pos, Vector2.right, 2.0f, Lib.Layer._wallLayer).collider)
                     {
-                        if (!Physics2D.Raycast(_Pos, Vector2.left, 2.0f, 1 << 16).collider)
+                        if (!Physics2D.Raycast(_Pos, Vector2.left, 2.0f, Lib.Layer._wallLayer).collider)
                         {
                             if (Vector2.Distance(_Pos, GameManager.Instance._Player.transform.position) > 10.0f)
                             {
@@ -207,13 +207,13 @@ public class GameManager_Item : MonoBehaviour
             // weight of 0 never spawns.
             _spawnPercent = _coinInfoArray[_spawnAreaIndex][0]*0.05f;
 
-            if (!Physics2D.Raycast(_Pos, Vector2.up, 2.0f, 1 << 16).collider)
+            if (!Physics2D.Raycast(_Pos, Vector2.up, 2.0f, Lib.Layer._wallLayer).collider)
             {
-                if (!Physics2D.Raycast(_Pos, Vector2.down, 2.0f, 1 << 16).collider)
+                if (!Physics2D.Raycast(_Pos, Vector2.down, 2.0f, Lib.Layer._wallLayer).collider)
                 {
-                    if (!Physics2D.Raycast(_Pos, Vector2.right, 2.0f, 1 << 16).collider)
+                    if (!Physics2D.Raycast(_Pos, Vector2.right, 2.0f, Lib.Layer._wallLayer).collider)
                     {
-                        if (!Physics2D.Raycast(_Pos, Vector2.left, 2.0f, 1 << 16).collider)
+                        if (!Physics2D.Raycast(_Pos, Vector2.left, 2.0f, Lib.Layer._wallLayer).collider)
                         {
                             if (Vector2.Distance(_Pos, GameManager.Instance._Player.transform.position) > 10.0f)
                             {
@@ -246,13 +246,13 @@ public class GameManager_Item : MonoBehaviour
             _Pos = UnityEngine.Random.insideUnitCircle * 20.0f;
             _spawnPercent = _coinInfoArray[_spawnAreaIndex][1] * 0.05f;
 
-            if (!Physics2D.Raycast(_Pos, Vector2.up, 2.0f, 1 << 16).collider)
+            if (!Physics2D.Raycast(_Pos, Vector2.up, 2.0f, Lib.Layer._wallLayer).collider)
             {
-                if (!Physics2D.Raycast(_Pos, Vector2.down, 2.0f, 1 << 16).collider)
+                if (!Physics2D.Raycast(_Pos, Vector2.down, 2.0f, Lib.Layer._wallLayer).collider)
                 {
-                    if (!Physics2D.Raycast(_Pos, Vector2.right, 2.0f, 1 << 16).collider)
+                    if (!Physics2D.Raycast(_Pos, Vector2.right, 2.0f, Lib.Layer._wallLayer).collider)
                     {
-                        if (!Physics2D.Raycast(_Pos, Vector2.left, 2.0f, 1 << 16).collider)
+                        if (!Physics2D.Raycast(_Pos, Vector2.left, 2.0f, Lib.Layer._wallLayer).collider)
                         {
                             if (Vector2.Distance(_Pos, GameManager.Instance._Player.transform.position) > 10.0f)
                             {
@@ -293,13 +293,13 @@ public class GameManager_Item : MonoBehaviour
 
             _Pos = UnityEngine.Random.insideUnitCircle * 20.0f;
 
-            if (!Physics2D.Raycast(_Pos, Vector2.up, 2.0f, 1 << 16).collider)
+            if (!Physics2D.Raycast(_Pos, Vector2.up, 2.0f, Lib.Layer._wallLayer).collider)
             {
-                if (!Physics2D.Raycast(_Pos, Vector2.down, 2.0f, 1 << 16).collider)
+                if (!Physics2D.Raycast(_Pos, Vector2.down, 2.0f, Lib.Layer._wallLayer).collider)
                 {
-                    if (!Physics2D.Raycast(_Pos, Vector2.right, 2.0f, 1 << 16).collider)
+                    if (!Physics2D.Raycast(_Pos, Vector2.right, 2.0f, Lib.Layer._wallLayer).collider)
                     {
-                        if (!Physics2D.Raycast(_Pos, Vector2.left, 2.0f, 1 << 16).collider)
+                        if (!Physics2D.Raycast(_Pos, Vector2.left, 2.0f, Lib.Layer._wallLayer).collider)
                         {
                             if (Vector2.Distance(_Pos, GameManager.Instance._Player.transform.position) > 10.0f)
                             {

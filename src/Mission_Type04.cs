@@ -90,10 +90,10 @@ public class Mission_Type04 : Mission
 			Vector2 _RandPosition = Random.insideUnitCircle * 26f;
 			Quaternion _RandQuaternion = Quaternion.Euler (0f, 0f, Random.Range (-180f, 180f));
 
-			if (Physics2D.Raycast (_RandPosition, Vector2.up, 1f, 1 << 16).collider != null ||
-			    Physics2D.Raycast (_RandPosition, Vector2.down, 1f, 1 << 16).collider != null ||
-			    Physics2D.Raycast (_RandPosition, Vector2.right, 1f, 1 << 16).collider != null ||
-			    Physics2D.Raycast (_RandPosition, Vector2.left, 1f, 1 << 16).collider != null) {
+			if (Physics2D.Raycast (_RandPosition, Vector2.up, 1f, Lib.Layer._wallLayer).collider != null ||
+			    Physics2D.Raycast (_RandPosition, Vector2.down, 1f, Lib.Layer._wallLayer).collider != null ||
+			    Physics2D.Raycast (_RandPosition, Vector2.right, 1f, Lib.Layer._wallLayer).collider != null ||
+			    Physics2D.Raycast (_RandPosition, Vector2.left, 1f, Lib.Layer._wallLayer).collider != null) {
 				continue;
 			}
 
