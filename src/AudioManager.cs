@@ -119,7 +119,7 @@ public class AudioManager : MonoBehaviour {
 			}
 
 			// Every new track starts at volume 0.3.
-			_BGMSource.volume = 0.3f;
+			_BGMSource.volume = Lib.Aud._bgm;
 			_BGMSource.Play ();
 		}
 		else if (!_BGMSource.isPlaying) {
@@ -131,7 +131,7 @@ public class AudioManager : MonoBehaviour {
 				_BGMSource.clip = Resources.Load<AudioClip> ("AudioClips/BGM/" + clipName);
 			}
 
-			_BGMSource.volume = 0.3f;
+			_BGMSource.volume = Lib.Aud._bgm;
 			_BGMSource.Play ();
 		}
 	}
@@ -162,13 +162,13 @@ public class AudioManager : MonoBehaviour {
 			_BGMSource.Stop ();
 			_BGMSource.clip = audioClip;
 
-			_BGMSource.volume = 0.3f;
+			_BGMSource.volume = Lib.Aud._bgm;
 			_BGMSource.Play ();
 		}
 		else if (!_BGMSource.isPlaying) {
 			_BGMSource.clip = audioClip;
 
-			_BGMSource.volume = 0.3f;
+			_BGMSource.volume = Lib.Aud._bgm;
 			_BGMSource.Play ();
 		}
 	}

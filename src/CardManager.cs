@@ -193,7 +193,7 @@ public class CardManager : MonoBehaviour
             OtherNGUI.InfoPopUp(GameObject.Find("popUp_Panel"), 50005);
             return;
         }
-        AudioManager.Instance.PlayClip(AudioClipList.Other1, 0.5f);
+        AudioManager.Instance.PlayClip(AudioClipList.Other1, Lib.Aud._button);
         _SelectedCardPack = cardPack;
         OtherNGUI.CardPackPopUp(GameObject.Find("popUp_Panel"), _SelectedCardPack);
     }

@@ -18,7 +18,7 @@ public class Enemy_Destroy : MonoBehaviour
 	private IEnumerator EnemyDestroySequence (float scale) 
 	{
 		// The particle size is set before Emit so the single burst matches the enemy's size.
-		AudioManager.Instance.PlayClip (1, 0.4f);
+		AudioManager.Instance.PlayClip (Lib.Aud._enemyDestroyIndex, Lib.Aud._enemyDestroy);
 
 		ParticleSystem.MainModule main = _Particle.main;
 		main.startSize = scale;

@@ -88,7 +88,7 @@ public class Event_General_BombGuard : Event_General
         // If the player head is gone, no reward is given and the zone is still disabled.
         if (_Head != null)
         {
-            AudioManager.Instance.PlayClip(5, 0.7f);
+            AudioManager.Instance.PlayClip(Lib.Aud._eventIndex, Lib.Aud._event);
             _Head.StartCoroutine(Util.Player.Invincible(2f));
             _Head.StartCoroutine(_Head.BombGuard(this.transform.position));
             GameObject.Find("textBalloon_Container").GetComponent<NGUIGame_TextBalloon>().ShowEventBalloons(0);

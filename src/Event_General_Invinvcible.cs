@@ -85,7 +85,7 @@ public class Event_General_Invinvcible : Event_General
         // When the head is missing, the reward and the mission count are both skipped.
         if (_Head != null)
         {
-            AudioManager.Instance.PlayClip(5, 0.7f);
+            AudioManager.Instance.PlayClip(Lib.Aud._eventIndex, Lib.Aud._event);
             _Head.StartCoroutine(Util.Player.Invincible(2f));
             // This 11-second effect runs alongside the 2-second Util.Player.Invincible started
             // above.

@@ -84,7 +84,7 @@ public class Event_General_Nuclear : Event_General
 
         if (_Head != null)
         {
-            AudioManager.Instance.PlayClip(5, 0.7f);
+            AudioManager.Instance.PlayClip(Lib.Aud._eventIndex, Lib.Aud._event);
             _Head.StartCoroutine(Util.Player.Invincible(2f));
             _Head.StartCoroutine(_Head.NuclearBlast(this.transform.position));
             GameObject.Find("textBalloon_Container").GetComponent<NGUIGame_TextBalloon>().ShowEventBalloons(2);

@@ -11,7 +11,7 @@ public class Item_General_AddTail : Item_General
     {
         if (_isActive && collider.gameObject.CompareTag("Player"))
         {
-            AudioManager.Instance.PlayClip(2, 0.4f);
+            AudioManager.Instance.PlayClip(Lib.Aud._itemIndex, Lib.Aud._item);
             AddTail();
             ItemDestroy();
         }

@@ -12,7 +12,7 @@ public class Item_General_Coin : Item_General
     {
         if (_isActive && collider.gameObject.CompareTag("Player"))
         {
-            AudioManager.Instance.PlayClip(3, 0.4f);
+            AudioManager.Instance.PlayClip(Lib.Aud._coinIndex, Lib.Aud._coin);
             AddCoin();
             ItemDestroy();
         }

@@ -7,7 +7,7 @@ public class Item_General_Key : Item_General
     {
         if (_isActive && collider.gameObject.tag == "Player")
         {
-            AudioManager.Instance.PlayClip(3, 0.4f);
+            AudioManager.Instance.PlayClip(Lib.Aud._coinIndex, Lib.Aud._coin);
             AddKey();
             ItemDestroy();
         }

@@ -182,7 +182,7 @@ public class MergeManager : MonoBehaviour
             // it gives 1, so popup 50004 is shown.
             if ((int)_MergePanel._mergePercent < 100 && _eligibleCnt - _selectedCnt > 1)
             {
-                AudioManager.Instance.PlayClip(13, 0.9f);
+                AudioManager.Instance.PlayClip(Lib.Aud._cardShuffleIndex, Lib.Aud._cardShuffle);
                 _SelectPanel.AssociateCard(targetCard);
                 _MergePanel.ShowResult();
                 _CardPanel.ShowCard();
@@ -198,7 +198,7 @@ public class MergeManager : MonoBehaviour
         }
         else
         {
-            AudioManager.Instance.PlayClip(13, 0.9f);
+            AudioManager.Instance.PlayClip(Lib.Aud._cardShuffleIndex, Lib.Aud._cardShuffle);
             _SelectPanel.AssociateCard(targetCard);
             _MergePanel.ShowResult();
             _CardPanel.ShowCard();
@@ -214,7 +214,7 @@ public class MergeManager : MonoBehaviour
 
     public void SelectCardButton(Card targetCard)
     {
-        AudioManager.Instance.PlayClip(13, 0.9f);
+        AudioManager.Instance.PlayClip(Lib.Aud._cardShuffleIndex, Lib.Aud._cardShuffle);
         _SelectPanel.DissociateCard(targetCard);
         _MergePanel.ShowResult();
         _CardPanel.ShowCard();
