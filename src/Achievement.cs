@@ -12,18 +12,18 @@ public class Achievement
 
 	public void CheckAchievement()
 	{
-		if (_achievementInfoArray[7] != 2) // 완료 전
+		if (_achievementInfoArray[(int)Lib.Enum.AchievementInfo.State] != (int)Lib.Enum.AchievementState.Got) // 완료 전
 		{
 			// Progress is the distance between the start count at index 6 and the current count;
 			// it is done once that reaches the target at index 2, e.g. 3 to 10 with target 5 is
 			// done.
 			if (Mathf.Abs(_achievementInfoArray[6] - Util.Achievements.TypeStatus(_achievementInfoArray[1], false)) < _achievementInfoArray[2]) // 완료되지 않음
 			{
-				_achievementInfoArray[7] = 0;
+				_achievementInfoArray[(int)Lib.Enum.AchievementInfo.State] = 0;
 			}
 			else // 완료 됨
 			{
-				_achievementInfoArray[7] = 1;
+				_achievementInfoArray[(int)Lib.Enum.AchievementInfo.State] = (int)Lib.Enum.AchievementState.Done;
 			}
 		}
 	}

@@ -304,19 +304,19 @@ public static class DataManager
     {
         _SavedAchievementList.Sort((_Achievement1, _Achievement2) =>
         {
-            if (_Achievement1._achievementInfoArray[7] == _Achievement2._achievementInfoArray[7])
+            if (_Achievement1._achievementInfoArray[(int)AchievementInfo.State] == _Achievement2._achievementInfoArray[(int)AchievementInfo.State])
             {
-                if (_Achievement1._achievementInfoArray[0] > _Achievement2._achievementInfoArray[0]) return 1;
-                if (_Achievement1._achievementInfoArray[0] < _Achievement2._achievementInfoArray[0]) return -1;
+                if (_Achievement1._achievementInfoArray[(int)AchievementInfo.AchievementNo] > _Achievement2._achievementInfoArray[(int)AchievementInfo.AchievementNo]) return 1;
+                if (_Achievement1._achievementInfoArray[(int)AchievementInfo.AchievementNo] < _Achievement2._achievementInfoArray[(int)AchievementInfo.AchievementNo]) return -1;
             }
 
             else
             {
-                if (_Achievement1._achievementInfoArray[7] == 1) return -1;
-                if (_Achievement2._achievementInfoArray[7] == 1) return 1;
+                if (_Achievement1._achievementInfoArray[(int)AchievementInfo.State] == (int)AchievementState.Done) return -1;
+                if (_Achievement2._achievementInfoArray[(int)AchievementInfo.State] == (int)AchievementState.Done) return 1;
 
-                if (_Achievement1._achievementInfoArray[7] == 0) return -1;
-                if (_Achievement2._achievementInfoArray[7] == 0) return 1;
+                if (_Achievement1._achievementInfoArray[(int)AchievementInfo.State] == 0) return -1;
+                if (_Achievement2._achievementInfoArray[(int)AchievementInfo.State] == 0) return 1;
             }
 
             return 0;

@@ -42,21 +42,21 @@ public class NGUIAchievements_Achievement : MonoBehaviour {
 		}
 
 		// State 0 shows as active with the get button disabled.
-		if(_Achievement._achievementInfoArray[7] == 0) {
-			_Reward.SetReward(true, _Achievement._achievementInfoArray[3], _Achievement._achievementInfoArray[4]);
-			_Info.SetInfo(true, _Achievement._achievementInfoArray[0], _progressText);
+		if(_Achievement._achievementInfoArray[(int)Lib.Enum.AchievementInfo.State] == 0) {
+			_Reward.SetReward(true, _Achievement._achievementInfoArray[(int)Lib.Enum.AchievementInfo.RewardType], _Achievement._achievementInfoArray[(int)Lib.Enum.AchievementInfo.RewardAmount]);
+			_Info.SetInfo(true, _Achievement._achievementInfoArray[(int)Lib.Enum.AchievementInfo.AchievementNo], _progressText);
 			_Button.SetButton(true, false);
             _BackgroundSprite.spriteName = "achievements_rewardBg_on";
         }
-		else if(_Achievement._achievementInfoArray[7] == 1) {
-			_Reward.SetReward(true, _Achievement._achievementInfoArray[3], _Achievement._achievementInfoArray[4]);
-			_Info.SetInfo(true, _Achievement._achievementInfoArray[0], _progressText);
+		else if(_Achievement._achievementInfoArray[(int)Lib.Enum.AchievementInfo.State] == (int)Lib.Enum.AchievementState.Done) {
+			_Reward.SetReward(true, _Achievement._achievementInfoArray[(int)Lib.Enum.AchievementInfo.RewardType], _Achievement._achievementInfoArray[(int)Lib.Enum.AchievementInfo.RewardAmount]);
+			_Info.SetInfo(true, _Achievement._achievementInfoArray[(int)Lib.Enum.AchievementInfo.AchievementNo], _progressText);
 			_Button.SetButton(true, true);
             _BackgroundSprite.spriteName = "achievements_rewardBg_on";
         }
 		else {
-			_Reward.SetReward(false, _Achievement._achievementInfoArray[3], _Achievement._achievementInfoArray[4]);
-			_Info.SetInfo(false, _Achievement._achievementInfoArray[0], string.Empty);
+			_Reward.SetReward(false, _Achievement._achievementInfoArray[(int)Lib.Enum.AchievementInfo.RewardType], _Achievement._achievementInfoArray[(int)Lib.Enum.AchievementInfo.RewardAmount]);
+			_Info.SetInfo(false, _Achievement._achievementInfoArray[(int)Lib.Enum.AchievementInfo.AchievementNo], string.Empty);
 			_Button.SetButton(false, false);
             _BackgroundSprite.spriteName = "achievements_rewardBg_disabled";
         }
