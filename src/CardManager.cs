@@ -477,7 +477,7 @@ public class CardManager : MonoBehaviour
             _CardEffect._CardArray = _cardArray;
             _CardEffect.Retry();
         }
-        AchievementsCount(_cardArray, 1, 1);
+        AchievementsCount(_cardArray, CardPackCardAmount.Single, CardLevel.Normal);
     }
 
     public void BackButton()
@@ -518,19 +518,19 @@ public class CardManager : MonoBehaviour
                 PlayerPref.AddInt("SuperCardCnt");
             }
         }
-        if (cardLevel == 1 && cardAmount == 1)
+        if (cardLevel == CardLevel.Normal && cardAmount == CardPackCardAmount.Single)
         {
             PlayerPref.AddInt("1x1CardPackCnt");
         }
-        else if (cardLevel == 1 && cardAmount == 5)
+        else if (cardLevel == CardLevel.Normal && cardAmount == 5)
         {
             PlayerPref.AddInt("1x5CardPackCnt");
         }
-        else if (cardLevel == 2 && cardAmount == 1)
+        else if (cardLevel == CardLevel.Rare && cardAmount == CardPackCardAmount.Single)
         {
             PlayerPref.AddInt("2x1CardPackCnt");
         }
-        else if (cardLevel == 2 && cardAmount == 5)
+        else if (cardLevel == CardLevel.Rare && cardAmount == 5)
         {
             PlayerPref.AddInt("2x5CardPackCnt");
         }
