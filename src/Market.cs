@@ -79,7 +79,6 @@ public static class MarketManager
             {
                 LoadMarketData("marketManager");
 
-                // 쇼핑 로딩중에 다시 로딩하는 경우가 발생 - WetoolStart 오류 문제 해결용
                 if (_Market == null)
                 {
                     // When all three files fail to load, a fresh wallet with zero hearts, keys and
@@ -205,8 +204,6 @@ public static class MarketManager
         if (!string.IsNullOrEmpty(method)) Debug.Log(method + ": Saving Backup Market Data");
     }
 
-    // WetoolStart 오류 발생의 최초 출발점으로서, Local로 돌리면서 해결되었음.
-    // 우선은 문제가 없어서, 이를 건드리지는 않겠다.
     // Market
     private static void LoadMarketData(string method)
     {
