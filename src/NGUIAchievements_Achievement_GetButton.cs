@@ -4,7 +4,7 @@ using UnityEngine;
 /// Claim button. It plays the click sound only while enabled, but it forwards every click.
 /// </summary>
 public class NGUIAchievements_Achievement_GetButton : MonoBehaviour {
-	bool _isActive = false;
+	bool _isEnabled = false;
 
 	UISprite _Sprite;
 	NGUILabel_Localization _Label;
@@ -16,7 +16,7 @@ public class NGUIAchievements_Achievement_GetButton : MonoBehaviour {
 
 	public void SetButton(bool isActive, bool isEnabled) {
 		// Pressability follows isEnabled. isActive only chooses which disabled text to show.
-		_isActive = isEnabled;
+		_isEnabled = isEnabled;
 
 		if(isEnabled == true) {
 			_Sprite.spriteName = "achievements_getBtn_on";
@@ -39,7 +39,7 @@ public class NGUIAchievements_Achievement_GetButton : MonoBehaviour {
 
 	void OnPress(bool isPressed) {
 		if(isPressed == true) {
-			if(_isActive == true) {
+			if(_isEnabled == true) {
 				AudioManager.Instance.PlayClip(12, 0.5f);
 			}
 		}

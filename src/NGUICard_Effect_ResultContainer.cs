@@ -92,9 +92,9 @@ public class NGUICard_Effect_ResultContainer : MonoBehaviour
 
         level.SetText("Lv." + card._cardInfoDictionary["level"] + " Card");
 
-        string no = Util.Other.FindText(DataManager.TextNodeList, "NO", card._cardInfoDictionary["name"], "KEYNO", 0, OptionManager.Language);
-        string subNo = Util.Other.FindText(DataManager.TextNodeList, "NO", card._cardInfoDictionary["subName"], "KEYNO", 0, OptionManager.Language);
-        name.SetText(no + " " + subNo);
+        string cardName = Util.Other.FindText(DataManager.TextNodeList, "NO", card._cardInfoDictionary["name"], "KEYNO", 0, OptionManager.Language);
+        string subName = Util.Other.FindText(DataManager.TextNodeList, "NO", card._cardInfoDictionary["subName"], "KEYNO", 0, OptionManager.Language);
+        name.SetText(cardName + " " + subName);
 
         if (card._skillNoArray[0] != 0)
         {

@@ -25,12 +25,12 @@ public class NGUIGame_SkillButton : MonoBehaviour
 
         // Layer 5 is the UI layer; the top-right viewport corner is used only for its y, since x
         // is then forced to 400.
-        Vector2 v2_CamSize = NGUITools.FindCameraForLayer(5).ViewportToWorldPoint(Vector2.one);
-        v2_CamSize = transform.parent.InverseTransformPoint(v2_CamSize);
-        v2_CamSize.x = 400f;
+        Vector2 v2_Pos = NGUITools.FindCameraForLayer(5).ViewportToWorldPoint(Vector2.one);
+        v2_Pos = transform.parent.InverseTransformPoint(v2_Pos);
+        v2_Pos.x = 400f;
         // With a top edge at local y 500, the passive panel ends up at (400, 420).
-        v2_CamSize.y -= 80f;
-        _PassiveBackgroudSprite.transform.localPosition = v2_CamSize;
+        v2_Pos.y -= 80f;
+        _PassiveBackgroudSprite.transform.localPosition = v2_Pos;
     }
 
     public void ActiveSkill(Skill activeSkill, EventDelegate eventDelegate)
@@ -65,25 +65,25 @@ public class NGUIGame_SkillButton : MonoBehaviour
                 {
                     _isRight = true;
 
-                    Vector2 v2_CamSize = NGUITools.FindCameraForLayer(5).ViewportToWorldPoint(new Vector2(1, 0));
-                    v2_CamSize = transform.parent.InverseTransformPoint(v2_CamSize);
-                    v2_CamSize.x = 500f;
+                    Vector2 v2_Pos = NGUITools.FindCameraForLayer(5).ViewportToWorldPoint(new Vector2(1, 0));
+                    v2_Pos = transform.parent.InverseTransformPoint(v2_Pos);
+                    v2_Pos.x = 500f;
                     // Buttons stack upward from the bottom edge: slot 0 sits 130 above it, slot 1
                     // sits 280 above it.
-                    v2_CamSize.y += 130 + (i * 150);
+                    v2_Pos.y += 130 + (i * 150);
 
-                    _ActiveSkill.transform.localPosition = v2_CamSize;
+                    _ActiveSkill.transform.localPosition = v2_Pos;
                 }
                 else if (!GameManager_Input._isLeft)
                 {
                     _isRight = false;
 
-                    Vector2 v2_CamSize = NGUITools.FindCameraForLayer(5).ViewportToWorldPoint(Vector2.zero);
-                    v2_CamSize = transform.parent.InverseTransformPoint(v2_CamSize);
-                    v2_CamSize.x = -500f;
-                    v2_CamSize.y += 130 + (i * 150);
+                    Vector2 v2_Pos = NGUITools.FindCameraForLayer(5).ViewportToWorldPoint(Vector2.zero);
+                    v2_Pos = transform.parent.InverseTransformPoint(v2_Pos);
+                    v2_Pos.x = -500f;
+                    v2_Pos.y += 130 + (i * 150);
 
-                    _ActiveSkill.transform.localPosition = v2_CamSize;
+                    _ActiveSkill.transform.localPosition = v2_Pos;
                 }
 
                 _ActiveSkill.GetComponent<BoxCollider>().enabled = true;
@@ -101,23 +101,23 @@ public class NGUIGame_SkillButton : MonoBehaviour
                     {
                         _isRight = true;
 
-                        Vector2 v2_CamSize = NGUITools.FindCameraForLayer(5).ViewportToWorldPoint(new Vector2(1, 0));
-                        v2_CamSize = transform.parent.InverseTransformPoint(v2_CamSize);
-                        v2_CamSize.x = 500f;
-                        v2_CamSize.y += 130 + (i * 150);
+                        Vector2 v2_Pos = NGUITools.FindCameraForLayer(5).ViewportToWorldPoint(new Vector2(1, 0));
+                        v2_Pos = transform.parent.InverseTransformPoint(v2_Pos);
+                        v2_Pos.x = 500f;
+                        v2_Pos.y += 130 + (i * 150);
 
-                        _ActiveSkill.transform.localPosition = v2_CamSize;
+                        _ActiveSkill.transform.localPosition = v2_Pos;
                     }
                     else if (!GameManager_Input._isLeft && _isRight)
                     {
                         _isRight = false;
 
-                        Vector2 v2_CamSize = NGUITools.FindCameraForLayer(5).ViewportToWorldPoint(Vector2.zero);
-                        v2_CamSize = transform.parent.InverseTransformPoint(v2_CamSize);
-                        v2_CamSize.x = -500f;
-                        v2_CamSize.y += 130 + (i * 150);
+                        Vector2 v2_Pos = NGUITools.FindCameraForLayer(5).ViewportToWorldPoint(Vector2.zero);
+                        v2_Pos = transform.parent.InverseTransformPoint(v2_Pos);
+                        v2_Pos.x = -500f;
+                        v2_Pos.y += 130 + (i * 150);
 
-                        _ActiveSkill.transform.localPosition = v2_CamSize;
+                        _ActiveSkill.transform.localPosition = v2_Pos;
                     }
 
                     // _reloadPer is used directly as the fill, so it is expected in the 0 to 1

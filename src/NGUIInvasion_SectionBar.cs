@@ -13,7 +13,7 @@ public class NGUIInvasion_SectionBar : MonoBehaviour {
     UISprite _BarSprite_00;
     UISprite _BarSprite_01;
     UILabel _SectionNo;
-    int _scnIndex = 1;
+    int _sectionNo = 1;
     string[] _colorHexArray = { "#59BCD3","#A8CE4A", "#E8A246", "#BC3131", "#CC66CC" };
     int _colorIndex = 1;
     void Awake()
@@ -31,7 +31,7 @@ public class NGUIInvasion_SectionBar : MonoBehaviour {
         _StartPos.y -= 100;
         transform.localPosition = _StartPos;
 
-        _SectionNo.text = _scnIndex.ToString();
+        _SectionNo.text = _sectionNo.ToString();
     }
     void Update() {
         // The fill only moves forward; Lerp eases toward the target, and a target that drops does
@@ -39,17 +39,17 @@ public class NGUIInvasion_SectionBar : MonoBehaviour {
         if (_fillAmount < _trueFillAmount) {
             _fillAmount = Mathf.Lerp(_fillAmount, _trueFillAmount, Time.deltaTime);
             if (!_isSwitched) {
-                _BarSprite_01.fillAmount = _fillAmount - (_scnIndex - 1);
+                _BarSprite_01.fillAmount = _fillAmount - (_sectionNo - 1);
             }
             else {
-                _BarSprite_00.fillAmount = _fillAmount - (_scnIndex - 1);
+                _BarSprite_00.fillAmount = _fillAmount - (_sectionNo - 1);
             }
             // Crossing a whole number means a stage is done, e.g. 2.1 is past stage 2, so the
             // other sprite becomes the new front bar.
-            if (_fillAmount > _scnIndex) {
+            if (_fillAmount > _sectionNo) {
                 NewBar();
-                _scnIndex += 1;
-                _SectionNo.text = _scnIndex.ToString();
+                _sectionNo += 1;
+                _SectionNo.text = _sectionNo.ToString();
             }
         }
     }

@@ -93,7 +93,7 @@ public class NGUILabel_Localization : MonoBehaviour
 
         if (b_changeFont)
         {
-            _Label.bitmapFont = SetFont();
+            _Label.bitmapFont = GetFont();
         }
         _Label.text = skillString;
     }
@@ -111,7 +111,7 @@ public class NGUILabel_Localization : MonoBehaviour
 
             if (b_changeFont)
             {
-                _Label.bitmapFont = SetFont();
+                _Label.bitmapFont = GetFont();
             }
             _Label.text = skillString;
         }
@@ -127,7 +127,7 @@ public class NGUILabel_Localization : MonoBehaviour
 
             if (b_changeFont)
             {
-                _Label.bitmapFont = SetFont();
+                _Label.bitmapFont = GetFont();
             }
             _Label.text = descriptionString;
         }
@@ -144,7 +144,7 @@ public class NGUILabel_Localization : MonoBehaviour
 
             if (b_changeFont)
             {
-                _Label.bitmapFont = SetFont();
+                _Label.bitmapFont = GetFont();
             }
             _Label.text = descriptionString;
         }
@@ -163,7 +163,7 @@ public class NGUILabel_Localization : MonoBehaviour
 
             if (b_changeFont)
             {
-                _Label.bitmapFont = SetFont();
+                _Label.bitmapFont = GetFont();
             }
             _Label.text = value;
         }
@@ -179,7 +179,7 @@ public class NGUILabel_Localization : MonoBehaviour
 
             if (b_changeFont)
             {
-                _Label.bitmapFont = SetFont();
+                _Label.bitmapFont = GetFont();
             }
             _Label.text = value;
         }
@@ -191,7 +191,7 @@ public class NGUILabel_Localization : MonoBehaviour
 
         if (b_changeFont)
         {
-            _Label.bitmapFont = SetFont();
+            _Label.bitmapFont = GetFont();
         }
         _Label.text = text;
     }
@@ -246,7 +246,7 @@ public class NGUILabel_Localization : MonoBehaviour
     /// <summary>
     /// Languages other than Korean and Vietnamese all fall back to the Latin font.
     /// </summary>
-    private UIFont SetFont()
+    private UIFont GetFont()
     {
         if (OptionManager.Language == "Korean")
         {

@@ -63,16 +63,16 @@ public class NGUIMerge_Effect_ResultInfoContainer : MonoBehaviour
         // A skill number of 0 marks an empty slot, which shows empty info instead.
         if (card._skillNoArray[0] != 0)
         {
-            int _spSkillNo = Util.CardTools.ToNormalSkill(card._skillNoArray[0]);
+            int _normalSkillNo = Util.CardTools.ToNormalSkill(card._skillNoArray[0]);
             // The shown value is the stored value minus the matching entry of
             // _encryptionFloatArray.
             float _skillValue = card._skillValueArray[0] - card._encryptionFloatArray[0];
-            string _subValue = Util.Other.FindText(DataManager.SkillNodeList, "SKILLNO", _spSkillNo, "DP");
+            string _skillDP = Util.Other.FindText(DataManager.SkillNodeList, "SKILLNO", _normalSkillNo, "DP");
             // float.Parse throws if the DP text does not parse as a number.
-            _subValue = "f" + float.Parse(_subValue);
+            _skillDP = "f" + float.Parse(_skillDP);
 
             _Skill1Button.SetSkillInfo
-            (card._skillNoArray[0], (int)card._cardInfoDictionary["level"], _skillValue, _subValue);
+            (card._skillNoArray[0], (int)card._cardInfoDictionary["level"], _skillValue, _skillDP);
         }
         else
         {
@@ -81,13 +81,13 @@ public class NGUIMerge_Effect_ResultInfoContainer : MonoBehaviour
 
         if (card._skillNoArray[1] != 0)
         {
-            int _spSkillNo = Util.CardTools.ToNormalSkill(card._skillNoArray[1]);
+            int _normalSkillNo = Util.CardTools.ToNormalSkill(card._skillNoArray[1]);
             float _skillValue = card._skillValueArray[1] - card._encryptionFloatArray[1];
-            string _subValue = Util.Other.FindText(DataManager.SkillNodeList, "SKILLNO", _spSkillNo, "DP");
-            _subValue = "f" + float.Parse(_subValue);
+            string _skillDP = Util.Other.FindText(DataManager.SkillNodeList, "SKILLNO", _normalSkillNo, "DP");
+            _skillDP = "f" + float.Parse(_skillDP);
 
             _Skill2Button.SetSkillInfo
-            (card._skillNoArray[1], (int)card._cardInfoDictionary["level"], _skillValue, _subValue);
+            (card._skillNoArray[1], (int)card._cardInfoDictionary["level"], _skillValue, _skillDP);
         }
         else
         {
