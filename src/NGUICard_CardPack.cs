@@ -26,11 +26,11 @@ public class NGUICard_CardPack : MonoBehaviour
 
         // Only Normal and Rare set art; any other level leaves the sprite base empty, giving the
         // background name "Bg".
-        if ((int)_cardLevel == (int)CardManager.CardLevel.Normal)
+        if ((int)_cardLevel == CardManager.CardLevel.Normal)
         {
             _spriteName = "card_normalPack";
         }
-        else if ((int)_cardLevel == (int)CardManager.CardLevel.Rare)
+        else if ((int)_cardLevel == CardManager.CardLevel.Rare)
         {
             _spriteName = "card_deluxePack";
         }

@@ -45,17 +45,17 @@ public class NGUICard_Effect_CardPackContainer : MonoBehaviour
     #region # 카드팩 색 설정 #
     public void SetPackColor()
     {
-        if ((int)CardManager.Instance._SelectedCardPack._cardLevel == (int)CardManager.CardLevel.Normal)
+        if ((int)CardManager.Instance._SelectedCardPack._cardLevel == CardManager.CardLevel.Normal)
         {
             transform.Find("cardPack_Container/cardPackHead_Sprite").GetComponent<UISprite>().spriteName = "card_normalPack_up";
             transform.Find("cardPack_Container/cardPackBody_Sprite").GetComponent<UISprite>().spriteName = "card_normalPack_down";
         }
-        else if ((int)CardManager.Instance._SelectedCardPack._cardLevel == (int)CardManager.CardLevel.Rare)
+        else if ((int)CardManager.Instance._SelectedCardPack._cardLevel == CardManager.CardLevel.Rare)
         {
             transform.Find("cardPack_Container/cardPackHead_Sprite").GetComponent<UISprite>().spriteName = "card_deluxePack_up";
             transform.Find("cardPack_Container/cardPackBody_Sprite").GetComponent<UISprite>().spriteName = "card_deluxePack_down";
         }
-        else if ((int)CardManager.Instance._SelectedCardPack._cardLevel == (int)CardManager.CardLevel.Super)
+        else if ((int)CardManager.Instance._SelectedCardPack._cardLevel == CardManager.CardLevel.Super)
         {
             transform.Find("cardPack_Container/cardPackHead_Sprite").GetComponent<UISprite>().spriteName = "draw_rap_3_head";
             transform.Find("cardPack_Container/cardPackBody_Sprite").GetComponent<UISprite>().spriteName = "draw_rap_3_body";

@@ -295,7 +295,7 @@ public class NGUIChallenge_MissionResult_Result : MonoBehaviour {
 		// The first call has no pending reward, so nothing is banked.
 		if(_NextReward)
 		{
-			int type = (int)_NextReward._rewardType;
+			int type = _NextReward._rewardType;
 			int amount = _NextReward._rewardAmount;
 
 			if(type==10)

@@ -42,7 +42,7 @@ public class NGUIEffect_CardCheck : MonoBehaviour {
 		for(int i=0;i<cardList.Count;++i) {
             // Counts every card added, across calls, and Sound reads that count.
             i_cardCnt++;
-            _Card = (GameObject)NGUITools.AddChild(this.gameObject, Resources.Load("Prefabs/NGUI/container_Card") as GameObject);
+            _Card = NGUITools.AddChild(this.gameObject, Resources.Load("Prefabs/NGUI/container_Card") as GameObject);
             _Card.transform.localScale = new Vector2(1.5f - 0.1f * cardList.Count, 1.5f - 0.1f * cardList.Count);
 
 			if(cardList.Count == 1){

@@ -56,8 +56,8 @@ public class NGUIMerge_Effect_ResultInfoContainer : MonoBehaviour
         // A card with level 3, for example, shows "Lv.3 Card".
         _LevelLabel.SetText("Lv." + card._cardInfoDictionary["level"].ToString() + " Card");
 
-        string _name = Util.Other.FindText(DataManager.TextNodeList, "NO", (int)card._cardInfoDictionary["name"], "KEYNO", 0, OptionManager.Language);
-        string _subName = Util.Other.FindText(DataManager.TextNodeList, "NO", (int)card._cardInfoDictionary["subName"], "KEYNO", 0, OptionManager.Language);
+        string _name = Util.Other.FindText(DataManager.TextNodeList, "NO", card._cardInfoDictionary["name"], "KEYNO", 0, OptionManager.Language);
+        string _subName = Util.Other.FindText(DataManager.TextNodeList, "NO", card._cardInfoDictionary["subName"], "KEYNO", 0, OptionManager.Language);
         _CardNameLabel.SetText(_name + " " + _subName);
 
         // A skill number of 0 marks an empty slot, which shows empty info instead.
@@ -72,7 +72,7 @@ public class NGUIMerge_Effect_ResultInfoContainer : MonoBehaviour
             _skillDP = "f" + float.Parse(_skillDP);
 
             _Skill1Button.SetSkillInfo
-            (card._skillNoArray[0], (int)card._cardInfoDictionary["level"], _skillValue, _skillDP);
+            (card._skillNoArray[0], card._cardInfoDictionary["level"], _skillValue, _skillDP);
         }
         else
         {
@@ -87,7 +87,7 @@ public class NGUIMerge_Effect_ResultInfoContainer : MonoBehaviour
             _skillDP = "f" + float.Parse(_skillDP);
 
             _Skill2Button.SetSkillInfo
-            (card._skillNoArray[1], (int)card._cardInfoDictionary["level"], _skillValue, _skillDP);
+            (card._skillNoArray[1], card._cardInfoDictionary["level"], _skillValue, _skillDP);
         }
         else
         {

@@ -49,7 +49,7 @@ public class NGUIMerge_InfoArea : MonoBehaviour
         _TweenScale.enabled = false;
 
         _Widget.alpha = 0f;
-        transform.localPosition = (Vector2)Vector2.zero;
+        transform.localPosition = Vector2.zero;
         _Widget.width = 0;
         _Widget.height = 0;
 

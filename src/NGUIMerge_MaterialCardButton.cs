@@ -26,7 +26,7 @@ public class NGUIMerge_MaterialCardButton : MonoBehaviour
                 if (Time.time - _time > 0.5f)
                 {
                     // Level 9 cards show the super skill description instead of the card info.
-                    if ((int)_NGUICard.Card._cardInfoDictionary["level"] == 9)
+                    if (_NGUICard.Card._cardInfoDictionary["level"] == 9)
                     {
                         NGUIPopUp_SkillDescription _NGUIPopUp_SkillDescrpition
                             = Util.OtherNGUI.SkillDescription(GameObject.Find("popUp_Panel"));

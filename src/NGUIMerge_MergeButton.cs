@@ -25,9 +25,9 @@ public class NGUIMerge_MergeButton : MonoBehaviour
     /// </summary>
     private void Update()
     {
-        if (_mergeCost != (int)MergeManager.Instance._MergePanel._mergeCost)
+        if (_mergeCost != MergeManager.Instance._MergePanel._mergeCost)
         {
-            _mergeCost = (int)MergeManager.Instance._MergePanel._mergeCost;
+            _mergeCost = MergeManager.Instance._MergePanel._mergeCost;
             _CostLabel.text = _mergeCost.ToString();
         }
     }
