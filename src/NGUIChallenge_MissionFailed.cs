@@ -58,10 +58,10 @@ public class NGUIChallenge_MissionFailed : MonoBehaviour
                     _AdsButton.gameObject.SetActive((false));
                     break;
                 case 1://Keys_button
-                    GameManager.Instance.LoadScene(4);
+                    GameManager.Instance.LoadScene(Lib.Scn._04ChallengeSelect);
                     break;
                 case 0://Exit_button
-                    GameManager.Instance.LoadScene(1);
+                    GameManager.Instance.LoadScene(Lib.Enum.SceneNum.MainMenu);
                     break;
                 default:
                     Debug.Log("Wrong Index: " + buttonIndex);

@@ -271,7 +271,7 @@ public class NGUIChallenge_MissionResult_Result : MonoBehaviour {
 
 	void SwitchScene()
 	{
-		GameManager.Instance.LoadScene(1);
+		GameManager.Instance.LoadScene(Lib.Enum.SceneNum.MainMenu);
 	}
 
 	/// <summary>

@@ -148,7 +148,7 @@ public class NGUIClassic_GameOver : MonoBehaviour
         switch (buttonIndex)
         {
             case 0://Play_usingHeart_button
-                GameManager.Instance.LoadScene(2);
+                GameManager.Instance.LoadScene(Lib.Scn._02ClassicSelect);
                 break;
             case 1://PlayAgain_button
                 if(DataManager.ServerDeveloper == ServerDeveloper.Solravio) StartCoroutine(CheckHeartStatus_Solravio());
@@ -224,14 +224,14 @@ public class NGUIClassic_GameOver : MonoBehaviour
         {
             AddClassicCount();
             AudioManager.Instance.StopBGM();
-            GameManager.Instance.LoadSceneWithBar(3);
+            GameManager.Instance.LoadSceneWithBar(Lib.Scn._03ClassicPlay);
         }
         else if (MarketManager.SavedHeart > 0)
         {
             AddClassicCount();
             MarketManager.HeartTakeValue(1);
             AudioManager.Instance.StopBGM();
-            GameManager.Instance.LoadSceneWithBar(3);
+            GameManager.Instance.LoadSceneWithBar(Lib.Scn._03ClassicPlay);
         }
         else Util.OtherNGUI.InfoPopUp(GameObject.Find("popUp_Panel"), 50088, new EventDelegate(ToStore));
     }
@@ -243,7 +243,7 @@ public class NGUIClassic_GameOver : MonoBehaviour
     private void ToStore()
     {
         StoreManager.TabIndex = 2;
-        GameManager.Instance.LoadScene(8);
+        GameManager.Instance.LoadScene(SceneNum.Store);
     }
     private void RewardEvent()
     {

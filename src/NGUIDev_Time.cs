@@ -20,7 +20,7 @@ public class NGUIDev_Time : MonoBehaviour {
 		_pos.y		-= 50;
 
 		// Scene build index 5 moves the label to x = 160.
-		if (SceneManager.GetActiveScene ().buildIndex == 5) {
+		if (SceneManager.GetActiveScene ().buildIndex == Lib.Scn._05ChallengePlay) {
 			_pos.x = 160;
 		}
 

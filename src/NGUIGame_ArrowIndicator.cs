@@ -78,7 +78,7 @@ public class NGUIGame_ArrowIndicator : MonoBehaviour {
     if (GameManager.Instance._Player) {
       // Scene at build index 11 uses a 4-unit distance both ways; other scenes hide within 3 units
       // and re-show only when the target leaves the screen.
-      if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == 11) {
+      if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == Lib.Scn._11TutorialPlay) {
         if (_isVisible) {
           if (Vector2.Distance(GameManager.Instance._Player.transform.position, _Target.position) < 4f) {
             _isVisible = false;

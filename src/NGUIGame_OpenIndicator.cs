@@ -85,7 +85,7 @@ public class NGUIGame_OpenIndicator : MonoBehaviour {
     if (GameManager.Instance._Player) {
       // Scene at build index 11 toggles on a 4-unit distance; elsewhere it hides within 3 units
       // and shows again only once the event is past the 0.6 screen margin.
-      if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == 11) {
+      if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == Lib.Scn._11TutorialPlay) {
         if (_isVisible) {
           if (Vector2.Distance(GameManager.Instance._Player.transform.position, _Event.transform.position) < 4f) {
             _isVisible = false;

@@ -65,7 +65,7 @@ public class NGUIGame_Pause : MonoBehaviour {
     // Pause is cleared before loading the title scene because _isPause is static and outlives the
     // scene.
     GameManager._isPause = false;
-    GameManager.Instance.LoadScene(1);
+    GameManager.Instance.LoadScene(Lib.Enum.SceneNum.MainMenu);
   }
 
   public IEnumerator FadeEffect(bool isIn) {
