@@ -40,7 +40,7 @@ public class NGUIAchievements_Achievement_GetButton : MonoBehaviour {
 	void OnPress(bool isPressed) {
 		if(isPressed == true) {
 			if(_isEnabled == true) {
-				AudioManager.Instance.PlayClip(12, 0.5f);
+				AudioManager.Instance.PlayClip(Lib.Aud._buttonIndex, Lib.Aud._button);
 			}
 		}
 	}

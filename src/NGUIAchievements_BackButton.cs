@@ -3,7 +3,7 @@ using UnityEngine;
 public class NGUIAchievements_BackButton : MonoBehaviour {
 	void OnPress(bool isPressed) {
 		if(isPressed == true) {
-			AudioManager.Instance.PlayClip(12, 0.5f);
+			AudioManager.Instance.PlayClip(Lib.Aud._buttonIndex, Lib.Aud._button);
 		}
 	}
 

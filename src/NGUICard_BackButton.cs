@@ -9,7 +9,7 @@ public class NGUICard_BackButton : MonoBehaviour
     {
         if (isPressed)
         {
-            AudioManager.Instance.PlayClip((int)AudioManager.AudioName.ButtonNormal_Clip, 0.5f);
+            AudioManager.Instance.PlayClip((int)AudioManager.AudioName.ButtonNormal_Clip, Lib.Aud._button);
         }
     }
 

@@ -164,7 +164,7 @@ public class NGUICard_Effect : MonoBehaviour
         else
         {
             _isActive = false;
-            AudioManager.Instance.ChangeBGMVolume(0.3f);
+            AudioManager.Instance.ChangeBGMVolume(Lib.Aud._bgm);
             NGUIStatus_StatusBar._isVisible = true;
 
             while (_Widget.alpha > 0f && !_isActive)

@@ -81,7 +81,7 @@ public class NGUICard_Effect_CardPackContainer : MonoBehaviour
 
     private void PlayClip()
     {
-        AudioManager.Instance.PlayClip((int)AudioManager.AudioName.CardPackOpen_Clip, 0.9f);
+        AudioManager.Instance.PlayClip((int)AudioManager.AudioName.CardPackOpen_Clip, Lib.Aud._cardWrapOff);
     }
     #endregion
 
@@ -129,11 +129,11 @@ public class NGUICard_Effect_CardPackContainer : MonoBehaviour
         {
             if (_isSingle)
             {
-                AudioManager.Instance.PlayClip((int)AudioManager.AudioName.CardOpen_1_Clip, 0.9f);
+                AudioManager.Instance.PlayClip((int)AudioManager.AudioName.CardOpen_1_Clip, Lib.Aud._cardGet);
             }
             else
             {
-                AudioManager.Instance.PlayClip((int)AudioManager.AudioName.CardOpen_5_Clip, 0.65f);
+                AudioManager.Instance.PlayClip((int)AudioManager.AudioName.CardOpen_5_Clip, Lib.Aud._cardsGet);
             }
         }
 

@@ -22,7 +22,7 @@ public class NGUICard_Effect_OKButton : MonoBehaviour
     {
         if (isPressed)
         {
-            AudioManager.Instance.PlayClip((int)AudioManager.AudioName.ButtonNormal_Clip, 0.5f);
+            AudioManager.Instance.PlayClip((int)AudioManager.AudioName.ButtonNormal_Clip, Lib.Aud._button);
             _Sprite.spriteName = "effect_defaultBtn_on";
             _Label.transform.localPosition = _LabelOnPos;
         }

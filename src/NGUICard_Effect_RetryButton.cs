@@ -28,7 +28,7 @@ public class NGUICard_Effect_RetryButton : MonoBehaviour
     {
         if (isPressed)
         {
-            AudioManager.Instance.PlayClip(12, 0.5f);
+            AudioManager.Instance.PlayClip(Lib.Aud._buttonIndex, Lib.Aud._button);
             _Sprite.spriteName = "effect_defaultBtn_on";
             // The label drops from 12 to 5 so it appears pushed in with the pressed sprite.
             _Label.transform.localPosition = _LabelOnPos;

@@ -28,7 +28,7 @@ public class NGUICard_PopUp_CardPackButton : MonoBehaviour
     {
         if (isPressed)
         {
-            AudioManager.Instance.PlayClip(12, 0.5f);
+            AudioManager.Instance.PlayClip(Lib.Aud._buttonIndex, Lib.Aud._button);
             _Sprite.spriteName = "common_popUpBtn_on";
             // Label moves from 12.5 to 6.5 while pressed to match the pressed sprite.
             _Label.transform.localPosition = _LabelOnPos;

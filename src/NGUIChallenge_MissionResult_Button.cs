@@ -70,7 +70,7 @@ public class NGUIChallenge_MissionResult_Button : MonoBehaviour {
 	{
 		if(isPressed)
 		{
-			AudioManager.Instance.PlayClip(12,0.5f);
+			AudioManager.Instance.PlayClip(Lib.Aud._buttonIndex,Lib.Aud._button);
 			_Sprite.spriteName=_spriteName+"on";
 			_Label.transform.localPosition=_LabelOnPos;
 		}

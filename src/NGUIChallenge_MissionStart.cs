@@ -60,7 +60,7 @@ public class NGUIChallenge_MissionStart : MonoBehaviour {
 		yield return Coroutine.WaitForSecondsInPlay(0.5f);
 		transform.Find("timer_Widget/chain_Sprite").GetComponent<Obj_Rotate>().enabled=true;
 		transform.Find("timer_Widget/pin_Sprite").GetComponent<Obj_Rotate>().enabled=true;
-		AudioManager.Instance.PlayClip(28,0.4f);
+		AudioManager.Instance.PlayClip(Lib.Aud._countIndex,Lib.Aud._count);
 		for(int i=3;i>0;i--)
 		{
 			_CountLabel.text = i.ToString();

@@ -34,7 +34,7 @@ public class NGUIClassic_GameOver_Button : MonoBehaviour
     {
         if (isPressed)
         {
-            AudioManager.Instance.PlayClip(12, 0.5f);
+            AudioManager.Instance.PlayClip(Lib.Aud._buttonIndex, Lib.Aud._button);
             _Sprite.spriteName = _spriteName + "on";
             // Moves the label with the pressed sprite. The on and off positions differ only in y.
             if (_buttonIndex == 1) _Label.transform.localPosition = _LabelOnPos;

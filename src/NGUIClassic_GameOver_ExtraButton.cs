@@ -21,7 +21,7 @@ public class NGUIClassic_GameOver_ExtraButton : MonoBehaviour
     {
         if (isPressed)
         {
-            AudioManager.Instance.PlayClip(12, 0.5f);
+            AudioManager.Instance.PlayClip(Lib.Aud._buttonIndex, Lib.Aud._button);
             _Sprite.spriteName = _spriteName + "on";
         }
         else

@@ -77,9 +77,9 @@ public class NGUIEffect_CardCheck : MonoBehaviour {
 
 	void Sound(){
 		if (i_cardCnt == 1) {
-			AudioManager.Instance.PlayClip (15, 0.9f);
+			AudioManager.Instance.PlayClip (Lib.Aud._cardGetIndex, Lib.Aud._cardGet);
 		} else {
-			AudioManager.Instance.PlayClip (16, 0.65f);
+			AudioManager.Instance.PlayClip (Lib.Aud._cardsGetIndex, Lib.Aud._cardsGet);
 		}
 	}
 
@@ -132,7 +132,7 @@ public class NGUIEffect_CardCheck : MonoBehaviour {
 			_isActive = false;
 			_Collider.enabled = false;
 
-            AudioManager.Instance.ChangeBGMVolume(0.3f);
+            AudioManager.Instance.ChangeBGMVolume(Lib.Aud._bgm);
             NGUIStatus_StatusBar._isVisible = true;
 
 			while(_Widget.alpha > 0.0f && _isActive == false) {

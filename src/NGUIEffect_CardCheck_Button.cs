@@ -18,7 +18,7 @@ public class NGUIEffect_CardCheck_Button : MonoBehaviour {
 
 	public void OnPress(bool isPressed) {
 		if(isPressed == true) {
-			AudioManager.Instance.PlayClip(12, 0.5f);
+			AudioManager.Instance.PlayClip(Lib.Aud._buttonIndex, Lib.Aud._button);
 			_Sprite.spriteName = "effect_defaultBtn_on";
 			_Label.transform.localPosition = _LabelOnPos;
 		}

@@ -26,7 +26,7 @@ public class NGUIExhibition_WealthButton : MonoBehaviour {
 	private void OnPress (bool isPressed) {
 
 		if (isPressed) {
-			AudioManager.Instance.PlayClip (12, 0.5f);
+			AudioManager.Instance.PlayClip (Lib.Aud._buttonIndex, Lib.Aud._button);
 			_Sprite.spriteName = "common_sortBtn_on";
 			// The label drops from y 5 to y 1.5 while pressed, so it looks pushed in together with
 			// the sprite.

@@ -28,7 +28,7 @@ public class NGUIGame_Pause_Button : MonoBehaviour
     {
         if (isPressed)
         {
-            AudioManager.Instance.PlayClip((int)AudioManager.AudioName.ButtonNormal_Clip, 0.5f);
+            AudioManager.Instance.PlayClip((int)AudioManager.AudioName.ButtonNormal_Clip, Lib.Aud._button);
             _Sprite.spriteName = "play_pauseMenuBtn_on";
             _Label.transform.localPosition = _LabelOnPos;
         }

@@ -26,7 +26,7 @@ public class NGUIInvasion_GameOver_Button : MonoBehaviour {
     /// </summary>
     public void OnPress(bool isPressed) {
         if (isPressed) {
-            AudioManager.Instance.PlayClip(12, 0.5f);
+            AudioManager.Instance.PlayClip(Lib.Aud._buttonIndex, Lib.Aud._button);
             _Sprite.spriteName = _spriteName + "on";
         }
         else {

@@ -8,7 +8,7 @@ public class NGUIMerge_BackButton : MonoBehaviour
         if (isPressed)
         {
             // Sound plays on press only; the action itself runs on click.
-            AudioManager.Instance.PlayClip(12, 0.5f);
+            AudioManager.Instance.PlayClip(Lib.Aud._buttonIndex, Lib.Aud._button);
         }
     }
 

@@ -98,7 +98,7 @@ public class NGUIMerge_Effect : MonoBehaviour
         // plays forward then back around the flip.
         yield return Coroutine.HalfSecond;
 
-        AudioManager.Instance.PlayClip(17, 0.5f);
+        AudioManager.Instance.PlayClip(Lib.Aud._mergeCardFlickIndex, Lib.Aud._mergeCardFlick);
 
         ngui_PlayTween.tweenGroup = 0;
         ngui_PlayTween.Play(true);
@@ -127,7 +127,7 @@ public class NGUIMerge_Effect : MonoBehaviour
             yield return Coroutine.TenthASecond;
         }
 
-        AudioManager.Instance.PlayClip(18, 0.75f);
+        AudioManager.Instance.PlayClip(Lib.Aud._mergeCardSlideIndex, Lib.Aud._mergeCardSlide);
 
         yield return Coroutine.TenthASecond;
 
@@ -160,7 +160,7 @@ public class NGUIMerge_Effect : MonoBehaviour
         else
         {
 	        _isActive = false;
-	        AudioManager.Instance.ChangeBGMVolume(0.3f);
+	        AudioManager.Instance.ChangeBGMVolume(Lib.Aud._bgm);
 			NGUIStatus_StatusBar._isVisible = true;
 	        
             while (_Widget.alpha > 0f && !_isActive)

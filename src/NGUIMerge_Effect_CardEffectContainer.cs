@@ -60,7 +60,7 @@ public class NGUIMerge_Effect_CardEffectContainer : MonoBehaviour
     /// </summary>
     private IEnumerator Shake()
     {
-        AudioManager.Instance.PlayClip(19);
+        AudioManager.Instance.PlayClip(Lib.Aud._mergeTrembleIndex);
 
         for (int i = 0; i < 3; ++i)
             yield return Coroutine.TenthASecond;
@@ -132,7 +132,7 @@ public class NGUIMerge_Effect_CardEffectContainer : MonoBehaviour
         {
             _Merge.ShowOKButton(0.5f);
             StartCoroutine(LightEffect(false));
-            AudioManager.Instance.PlayClip(25);
+            AudioManager.Instance.PlayClip(Lib.Aud._mergeDissolveIndex);
 
             transform.Find("failed_Particle").GetComponent<ParticleSystem>().Play();
 
@@ -152,7 +152,7 @@ public class NGUIMerge_Effect_CardEffectContainer : MonoBehaviour
             _Merge.ShowDescription(card);
             // Success waits longer before the OK button so the description has time to appear.
             _Merge.ShowOKButton(2.2f);
-            AudioManager.Instance.PlayClip(24);
+            AudioManager.Instance.PlayClip(Lib.Aud._mergeSuccessIndex);
 
             _LightFrontSprite.alpha = 0f;
             // Front light is stretched to cover the whole screen for the success flash.
@@ -218,14 +218,14 @@ public class NGUIMerge_Effect_CardEffectContainer : MonoBehaviour
             _CrackSprite.alpha += 10f * Time.deltaTime;
             yield return 0;
         }
-        AudioManager.Instance.PlayClip(20, 0.8f);
+        AudioManager.Instance.PlayClip(Lib.Aud._mergeCrack00Index, Lib.Aud._mergeCrack00);
 
         yield return Coroutine.HalfSecond;
-        AudioManager.Instance.PlayClip(21, 0.9f);
+        AudioManager.Instance.PlayClip(Lib.Aud._mergeCrack01Index, Lib.Aud._mergeCrack01);
         _CrackSprite.spriteName = "merge_cardCrack_01";
 
         yield return Coroutine.HalfSecond;
-        AudioManager.Instance.PlayClip(22);
+        AudioManager.Instance.PlayClip(Lib.Aud._mergeCrack02Index);
         _CrackSprite.spriteName = "merge_cardCrack_02";
     }
     /// <summary>
@@ -244,7 +244,7 @@ public class NGUIMerge_Effect_CardEffectContainer : MonoBehaviour
             _TweenScale.PlayForward();
             _TweenAlpha.PlayForward();
 
-            AudioManager.Instance.PlayClip(15, 0.9f);
+            AudioManager.Instance.PlayClip(Lib.Aud._cardGetIndex, Lib.Aud._cardGet);
             yield return Coroutine.OneSecond;
 
             // The duration is set before the reverse play so the fade-out is quicker than the
@@ -260,7 +260,7 @@ public class NGUIMerge_Effect_CardEffectContainer : MonoBehaviour
             _TweenAlpha.duration = 0.5f;
             _TweenAlpha.PlayForward();
 
-            AudioManager.Instance.PlayClip(26);
+            AudioManager.Instance.PlayClip(Lib.Aud._mergeFailIndex);
         }
     }
 }

@@ -21,7 +21,7 @@ public class NGUIMerge_Effect_OkButton : MonoBehaviour
     {
         if (isPressed)
         {
-            AudioManager.Instance.PlayClip(12, 0.5f);
+            AudioManager.Instance.PlayClip(Lib.Aud._buttonIndex, Lib.Aud._button);
 
             _Sprite.spriteName = "effect_defaultBtn_on";
             _Label.transform.localPosition = _LabelOnPos;

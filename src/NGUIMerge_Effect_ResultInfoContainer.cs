@@ -30,7 +30,7 @@ public class NGUIMerge_Effect_ResultInfoContainer : MonoBehaviour
         // The glow waits 1.6 seconds so it appears after the reveal tween has played.
         Invoke("SetGlow", 1.6f);
 
-        AudioManager.Instance.PlayClip(23);
+        AudioManager.Instance.PlayClip(Lib.Aud._mergeCardDropIndex);
     }
 
     private void SetCard(Card card)

@@ -41,7 +41,7 @@ public class NGUIMerge_MergeButton : MonoBehaviour
             if (MergeManager.Instance._SelectPanel._Father != null
                 && MergeManager.Instance._SelectPanel._Mother != null)
             {
-                AudioManager.Instance.PlayClip(12, 0.5f);
+                AudioManager.Instance.PlayClip(Lib.Aud._buttonIndex, Lib.Aud._button);
             }
 
             _Sprite.spriteName = "merge_startMergeBtn_on";
