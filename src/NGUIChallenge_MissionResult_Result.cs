@@ -98,7 +98,7 @@ public class NGUIChallenge_MissionResult_Result : MonoBehaviour {
 		// stage 2 mission 4 gives 305, and stage 2 complete gives 400.
 		int temp=100;
 
-		if(ChallengeManager_Mission.MissionIndex<9)
+		if(ChallengeManager_Mission.MissionIndex<Lib.Bal._maxMission)
 		{
 			temp+=(ChallengeManager_Mission.StageLevel*100)+ChallengeManager_Mission.MissionIndex+1;
 		}
@@ -114,11 +114,11 @@ public class NGUIChallenge_MissionResult_Result : MonoBehaviour {
 
 		// Mission 9 is the last of a stage. The ad requested at mission 8 is shown here, and stage
 		// 9 also shows the final-stage popup.
-		if(ChallengeManager_Mission.MissionIndex==9)
+		if(ChallengeManager_Mission.MissionIndex==Lib.Bal._maxMission)
 		{
 			GoogleInterstitial();
 			SetButtons(1);
-			if(ChallengeManager_Mission.StageLevel==9)
+			if(ChallengeManager_Mission.StageLevel==Lib.Bal._maxStage)
 			{
 				Util.OtherNGUI.InfoPopUp(GameObject.Find("popUp_Panel"),50048);
 			}
@@ -148,7 +148,7 @@ public class NGUIChallenge_MissionResult_Result : MonoBehaviour {
 				SettleReward();
 				// After the last stage no continue button is offered. That settle popup switches
 				// scene instead.
-				if(ChallengeManager_Mission.StageLevel<9)
+				if(ChallengeManager_Mission.StageLevel<Lib.Bal._maxStage)
 				{
 					SetButtons(2);
 				}
@@ -238,7 +238,7 @@ public class NGUIChallenge_MissionResult_Result : MonoBehaviour {
 		}
 
 		NGUIPopUp_RewardInfo popUp = Util.OtherNGUI.RewardInfoPopUp(GameObject.Find("reward_Panel"),50039,temp,true);
-		if(ChallengeManager_Mission.StageLevel==9)
+		if(ChallengeManager_Mission.StageLevel==Lib.Bal._maxStage)
 		{
 			popUp._Event=new EventDelegate(this,"SwitchScene");
 		}
@@ -355,7 +355,7 @@ public class NGUIChallenge_MissionResult_Result : MonoBehaviour {
 
 		// A next reward exists everywhere except after stage 9 mission 9. There the preview object
 		// is destroyed.
-		if(stage<9 || mission<9)
+		if(stage<Lib.Bal._maxStage || mission<Lib.Bal._maxMission)
 		{
 			FindReward(stage, mission);
 			
@@ -386,7 +386,7 @@ public class NGUIChallenge_MissionResult_Result : MonoBehaviour {
 	{
 		// After a stage's last mission, the next reward comes from the first mission of the
 		// following stage. Mission 8 marks the next reward as special.
-		if(mission==9)
+		if(mission==Lib.Bal._maxMission)
 		{
 			stage++;
 			mission=0;

@@ -61,7 +61,7 @@ public class NGUIClassic_GameOver : MonoBehaviour
         else CheckRateUs();
         // The share button is offered only once 12 hours have passed since the last successful
         // share. This overrides the hide done for the first play above.
-        _ShareButton.gameObject.SetActive(DataManager.SavedTimeTrack._TimeDictionary["facebookShare"].AddHours(12) < DataManager.UtcDateTimeNow);
+        _ShareButton.gameObject.SetActive(DataManager.SavedTimeTrack._TimeDictionary["facebookShare"].AddHours(Lib.Bal._shareHours) < DataManager.UtcDateTimeNow);
         // This also overrides the first-play hide, so the ads button follows ad availability
         // alone.
         _AdsButton.gameObject.SetActive(AdvertisementManager.IsAdsAvailable);
@@ -76,7 +76,7 @@ public class NGUIClassic_GameOver : MonoBehaviour
     {
         if (Application.isMobilePlatform)
         {
-            if (ObscuredPrefs.GetInt("ClassicAdmobCnt") > 2)
+            if (ObscuredPrefs.GetInt("ClassicAdmobCnt") > Lib.Bal._admobFrequency)
             {
                 GoogleMobileAdsPlugin.Instance.ShowInterstitial();
                 Util.PlayerPref.ResetInt("ClassicAdmobCnt");
@@ -265,7 +265,7 @@ public class NGUIClassic_GameOver : MonoBehaviour
         yield return new WaitWhile(() => FacebookUnityPlugin._isPosting);
         if (FacebookUnityPlugin._isPostSuccess)
         {
-            Util.OtherNGUI.RewardInfoPopUp(GameObject.Find("popUp_Panel"), 50023, 0, 50, true);
+            Util.OtherNGUI.RewardInfoPopUp(GameObject.Find("popUp_Panel"), 50023, 0, Lib.Bal._shareReward, true);
             _ShareButton.gameObject.SetActive(false);
             // The time is saved only on success, so a failed post leaves the 12-hour cooldown
             // untouched.
@@ -288,7 +288,7 @@ public class NGUIClassic_GameOver : MonoBehaviour
             yield return StartCoroutine(_SharePopUp.FlashEffect(false));
             yield return StartCoroutine(_SharePopUp.ShareScreen());
             _SharePopUp.FadeEffect(false);
-            Util.OtherNGUI.RewardInfoPopUp(GameObject.Find("popUp_Panel"), 50023, 0, 50, true);
+            Util.OtherNGUI.RewardInfoPopUp(GameObject.Find("popUp_Panel"), 50023, 0, Lib.Bal._shareReward, true);
             _ShareButton.gameObject.SetActive(false);
             _isUploading = false;
         }

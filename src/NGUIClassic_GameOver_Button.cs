@@ -21,7 +21,7 @@ public class NGUIClassic_GameOver_Button : MonoBehaviour
         if (_buttonIndex == 1)
         {
             _Label = GetComponentInChildren<UILabel>();
-            _Label.text = ("+ " + 50);
+            _Label.text = ("+ " + Lib.Bal._shareReward);
         }
     }
     private void Start()

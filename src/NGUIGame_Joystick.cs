@@ -70,7 +70,7 @@ public class NGUIGame_Joystick : MonoBehaviour {
     _JoystickPoint.transform.position = NGUITools.FindCameraForLayer(5).ScreenToWorldPoint(touchPos);
     // Placed at the touch in world space, then clamped in local space so the knob stays within 70
     // units of the base.
-    _JoystickPoint.transform.localPosition = Vector2.ClampMagnitude(_JoystickPoint.transform.localPosition, 70f);
+    _JoystickPoint.transform.localPosition = Vector2.ClampMagnitude(_JoystickPoint.transform.localPosition, Lib.Bal._joystickMaxDistance);
   }
 
   public void RecoilJoystickPos(float recoilSpeed) {
@@ -84,7 +84,7 @@ public class NGUIGame_Joystick : MonoBehaviour {
     if (_Dist > 0.1f) {
       _TargetDir = Vector2.ClampMagnitude(_JoystickPoint.transform.localPosition, 1f);
       // Speed grows linearly with knob offset; a full 70-unit pull gives 10.5.
-      _speed = _Dist * 0.15f;
+      _speed = _Dist * Lib.Bal._joystickSensitivity;
       head.DirectionNSpeed(_TargetDir, _speed);
     }
   }

@@ -34,7 +34,7 @@ public class NGUIMerge_Card : MonoBehaviour
 	            if (Vector2.Distance(_Position, transform.position) < 0.005f)
 	            {
 	                // Under 0.5 s is a tap that selects the card; longer holds open a pop-up.
-	                if (Time.time - _time < 0.5f)
+	                if (Time.time - _time < Lib.Bal._InfoTouchTime)
 	                {
 						MergeManager.Instance.CardButton(_NGUICard.Card);
 	                }

@@ -23,7 +23,7 @@ public class NGUIMerge_MaterialCardButton : MonoBehaviour
         {
             if (_NGUICard.Card != null)
             {
-                if (Time.time - _time > 0.5f)
+                if (Time.time - _time > Lib.Bal._InfoTouchTime)
                 {
                     // Level 9 cards show the super skill description instead of the card info.
                     if (_NGUICard.Card._cardInfoDictionary["level"] == 9)
