@@ -38,7 +38,7 @@ public class NGUICard_CardPack : MonoBehaviour
         // 카드팩 이미지
         transform.Find("pack_Background").GetComponent<UISprite>().spriteName = _spriteName + "Bg";
         // Only pack sizes of 1 and 5 have pack art; other amounts keep the prefab sprite.
-        if ((int)_cardAmount == 1)
+        if ((int)_cardAmount == Lib.Enum.CardPackCardAmount.Single)
         {
             transform.Find("pack_Sprite").GetComponent<UISprite>().spriteName = _spriteName + "_1";
         }
