@@ -33,8 +33,7 @@ public class NGUIOption_Label : MonoBehaviour {
 			return;
 		}
 			
-		string _Text = Util.Other.FindText(DataManager.TextNodeList, "NO", textNo, "KEYNO", 0, OptionManager.Language);
-		_uiLabel.text = _Text;
+		_uiLabel.text = Util.Other.FindText(DataManager.TextNodeList, "NO", textNo, "KEYNO", 0, OptionManager.Language);
 
         if (_changeFont == true)
         {
@@ -71,8 +70,7 @@ public class NGUIOption_Label : MonoBehaviour {
 			return;
 		}
 		
-		string _Text = Util.Other.FindText(DataManager.TextNodeList, "NO", textNo, "KEYNO", textKeyNo, language);
-		_uiLabel.text = _Text;
+		_uiLabel.text = Util.Other.FindText(DataManager.TextNodeList, "NO", textNo, "KEYNO", textKeyNo, language);
 
         if (_changeFont == true)
         {

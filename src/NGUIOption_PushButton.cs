@@ -18,8 +18,8 @@ public class NGUIOption_PushButton : MonoBehaviour {
 	Color _OffColor  = new Color32(77, 77, 77, 255);
 
 	void Awake() {
-		_boolSprite = transform.Find("bool_Sprite").GetComponent<UISprite>() as UISprite;
-		_boolLabel = transform.Find("bool_Label").GetComponent<NGUIOption_Label>() as NGUIOption_Label;
+		_boolSprite = transform.Find("bool_Sprite").GetComponent<UISprite>();
+		_boolLabel = transform.Find("bool_Label").GetComponent<NGUIOption_Label>();
 	}
 	void Start () {
 		SetSwitch();

@@ -47,8 +47,7 @@ public class NGUISelect_CardPanel : MonoBehaviour
  		int index = 0;
  		for (int i = 0; i < DataManager.SavedCardList.Count; i++) {
  			if (DataManager.SavedCardList[i]._cardInfoDictionary["level"] != 9) {
- 				NGUI_Card NGUICard = Util.OtherNGUI.SelectCard(_Grid.gameObject, DataManager.SavedCardList[i]);
- 				_NGUICardArray[index] = NGUICard;
+ 				_NGUICardArray[index] = Util.OtherNGUI.SelectCard(_Grid.gameObject, DataManager.SavedCardList[i]);
  				index++;
  			}
 	 	}

@@ -128,8 +128,7 @@ public class NGUISelect_Invasion_Leaderboard : MonoBehaviour
 		float _timer = 0;
  
 		System.TimeSpan _Time = endTime - DataManager.CetDateTimeNow;
-		string _time = string.Format("{0:D1}D {1:D1}H {2:D1}M LEFT", _Time.Days, _Time.Hours, _Time.Minutes);
-		_Label.text = _time;
+		_Label.text = string.Format("{0:D1}D {1:D1}H {2:D1}M LEFT", _Time.Days, _Time.Hours, _Time.Minutes);
  
 		// Time left is recomputed only about every 20 seconds while the label fades in over a
 		// quarter second.
@@ -138,8 +137,7 @@ public class NGUISelect_Invasion_Leaderboard : MonoBehaviour
 			if (_timer > 20)
 			{
 				_Time = endTime - DataManager.CetDateTimeNow;
-				_time = string.Format("{0:D1}D {1:D1}H {2:D1}M LEFT", _Time.Days, _Time.Hours, _Time.Minutes);
-				_Label.text = _time;
+				_Label.text = string.Format("{0:D1}D {1:D1}H {2:D1}M LEFT", _Time.Days, _Time.Hours, _Time.Minutes);
 				_timer = 0;
 			}
  
@@ -154,7 +152,6 @@ public class NGUISelect_Invasion_Leaderboard : MonoBehaviour
 		
 		// Negative spans would print negative parts, so the end state is written as a fixed
 		// string.
-		_time = "0D 0H 0M LEFT";
-		_Label.text = _time;
+		_Label.text = "0D 0H 0M LEFT";
 	}
 }

@@ -144,8 +144,7 @@ public class NGUIStatus_StatusBar : MonoBehaviour
                     float _timer = 0f;
                     // Total hours include whole days, so for example 1 day and 3 hours shows as
                     // "27:…" instead of wrapping around.
-                    string _time = string.Format("{0:D2}:{1:D2}:{2:D2}", (_Time.Days * 24 + _Time.Hours), _Time.Minutes, _Time.Seconds);
-                    _TimerLabel.SetText(_time);
+                    _TimerLabel.SetText(string.Format("{0:D2}:{1:D2}:{2:D2}", (_Time.Days * 24 + _Time.Hours), _Time.Minutes, _Time.Seconds));
 
 
                     while (_Time.TotalSeconds > 0d && (MarketManager.SavedHeart < 5 && !_isInfiniteHeart))
@@ -154,8 +153,7 @@ public class NGUIStatus_StatusBar : MonoBehaviour
                         if (_timer > 1f)
                         {
                             _Time = _NextHeartTime - DataManager.UtcDateTimeNow;
-                            _time = string.Format("{0:D2}:{1:D2}:{2:D2}", (_Time.Days * 24 + _Time.Hours), _Time.Minutes, _Time.Seconds);
-                            _TimerLabel.SetText(_time);
+                            _TimerLabel.SetText(string.Format("{0:D2}:{1:D2}:{2:D2}", (_Time.Days * 24 + _Time.Hours), _Time.Minutes, _Time.Seconds));
                             _timer = 0f;
                         }
 
@@ -189,16 +187,14 @@ public class NGUIStatus_StatusBar : MonoBehaviour
                 DateTime _InfiniteHeart = DataManager.SavedTimeTrack._TimeDictionary["infiniteHeartUtcTimeNow"].AddHours(2);
                 TimeSpan _Time = _InfiniteHeart - DataManager.UtcDateTimeNow;
                 float _timer = 0f;
-                string _time = string.Format("{0:D2}:{1:D2}:{2:D2}", (_Time.Days * 24 + _Time.Hours), _Time.Minutes, _Time.Seconds);
-                _TimerLabel.SetText(_time);
+                _TimerLabel.SetText(string.Format("{0:D2}:{1:D2}:{2:D2}", (_Time.Days * 24 + _Time.Hours), _Time.Minutes, _Time.Seconds));
 
                 while (_Time.TotalSeconds > 0d && _isInfiniteHeart)
                 {
                     if (_timer > 1f)
                     {
                         _Time = _InfiniteHeart - DataManager.UtcDateTimeNow;
-                        _time = string.Format("{0:D2}:{1:D2}:{2:D2}", (_Time.Days * 24 + _Time.Hours), _Time.Minutes, _Time.Seconds);
-                        _TimerLabel.SetText(_time);
+                        _TimerLabel.SetText(string.Format("{0:D2}:{1:D2}:{2:D2}", (_Time.Days * 24 + _Time.Hours), _Time.Minutes, _Time.Seconds));
                         _timer = 0f;
                     }
 
@@ -228,16 +224,14 @@ public class NGUIStatus_StatusBar : MonoBehaviour
             DateTime _NextKeyTime = Convert.ToDateTime(ObscuredPrefs.GetString("KeyDateTime", DateTime.MinValue.ToString()));            
             TimeSpan _Time = _NextKeyTime - DataManager.UtcDateTimeNow;
             float _timer = 0f;
-            string _time = string.Format("{0:D2}:{1:D2}:{2:D2}", (_Time.Days * 24 + _Time.Hours), _Time.Minutes, _Time.Seconds);
-            _TimerLabel.SetText(_time);
+            _TimerLabel.SetText(string.Format("{0:D2}:{1:D2}:{2:D2}", (_Time.Days * 24 + _Time.Hours), _Time.Minutes, _Time.Seconds));
 
             while (_Time.TotalSeconds > 0d && MarketManager.SavedKey < 3)
             {
                 if (_timer > 1f)
                 {
                     _Time = _NextKeyTime - DataManager.UtcDateTimeNow;
-                    _time = string.Format("{0:D2}:{1:D2}:{2:D2}", (_Time.Days * 24 + _Time.Hours), _Time.Minutes, _Time.Seconds);
-                    _TimerLabel.SetText(_time);
+                    _TimerLabel.SetText(string.Format("{0:D2}:{1:D2}:{2:D2}", (_Time.Days * 24 + _Time.Hours), _Time.Minutes, _Time.Seconds));
                     _timer = 0f;
                 }
                 _timer += Time.deltaTime;
