@@ -76,10 +76,10 @@ public class NGUIOption_PushButton : MonoBehaviour {
 
                     if (_timeInterval.TotalSeconds > 0)
                     {
-                        string _n_heartFull = Util.Other.FindText(DataManager.TextNodeList, "NO", 40901, "KEYNO", 0, OptionManager.Language);
-                        string _l_heartFull = Util.Other.FindText(DataManager.TextNodeList, "NO", 40901, "KEYNO", 1, OptionManager.Language);
+                        string _n_keyFull = Util.Other.FindText(DataManager.TextNodeList, "NO", 40901, "KEYNO", 0, OptionManager.Language);
+                        string _l_keyFull = Util.Other.FindText(DataManager.TextNodeList, "NO", 40901, "KEYNO", 1, OptionManager.Language);
                         // Id 10011 pairs with the cancel call in the off branch.
-                        Util.Other.Notification(10011, _n_heartFull, _l_heartFull, _timeInterval);
+                        Util.Other.Notification(10011, _n_keyFull, _l_keyFull, _timeInterval);
                     }
                 }
             }

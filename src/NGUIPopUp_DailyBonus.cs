@@ -39,7 +39,7 @@ public class NGUIPopUp_DailyBonus : MonoBehaviour
         // Each entry is parsed below into ints whose second value is the product id.
         List<string> dailyBonusList = ServerUtil_Solravio.MultipleStringsArrangement(ServerManager_Solravio.Instance._dailyRewardListStringOutput);
 
-        List<int> productId;
+        List<int> bonusEntry;
 
         Vector2 childPos;
 
@@ -74,13 +74,13 @@ public class NGUIPopUp_DailyBonus : MonoBehaviour
 
             dailyBonusReward = dailyBonusBox.GetComponent<NGUIPopUp_DailyBonus_Reward>();
 
-            productId = ServerUtil_Solravio.IntArrangement(dailyBonusList[i]);
+            bonusEntry = ServerUtil_Solravio.IntArrangement(dailyBonusList[i]);
 
-            dailyBonusReward.SetReward(productId[1]);
+            dailyBonusReward.SetReward(bonusEntry[1]);
 
             // Boxes before today's product are marked as already claimed; today's plays the claim
             // animation; later ones stay unmarked.
-            if (productId[1] == todayProductId)
+            if (bonusEntry[1] == todayProductId)
             {
                 dailyBonusReward.TodayGet();
                 afterFirstRewardGet = true;

@@ -39,8 +39,8 @@ public class NGUIPopUp_Tutorial : MonoBehaviour
 
     void TouchLocalization()
     {
-        string touch = (OptionManager.Language == "Korean") ? "English" : OptionManager.Language;
-        transform.Find("tutArrow_Widget/tutLabel_Sprite").GetComponent<UISprite>().spriteName = "tutorial_text_touch_" + touch;
+        string touchLanguage = (OptionManager.Language == "Korean") ? "English" : OptionManager.Language;
+        transform.Find("tutArrow_Widget/tutLabel_Sprite").GetComponent<UISprite>().spriteName = "tutorial_text_touch_" + touchLanguage;
     }
 
     public void ButtonControl()

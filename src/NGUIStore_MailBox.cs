@@ -12,17 +12,17 @@ using Facebook.Unity;
 public class NGUIStore_MailBox : MonoBehaviour
 {
 	/// <summary>
-	/// 선물 정보 배열에서 받은 날짜 위치
+	/// 선물 정보 배열에서 받았는지 여부(0 또는 1) 위치
 	/// </summary>
-	private const int _takenDateTimeIndex = 3;
+	private const int _claimedFlagIndex = 3;
 	/// <summary>
 	/// 선물 정보 배열에서 보상 번호 위치
 	/// </summary>
-	private const int _rewardNoIndex = 1;
+	private const int _rewardTypeIndex = 1;
 	/// <summary>
 	/// 선물 정보 배열에서 보상 수량 위치
 	/// </summary>
-	private const int _value1Index = 2;
+	private const int _rewardAmountIndex = 2;
 	/// <summary>
 	/// 로딩바 컨트롤
 	/// </summary>
@@ -109,7 +109,7 @@ public class NGUIStore_MailBox : MonoBehaviour
 			for(int i = 0; i < DataManager.SavedPresentList.Count; i++)
 			{
 				//아직 받지 않은 선물이라면
-				if (DataManager.SavedPresentList[i]._presentInfoArray[_takenDateTimeIndex] == 0)
+				if (DataManager.SavedPresentList[i]._presentInfoArray[_claimedFlagIndex] == 0)
 				{
 					//우편함 선물 프리팹 넣어주고 그 위치 조정해주기
 					GameObject PresentObject = NGUITools.AddChild(_Grid.gameObject, _NGUIMailPrefab);
@@ -356,7 +356,7 @@ public class NGUIStore_MailBox : MonoBehaviour
 				//컨트롤러의 변수 받아오기
 				Present _Present = _PresentList[i]._Present;
 				//아직 받지 않은 선물일 경우
-				if (_Present._presentInfoArray[_takenDateTimeIndex] == 0)
+				if (_Present._presentInfoArray[_claimedFlagIndex] == 0)
 				{
 					//선물 받아주기
 					//선물에 따른 선물 표시기능과 데이터베이스에 반영 등
@@ -365,11 +365,11 @@ public class NGUIStore_MailBox : MonoBehaviour
 					DataManager.SavePresentList(name);
 
 					//숫자 저장하기
-					if(!_rewardDictionary.ContainsKey(_Present._presentInfoArray[_rewardNoIndex]))
+					if(!_rewardDictionary.ContainsKey(_Present._presentInfoArray[_rewardTypeIndex]))
 					{
-						_rewardDictionary.Add(_Present._presentInfoArray[_rewardNoIndex], 0);
+						_rewardDictionary.Add(_Present._presentInfoArray[_rewardTypeIndex], 0);
 					}
-					_rewardDictionary[_Present._presentInfoArray[_rewardNoIndex]] += _Present._presentInfoArray[_value1Index];
+					_rewardDictionary[_Present._presentInfoArray[_rewardTypeIndex]] += _Present._presentInfoArray[_rewardAmountIndex];
 					
 					//컨트롤 사라지게 하기
 					_PresentList[i].gameObject.SetActive(false);

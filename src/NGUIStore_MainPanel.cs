@@ -34,14 +34,14 @@ public class NGUIStore_MainPanel : MonoBehaviour {
 			_NGUIProductList.Add(Util.OtherNGUI.Product(_Grid.gameObject, 2, "com.prilalix.jamesbomb.1key", 40524, 11, 1, 12, 15f));	
 		}
 		
-		int _visibleProductType = 0;
+		int _visibleTabIndex = 0;
 		// The wait object is made once and reused; its lambda reads the captured local, so it
 		// resumes only when the tab changes.
-		WaitWhile WaitType = new WaitWhile(() => (_visibleProductType == StoreManager.TabIndex));
+		WaitWhile WaitTabChange = new WaitWhile(() => (_visibleTabIndex == StoreManager.TabIndex));
 		while (true) {
-			_visibleProductType = StoreManager.TabIndex;
+			_visibleTabIndex = StoreManager.TabIndex;
 			for (int i=0; i<_NGUIProductList.Count; i++) {
-				if (_NGUIProductList[i]._index == _visibleProductType) {
+				if (_NGUIProductList[i]._index == _visibleTabIndex) {
 					_NGUIProductList[i].gameObject.SetActive(true);
 				} else {
 					// Hidden items are reset to the origin before hiding so the grid can lay out
@@ -53,7 +53,7 @@ public class NGUIStore_MainPanel : MonoBehaviour {
 			_Grid.Reposition();
 			_ScrollView.ResetPosition();
 			
-			yield return WaitType;
+			yield return WaitTabChange;
 		}
 	}
 }
