@@ -427,7 +427,7 @@ public class NGUIPopUp_RequestBox : MonoBehaviour
         {
             StartCoroutine(FadeEffect(false));
             // The heart-request button is looked up only in build index 1 and only after a give.
-            if (SceneManager.GetActiveScene().buildIndex == 1 && _hasGivenRequests)
+            if (SceneManager.GetActiveScene().buildIndex == Lib.Scn._01Title && _hasGivenRequests)
             {
                 GameObject.Find("heartRequest_Button").GetComponent<NGUITitle_HeartRequestButton>().CheckMail();
             }

@@ -258,13 +258,13 @@ public class NGUIStatus_StatusBar : MonoBehaviour
 
         if (_isActive)
         {
-            if(SceneManager.GetActiveScene().buildIndex != 8)
+            if(SceneManager.GetActiveScene().buildIndex != Lib.Scn._08Store)
             {
                 // Clearing _isActive first means repeated taps cannot start a second scene load.
                 _isActive = false;
                 _isVisible = false;
                 StoreManager.TabIndex = buttonIndex;
-                GameObject.Find("widget_SceneLoad").GetComponent<NGUILoad_SceneLoad>().LoadWithBlack(8);
+                GameObject.Find("widget_SceneLoad").GetComponent<NGUILoad_SceneLoad>().LoadWithBlack(Lib.Enum.SceneNum.Store);
             }
         }        
     }

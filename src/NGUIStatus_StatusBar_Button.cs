@@ -22,7 +22,7 @@ public class NGUIStatus_StatusBar_Button : MonoBehaviour
         {
             gameObject.SetActive(false);
         }
-        else if(SceneManager.GetActiveScene().buildIndex == 8)
+        else if(SceneManager.GetActiveScene().buildIndex == Lib.Scn._08Store)
         {
             gameObject.SetActive(false);
         }        
