@@ -29,7 +29,7 @@ public class NGUIMerge_SortButton : MonoBehaviour
 	{
 		if (_isPressed)
 		{
-			AudioManager.Instance.PlayClip(12, 0.5f);
+			AudioManager.Instance.PlayClip(Lib.Aud._buttonIndex, Lib.Aud._button);
 			_Sprite.spriteName = "common_sortBtn_on";
 			_Label.transform.localPosition = _LabelOnPos;
 		}

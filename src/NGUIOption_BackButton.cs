@@ -6,7 +6,7 @@ public class NGUIOption_BackButton : MonoBehaviour {
 	/// Plays the button sound on press, before the click is handled.
 	/// </summary>
 	private void OnPress (bool isPressed) {
-		if (isPressed) { AudioManager.Instance.PlayClip(12, 0.5f); }
+		if (isPressed) { AudioManager.Instance.PlayClip(Lib.Aud._buttonIndex, Lib.Aud._button); }
 	}
 
 	private void OnClick () {

@@ -10,7 +10,7 @@ public class NGUIOption_Joystick_ArrowButton : MonoBehaviour {
 	}
 	
 	private void OnClick () {
-		AudioManager.Instance.PlayClip(12, 0.5f);
+		AudioManager.Instance.PlayClip(Lib.Aud._buttonIndex, Lib.Aud._button);
 		if (_isLeft) {
 			_JoystickOption.LeftArrow();
 		} else {

@@ -14,7 +14,7 @@ public class NGUIOption_Language_ArrowButton : MonoBehaviour {
 	}
 
 	void OnClick() {
-		AudioManager.Instance.PlayClip(12, 0.5f);
+		AudioManager.Instance.PlayClip(Lib.Aud._buttonIndex, Lib.Aud._button);
 
 		if(_isLeft == true) {
 			_LanguageOption.LeftArrow();

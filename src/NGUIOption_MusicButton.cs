@@ -23,7 +23,7 @@ public class NGUIOption_MusicButton : MonoBehaviour {
 	}
 
 	void OnClick() {
-		AudioManager.Instance.PlayClip(12, 0.5f);
+		AudioManager.Instance.PlayClip(Lib.Aud._buttonIndex, Lib.Aud._button);
 		// The flag is flipped before SetSwitch and the BGM calls, so both read the new value.
 		OptionManager.Music = !OptionManager.Music;
 

@@ -26,7 +26,7 @@ public class NGUIOption_PushButton : MonoBehaviour {
 	}
 
 	void OnClick() {
-		AudioManager.Instance.PlayClip(12, 0.5f);
+		AudioManager.Instance.PlayClip(Lib.Aud._buttonIndex, Lib.Aud._button);
 		OptionManager.Push = !OptionManager.Push;
 
 		SetSwitch();

@@ -26,7 +26,7 @@ public class NGUIOption_SfxButton : MonoBehaviour {
 		// The flag is flipped before the click clip plays, so the click follows the new setting,
 		// assuming PlayClip checks Sfx.
 		OptionManager.Sfx = !OptionManager.Sfx;
-		AudioManager.Instance.PlayClip(12, 0.5f);
+		AudioManager.Instance.PlayClip(Lib.Aud._buttonIndex, Lib.Aud._button);
 
 		SetSwitch();
 	}

@@ -27,7 +27,7 @@ public class NGUIPopUp_DailyBonus_ExitButton : MonoBehaviour
     {
         if (isPressed)
         {
-            AudioManager.Instance.PlayClip(12, 0.5f);
+            AudioManager.Instance.PlayClip(Lib.Aud._buttonIndex, Lib.Aud._button);
             _Sprite.spriteName = "store_mailBoxGetAllBtn_on";
             _Label.transform.localPosition = _LabelOnPos;
         }

@@ -27,7 +27,7 @@ public class NGUIPopUp_Info_Button : MonoBehaviour
     {
         if (isPressed)
         {
-            AudioManager.Instance.PlayClip(12, 0.5f);
+            AudioManager.Instance.PlayClip(Lib.Aud._buttonIndex, Lib.Aud._button);
             _Sprite.spriteName = "common_popUpBtn_on";
             _Label.transform.localPosition = _LabelOnPos;
         }

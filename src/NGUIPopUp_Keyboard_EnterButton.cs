@@ -15,7 +15,7 @@ public class NGUIPopUp_Keyboard_EnterButton : MonoBehaviour {
 	
 	public void OnPress(bool isPressed) {
 		if(isPressed == true) {
-			AudioManager.Instance.PlayClip(12, 0.5f);
+			AudioManager.Instance.PlayClip(Lib.Aud._buttonIndex, Lib.Aud._button);
 			_UISprite.spriteName = "common_keyboard_enterBtn_on";
 		} else {
 			_UISprite.spriteName = "common_keyboard_enterBtn_off";

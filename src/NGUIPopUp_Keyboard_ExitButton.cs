@@ -14,7 +14,7 @@ public class NGUIPopUp_Keyboard_ExitButton : MonoBehaviour {
 	
 	private void OnPress(bool isPressed) {
 		if(isPressed == true) {
-			AudioManager.Instance.PlayClip(12, 0.5f);
+			AudioManager.Instance.PlayClip(Lib.Aud._buttonIndex, Lib.Aud._button);
 			_Sprite.spriteName = "common_popUpExitBtn_on";
 		} else {
 			_Sprite.spriteName = "common_popUpExitBtn_off";

@@ -23,7 +23,7 @@ public class NGUIPopUp_Leaderboard_FilterButton : MonoBehaviour {
 	
 	private void OnPress(bool isPressed) {
 		if(isPressed == true) {
-			AudioManager.Instance.PlayClip(12, 0.5f);
+			AudioManager.Instance.PlayClip(Lib.Aud._buttonIndex, Lib.Aud._button);
 		}
 	}
 	

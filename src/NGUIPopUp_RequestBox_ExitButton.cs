@@ -16,7 +16,7 @@ public class NGUIPopUp_RequestBox_ExitButton : MonoBehaviour
     {
         if (isPressed)
         {
-            AudioManager.Instance.PlayClip(12, 0.5f);
+            AudioManager.Instance.PlayClip(Lib.Aud._buttonIndex, Lib.Aud._button);
             _Sprite.spriteName = "common_popUpExitBtn_on";
         }
         else

@@ -49,7 +49,7 @@ public class NGUIPopUp_RequestBox_SendButton : MonoBehaviour
         {
             if (isPressed)
             {
-                AudioManager.Instance.PlayClip(12, 0.5f);
+                AudioManager.Instance.PlayClip(Lib.Aud._buttonIndex, Lib.Aud._button);
                 _Sprite.spriteName = "store_requestBoxRequestBtn_on";
                 _Label.transform.localPosition = _LabelOnPos;
             }

@@ -84,7 +84,7 @@ public class NGUISelect_Challenge_DifficultyButton : MonoBehaviour
 			}
 		}
  
-		AudioManager.Instance.PlayClip(12, 0.5f);
+		AudioManager.Instance.PlayClip(Lib.Aud._buttonIndex, Lib.Aud._button);
  		ObscuredPrefs.SetInt("ChallengeLevel", _level);
 		ChallengeManager_Mission.StageLevel = _level;
 		_isClicked = true;

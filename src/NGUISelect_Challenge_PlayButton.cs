@@ -59,7 +59,7 @@ public class NGUISelect_Challenge_PlayButton : MonoBehaviour
 		{
 			if (isPressed)
 			{
-				AudioManager.Instance.PlayClip(12, 0.5f);
+				AudioManager.Instance.PlayClip(Lib.Aud._buttonIndex, Lib.Aud._button);
 				_Sprite.spriteName = "select_playBtn_on";
 				_Label.transform.localPosition = _LabelOnPos;
 			}

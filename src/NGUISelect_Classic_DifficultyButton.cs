@@ -66,7 +66,7 @@ public class NGUISelect_Classic_DifficultyButton : MonoBehaviour
  		}
 		else
 		{
-			AudioManager.Instance.PlayClip(12, 0.5f);
+			AudioManager.Instance.PlayClip(Lib.Aud._buttonIndex, Lib.Aud._button);
  			ObscuredPrefs.SetInt("ClassicLevel", _level);
 			ClassicManager._level = _level;
 			_isClicked = true;

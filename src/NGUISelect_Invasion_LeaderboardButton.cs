@@ -15,7 +15,7 @@ public class NGUISelect_Invasion_LeaderboardButton : MonoBehaviour
 	{
 		if (isPressed)
 		{
-			AudioManager.Instance.PlayClip(12, 0.5f);
+			AudioManager.Instance.PlayClip(Lib.Aud._buttonIndex, Lib.Aud._button);
 			_Sprite.spriteName = "select_invasionRankBtn_on";
 		}
 		else

@@ -19,7 +19,7 @@ public class NGUISelect_Invasion_RewardButton : MonoBehaviour
 	{
 		if (isPressed)
 		{
-			AudioManager.Instance.PlayClip(12, 0.5f);
+			AudioManager.Instance.PlayClip(Lib.Aud._buttonIndex, Lib.Aud._button);
 			_Sprite.spriteName = "select_invasionRewardGetBtn_on";
 			_Label.transform.localPosition = _LabelOnPos;
 		}

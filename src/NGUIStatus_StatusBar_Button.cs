@@ -32,7 +32,7 @@ public class NGUIStatus_StatusBar_Button : MonoBehaviour
     {
         if (isPressed)
         {
-            AudioManager.Instance.PlayClip(12, 0.5f);
+            AudioManager.Instance.PlayClip(Lib.Aud._buttonIndex, Lib.Aud._button);
             _Sprite.spriteName = "common_statusBarBtn_on";
         }
         else

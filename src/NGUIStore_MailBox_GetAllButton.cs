@@ -25,7 +25,7 @@ public class NGUIStore_MailBox_GetAllButton : MonoBehaviour
 	{
 		if (isPressed)
 		{
-			AudioManager.Instance.PlayClip(12, 0.5f);
+			AudioManager.Instance.PlayClip(Lib.Aud._buttonIndex, Lib.Aud._button);
 			_Sprite.spriteName = "store_mailBoxGetAllBtn_on";
 			_Label.transform.localPosition = _LabelOnPos;
 		}

@@ -84,7 +84,7 @@ public class NGUIStore_MailButton : MonoBehaviour {
 	
 	private void OnPress (bool isPressed) {
 		if (isPressed) {
-			AudioManager.Instance.PlayClip(12, 0.5f);
+			AudioManager.Instance.PlayClip(Lib.Aud._buttonIndex, Lib.Aud._button);
 			_Sprite.spriteName = "store_mailBoxBtn_on";
 		} else {
 			_Sprite.spriteName = "store_mailBoxBtn_off";
