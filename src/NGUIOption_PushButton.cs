@@ -40,12 +40,12 @@ public class NGUIOption_PushButton : MonoBehaviour {
             {
                 int _heartAmount = MarketManager.SavedHeart;
                 // 5 is the heart cap used here. At or above it there is nothing to wait for.
-                if (_heartAmount < 5)
+                if (_heartAmount < Lib.Bal._maxHeart)
                 {
                     DateTime _heartDateTime = Convert.ToDateTime(_heartTimeInString);
                     // Adds 30 minutes for each missing heart beyond the first. With 2 hearts: 30 ×
                     // (5 − 2 − 1) = 60 minutes after the stored time.
-                    _heartDateTime = _heartDateTime.AddMinutes(30.0f * (5 - _heartAmount - 1));
+                    _heartDateTime = _heartDateTime.AddMinutes(Lib.Bal._getHeartMinutes * (Lib.Bal._maxHeart - _heartAmount - 1));
                     TimeSpan _timeInterval = _heartDateTime - DataManager.UtcDateTimeNow;
 
                     // Scheduled only if that moment is still in the future, measured against
@@ -68,10 +68,10 @@ public class NGUIOption_PushButton : MonoBehaviour {
                 int _keyAmount = MarketManager.SavedKey;
                 // 3 is the key cap used here, refilling at 60 minutes per key. With 1 key: 60 × (3
                 // − 1 − 1) = 60 minutes after the stored time.
-                if (_keyAmount < 3)
+                if (_keyAmount < Lib.Bal._maxKey)
                 {
                     DateTime _keyDateTime = Convert.ToDateTime(_keyTimeInString);
-                    _keyDateTime = _keyDateTime.AddMinutes(60.0f * (3 - _keyAmount - 1));
+                    _keyDateTime = _keyDateTime.AddMinutes(Lib.Bal._getKeyMinutes * (Lib.Bal._maxKey - _keyAmount - 1));
                     TimeSpan _timeInterval = _keyDateTime - DataManager.UtcDateTimeNow;
 
                     if (_timeInterval.TotalSeconds > 0)

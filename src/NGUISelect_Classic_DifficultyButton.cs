@@ -60,7 +60,7 @@ public class NGUISelect_Classic_DifficultyButton : MonoBehaviour
 	{
 		// Level 2 needs a best normal score of at least 3000; below that only a popup appears and
 		// nothing is selected.
-		if (_level == 2 && SelectManager.Instance._bestNormalScore < 3000)
+		if (_level == 2 && SelectManager.Instance._bestNormalScore < Lib.Bal._hardLevelLimit)
 		{
 			Util.OtherNGUI.InfoPopUp(GameObject.Find("popUp_Panel"), 50002);
  		}

@@ -137,7 +137,7 @@ public class NGUIStatus_StatusBar : MonoBehaviour
             {
                 // Hearts refill up to 5. Each pass reads the next refill time from prefs again,
                 // because the refill code moves it forward.
-                while (MarketManager.SavedHeart < 5 && !_isInfiniteHeart)
+                while (MarketManager.SavedHeart < Lib.Bal._maxHeart && !_isInfiniteHeart)
                 {
                     DateTime _NextHeartTime = Convert.ToDateTime(ObscuredPrefs.GetString("HeartDateTime", DateTime.MinValue.ToString()));
                     TimeSpan _Time = _NextHeartTime - DataManager.UtcDateTimeNow;
@@ -147,7 +147,7 @@ public class NGUIStatus_StatusBar : MonoBehaviour
                     _TimerLabel.SetText(string.Format("{0:D2}:{1:D2}:{2:D2}", (_Time.Days * 24 + _Time.Hours), _Time.Minutes, _Time.Seconds));
 
 
-                    while (_Time.TotalSeconds > 0d && (MarketManager.SavedHeart < 5 && !_isInfiniteHeart))
+                    while (_Time.TotalSeconds > 0d && (MarketManager.SavedHeart < Lib.Bal._maxHeart && !_isInfiniteHeart))
                     {
                         // Redraws about once per second instead of every frame.
                         if (_timer > 1f)
@@ -177,7 +177,7 @@ public class NGUIStatus_StatusBar : MonoBehaviour
 
                 // Waits here while the hearts are full, until one is spent or unlimited lives
                 // start.
-                yield return new WaitUntil(() => MarketManager.SavedHeart < 5 || _isInfiniteHeart);
+                yield return new WaitUntil(() => MarketManager.SavedHeart < Lib.Bal._maxHeart || _isInfiniteHeart);
             }                       
             else
             {                
@@ -219,14 +219,14 @@ public class NGUIStatus_StatusBar : MonoBehaviour
 
         // Keys refill up to 3. This coroutine is not a permanent loop: once the keys are full it
         // shows the full label and ends, and a later drop in keys does not restart it.
-        while (MarketManager.SavedKey < 3)
+        while (MarketManager.SavedKey < Lib.Bal._maxKey)
         {
             DateTime _NextKeyTime = Convert.ToDateTime(ObscuredPrefs.GetString("KeyDateTime", DateTime.MinValue.ToString()));            
             TimeSpan _Time = _NextKeyTime - DataManager.UtcDateTimeNow;
             float _timer = 0f;
             _TimerLabel.SetText(string.Format("{0:D2}:{1:D2}:{2:D2}", (_Time.Days * 24 + _Time.Hours), _Time.Minutes, _Time.Seconds));
 
-            while (_Time.TotalSeconds > 0d && MarketManager.SavedKey < 3)
+            while (_Time.TotalSeconds > 0d && MarketManager.SavedKey < Lib.Bal._maxKey)
             {
                 if (_timer > 1f)
                 {

@@ -308,7 +308,7 @@ public class NGUIStore_MailBox : MonoBehaviour
 		for (int i = 0; i < _RequestList.Count; i++)
 		{
 			//하루에 10번 미만으로 요청했고 컨트롤이 있다면
-			if (_facebookRequestCnt < 10
+			if (_facebookRequestCnt < Lib.Bal._facebookRequestLimit
 				&& _RequestList[i].gameObject.activeInHierarchy)
 			{
 				_isRequesting = true;
@@ -393,7 +393,7 @@ public class NGUIStore_MailBox : MonoBehaviour
 				//확인 텍스트
 				string _confirmText = Util.Other.FindText(DataManager.TextNodeList, "NO", 50114, OptionManager.Language);
 				// Appends the day's count out of 10, for example "(3/10)".
-				_confirmText +="("+_facebookRequestCnt +"/"+ 10+")";
+				_confirmText +="("+_facebookRequestCnt +"/"+ Lib.Bal._facebookRequestLimit+")";
 				//페이스북 선물 팝업 띄우기
 				_RewardInfo = Util.OtherNGUI.RewardInfoPopUp(GameObject.Find("popUp_Panel"), 50040, _confirmText, _rewardDictionary, true);
 				//페이스북 선물 횟수 저장하기

@@ -57,7 +57,7 @@ public class NGUIStore_MailButton : MonoBehaviour {
 		for (int i=0; i<FacebookUnityPlugin._requestList.Count; i++) {
 			// Requests stop being counted once the saved daily heart count reaches 10, matching
 			// the limit checked when a request is claimed.
-			if (_facebookRequestCnt >= 10) { break; }
+			if (_facebookRequestCnt >= Lib.Bal._facebookRequestLimit) { break; }
 			
 			Dictionary<string, object> _requestInfo = (Dictionary<string, object>)FacebookUnityPlugin._requestList[i];
 			Dictionary<string, object> _fromInfo = (Dictionary<string, object>)_requestInfo["from"];

@@ -54,7 +54,7 @@ public class NGUIStore_Mail_Facebook : MonoBehaviour {
 			int _facebookRequestCnt = ObscuredPrefs.GetInt("FacebookRequestCount");
 			// Claims are capped at 10 per the saved count; at the cap a popup shows and no request
 			// is deleted.
-			if (_facebookRequestCnt >= 10) { OtherNGUI.InfoPopUp(GameObject.Find("popUp_Panel"), 50115); return; }
+			if (_facebookRequestCnt >= Lib.Bal._facebookRequestLimit) { OtherNGUI.InfoPopUp(GameObject.Find("popUp_Panel"), 50115); return; }
 			
 			GetComponentInParent<NGUIStore_MailBox>()._LoadingWidget._isActive = true;
 			
@@ -69,7 +69,7 @@ public class NGUIStore_Mail_Facebook : MonoBehaviour {
 					_facebookRequestCnt++;
 					
 				   string text = Other.FindText(DataManager.TextNodeList, "NO", 50114, OptionManager.Language);
-					text += "(" + _facebookRequestCnt + "/" + 10 + ")";
+					text += "(" + _facebookRequestCnt + "/" + Lib.Bal._facebookRequestLimit + ")";
 					
 					OtherNGUI.RewardInfoPopUp(GameObject.Find("popUp_Panel"), text, 10, 1, true);
 
