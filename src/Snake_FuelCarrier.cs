@@ -113,7 +113,7 @@ public class Snake_FuelCarrier : MonoBehaviour
         {
             if (!ChallengeManager_Mission.InMission && GameManager.Instance._isPlaying)
             {
-                if (Random.value < (float)3f * Time.deltaTime)
+                if (Random.value < 3f * Time.deltaTime)
                 {
                     DestroyFriendly();
                 }

@@ -12,9 +12,7 @@ namespace Util
         {
             // Instantiated with no rotation, so the spawned target is always axis-aligned.
             GameObject moveTargetObject = Object.Instantiate(moveTarget, position, Quaternion.identity);
-            MoveTarget_Control moveTargetControl = moveTargetObject.GetComponent<MoveTarget_Control>();
-
-            return moveTargetControl;
+            return moveTargetObject.GetComponent<MoveTarget_Control>();
         }
 
         /// <summary>
@@ -69,9 +67,7 @@ namespace Util
         public static Snake_Singularity PlayerSingularity(GameObject singularityPrefab, Vector2 position, Quaternion rotation)
         {
             GameObject singularityObject = Object.Instantiate(singularityPrefab, position, rotation);
-            Snake_Singularity singularityControl = singularityObject.GetComponent<Snake_Singularity>();
-
-            return singularityControl;
+            return singularityObject.GetComponent<Snake_Singularity>();
         }
 
         /// <summary>

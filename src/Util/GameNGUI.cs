@@ -13,9 +13,7 @@ namespace Util
             // Resources paths are resolved at runtime; renaming or moving a prefab makes Load
             // return null and the GetComponent call then fails.
             GameObject popUpObject = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_StoryText") as GameObject);
-            NGUIPopUp_StoryText popUpControl = popUpObject.GetComponent<NGUIPopUp_StoryText>();
-
-            return popUpControl;
+            return popUpObject.GetComponent<NGUIPopUp_StoryText>();
         }
 
         /// <summary>
@@ -64,9 +62,7 @@ namespace Util
         public static NGUIGame_Pause PausePopUp(GameObject parent)
         {
             GameObject popUpObject = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_Pause") as GameObject);
-            NGUIGame_Pause popUpControl = popUpObject.GetComponent<NGUIGame_Pause>();
-
-            return popUpControl;
+            return popUpObject.GetComponent<NGUIGame_Pause>();
         }
 
         /// <summary>
@@ -87,9 +83,7 @@ namespace Util
         public static NGUIClassic_PopUp_Share Share(GameObject parent)
         {
             GameObject popUpObject = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_Share") as GameObject);
-            NGUIClassic_PopUp_Share popUpControl = popUpObject.GetComponent<NGUIClassic_PopUp_Share>();
-
-            return popUpControl;
+            return popUpObject.GetComponent<NGUIClassic_PopUp_Share>();
         }
 
         /// <summary>
@@ -107,25 +101,19 @@ namespace Util
         public static NGUIChallenge_MissionResult MissionResult(GameObject parent)
         {
             GameObject missionSuccess = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/gameOver_MissionResult") as GameObject);
-            NGUIChallenge_MissionResult missionSuccessControl = missionSuccess.GetComponent<NGUIChallenge_MissionResult>();
-
-            return missionSuccessControl;
+            return missionSuccess.GetComponent<NGUIChallenge_MissionResult>();
         }
 
         public static NGUIChallenge_MissionFailed MissionFailed(GameObject parent)
         {
             GameObject missionFailed = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/gameOver_MissionFailed") as GameObject);
-            NGUIChallenge_MissionFailed missionFailedControl = missionFailed.GetComponent<NGUIChallenge_MissionFailed>();
-
-            return missionFailedControl;
+            return missionFailed.GetComponent<NGUIChallenge_MissionFailed>();
         }
 
         public static NGUIInvasion_GameOver InvasionGameOver(GameObject parent)
         {
             GameObject gameOverObject = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/gameOver_Invasion") as GameObject);
-            NGUIInvasion_GameOver gameOverControl = gameOverObject.GetComponent<NGUIInvasion_GameOver>();
-
-            return gameOverControl;
+            return gameOverObject.GetComponent<NGUIInvasion_GameOver>();
         }
 
         public static NGUI_Card InvasionCard(GameObject parent, Card card, Vector2 v2_Scale)

@@ -201,11 +201,10 @@ namespace Util
         /// </summary>
         public static XmlNodeList LoadNodeList(string filePath)
         {
-            TextAsset textAsset = (TextAsset)Resources.Load<TextAsset>(filePath);
+            TextAsset textAsset = Resources.Load<TextAsset>(filePath);
             XmlDocument xmlDoc = new XmlDocument();
             xmlDoc.LoadXml(textAsset.text);
-            XmlNodeList nodeList = xmlDoc.SelectNodes("UnitSet/Unit");
-            return nodeList;
+            return xmlDoc.SelectNodes("UnitSet/Unit");
         }
 
         /// <summary>

@@ -16,9 +16,7 @@ namespace Util {
             GameObject queue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/widget_Loading") as GameObject);
             // GetComponent returns null if the prefab lacks this component, so the returned widget
             // can be null when a prefab is changed.
-            NGUILoad_LoadingWidget wQueue = queue.GetComponent<NGUILoad_LoadingWidget>();
-
-            return wQueue;
+            return queue.GetComponent<NGUILoad_LoadingWidget>();
         }
 
         /// <summary> NGUI SceneLoad 호출 </summary>
@@ -26,9 +24,7 @@ namespace Util {
             // Each call creates a new instance; nothing stops two scene-load widgets from stacking
             // under the same parent.
             GameObject queue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/widget_SceneLoad") as GameObject);
-            NGUILoad_SceneLoad wQueue = queue.GetComponent<NGUILoad_SceneLoad>();
-
-            return wQueue;
+            return queue.GetComponent<NGUILoad_SceneLoad>();
         }
 
         /// <summary> NGUI StatusBar 호출 </summary>
@@ -45,25 +41,19 @@ namespace Util {
         /// <summary> NGUI TutorialPopUp 호출 </summary>
         public static NGUIPopUp_Tutorial TutorialPopUp(GameObject parent) {
             GameObject queue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_Tutorial") as GameObject);
-            NGUIPopUp_Tutorial pTutorial = queue.GetComponent<NGUIPopUp_Tutorial>();
-
-            return pTutorial;
+            return queue.GetComponent<NGUIPopUp_Tutorial>();
         }
 
         /// <summary> NGUI LeaderboardPopUp 호출 </summary>
         public static NGUIPopUp_Leaderboard Leaderboard(GameObject parent) {
             GameObject queue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_Leaderboard") as GameObject);
-            NGUIPopUp_Leaderboard pLeaderboard = queue.GetComponent<NGUIPopUp_Leaderboard>();
-
-            return pLeaderboard;
+            return queue.GetComponent<NGUIPopUp_Leaderboard>();
         }
 
         /// <summary> NGUI RewardListPopUp 호출 </summary>
         public static NGUIPopUp_RewardList RewardList(GameObject parent) {
             GameObject queue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_RewardList") as GameObject);
-            NGUIPopUp_RewardList pRewardList = queue.GetComponent<NGUIPopUp_RewardList>();
-
-            return pRewardList;
+            return queue.GetComponent<NGUIPopUp_RewardList>();
         }
 
         /// <summary> NGUI InfoPopUp 호출 </summary>
@@ -109,9 +99,7 @@ namespace Util {
         /// <summary> NGUI Reward 호출 </summary>
         public static NGUI_Reward Reward(GameObject parent) {
             GameObject queue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/container_reward") as GameObject);
-            NGUI_Reward wReward = queue.GetComponent<NGUI_Reward>();
-
-            return wReward;
+            return queue.GetComponent<NGUI_Reward>();
         }
 
         /// <summary> NGUI RewardInfoPopUp 호출 </summary>
@@ -179,9 +167,7 @@ namespace Util {
         /// <summary> NGUI SkillDescriptionPopUp 호출 </summary>
         public static NGUIPopUp_SkillDescription SkillDescription(GameObject parent) {
             GameObject queue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_SkillDescription") as GameObject);
-            NGUIPopUp_SkillDescription pSkillDescription = queue.GetComponent<NGUIPopUp_SkillDescription>();
-
-            return pSkillDescription;
+            return queue.GetComponent<NGUIPopUp_SkillDescription>();
         }
 
         /// <summary> NGUI DescriptionPopUp 호출 </summary>
@@ -354,9 +340,7 @@ namespace Util {
         /// <summary> NGUIStore_MailBox 호출 </summary>
         public static NGUIStore_MailBox StoreMailBox(GameObject parent) {
             GameObject queue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/store_MailBox") as GameObject);
-            NGUIStore_MailBox sMailBox = queue.GetComponent<NGUIStore_MailBox>();
-
-            return sMailBox;
+            return queue.GetComponent<NGUIStore_MailBox>();
         }
 
         /// <summary> NGUI RequestBoxPopUp 호출 </summary>
@@ -381,9 +365,7 @@ namespace Util {
         /// <summary> NGUI DailyBonus 호출 </summary>
         public static NGUIPopUp_DailyBonus DailyBonusPopUp(GameObject parent) {
             GameObject queue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_DailyBonus") as GameObject);
-            NGUIPopUp_DailyBonus pDailyBonus = queue.GetComponent<NGUIPopUp_DailyBonus>();
-
-            return pDailyBonus;
+            return queue.GetComponent<NGUIPopUp_DailyBonus>();
         }
 
 
@@ -392,9 +374,7 @@ namespace Util {
         /// <summary> NGUI KeyboardPopUp 호출 </summary>
         public static NGUIPopUp_Keyboard KeyboardPopUp(GameObject parent) {
             GameObject queue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_Keyboard") as GameObject);
-            NGUIPopUp_Keyboard pKeyboard = queue.GetComponent<NGUIPopUp_Keyboard>();
-
-            return pKeyboard;
+            return queue.GetComponent<NGUIPopUp_Keyboard>();
         }
         #endregion
     }
