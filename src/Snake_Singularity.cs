@@ -84,14 +84,14 @@ public class Snake_Singularity : MonoBehaviour
         {
             if (!GameManager._isPause)
             {
-                foreach (Enemy_Move _Value in GameManager.Instance._EnemyManager._ActiveEnemyList)
+                foreach (Enemy_Move _Enemy in GameManager.Instance._EnemyManager._ActiveEnemyList)
                 {
                     // The capture range is twice the radius. Each enemy is only marked once, and
                     // its pull point is the singularity position at the moment it was caught.
-                    if (!_Value._isPulled && Vector2.Distance(transform.position, _Value.transform.position) < radius * 2)
+                    if (!_Enemy._isPulled && Vector2.Distance(transform.position, _Enemy.transform.position) < radius * 2)
                     {
-                        _Value._isPulled = true;
-                        _Value._pulledOrigin = transform.position;
+                        _Enemy._isPulled = true;
+                        _Enemy._pulledOrigin = transform.position;
                     }
                 }
             }
@@ -101,11 +101,11 @@ public class Snake_Singularity : MonoBehaviour
 
         // Once the singularity ends, every pulled enemy is released, including any caught by
         // another singularity.
-        foreach (Enemy_Move _Value in GameManager.Instance._EnemyManager._ActiveEnemyList)
+        foreach (Enemy_Move _Enemy in GameManager.Instance._EnemyManager._ActiveEnemyList)
         {
-            if (_Value._isPulled)
+            if (_Enemy._isPulled)
             {
-                _Value._isPulled = false;
+                _Enemy._isPulled = false;
             }
         }
     }

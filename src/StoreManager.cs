@@ -118,10 +118,10 @@ public class StoreManager : MonoBehaviour
 				return;
 			}
 
-			GameObject _RequestPopUp = GameObject.Find("popUp_RewardInfo");
-			if (_RequestPopUp != null)
+			GameObject _RewardInfoPopUp = GameObject.Find("popUp_RewardInfo");
+			if (_RewardInfoPopUp != null)
 			{
-				_RequestPopUp.GetComponent<NGUIPopUp_RewardInfo>().Button(1);
+				_RewardInfoPopUp.GetComponent<NGUIPopUp_RewardInfo>().Button(1);
 				return;
 			}
 

@@ -13,24 +13,24 @@ namespace Util {
         public static NGUILoad_LoadingWidget LoadingBar(GameObject parent) {
             // NGUITools.AddChild parents the new object to the given GameObject and sets its layer
             // to match. The caller owns the returned widget and must destroy it.
-            GameObject queue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/widget_Loading") as GameObject);
+            GameObject widgetObject = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/widget_Loading") as GameObject);
             // GetComponent returns null if the prefab lacks this component, so the returned widget
             // can be null when a prefab is changed.
-            return queue.GetComponent<NGUILoad_LoadingWidget>();
+            return widgetObject.GetComponent<NGUILoad_LoadingWidget>();
         }
 
         /// <summary> NGUI SceneLoad 호출 </summary>
         public static NGUILoad_SceneLoad SceneLoad(GameObject parent) {
             // Each call creates a new instance; nothing stops two scene-load widgets from stacking
             // under the same parent.
-            GameObject queue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/widget_SceneLoad") as GameObject);
-            return queue.GetComponent<NGUILoad_SceneLoad>();
+            GameObject widgetObject = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/widget_SceneLoad") as GameObject);
+            return widgetObject.GetComponent<NGUILoad_SceneLoad>();
         }
 
         /// <summary> NGUI StatusBar 호출 </summary>
         public static NGUIStatus_StatusBar StatusBar(GameObject parent, bool isFadeIn) {
-            GameObject queue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/widget_StatusBar") as GameObject);
-            NGUIStatus_StatusBar wStatus = queue.GetComponent<NGUIStatus_StatusBar>();
+            GameObject widgetObject = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/widget_StatusBar") as GameObject);
+            NGUIStatus_StatusBar wStatus = widgetObject.GetComponent<NGUIStatus_StatusBar>();
             // FadeIn is called right after creation, before the widget's first frame. isFadeIn
             // chooses whether the bar fades in or appears at once.
             wStatus.FadeIn(isFadeIn);
@@ -40,26 +40,26 @@ namespace Util {
 
         /// <summary> NGUI TutorialPopUp 호출 </summary>
         public static NGUIPopUp_Tutorial TutorialPopUp(GameObject parent) {
-            GameObject queue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_Tutorial") as GameObject);
-            return queue.GetComponent<NGUIPopUp_Tutorial>();
+            GameObject popUpObject = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_Tutorial") as GameObject);
+            return popUpObject.GetComponent<NGUIPopUp_Tutorial>();
         }
 
         /// <summary> NGUI LeaderboardPopUp 호출 </summary>
         public static NGUIPopUp_Leaderboard Leaderboard(GameObject parent) {
-            GameObject queue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_Leaderboard") as GameObject);
-            return queue.GetComponent<NGUIPopUp_Leaderboard>();
+            GameObject popUpObject = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_Leaderboard") as GameObject);
+            return popUpObject.GetComponent<NGUIPopUp_Leaderboard>();
         }
 
         /// <summary> NGUI RewardListPopUp 호출 </summary>
         public static NGUIPopUp_RewardList RewardList(GameObject parent) {
-            GameObject queue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_RewardList") as GameObject);
-            return queue.GetComponent<NGUIPopUp_RewardList>();
+            GameObject popUpObject = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_RewardList") as GameObject);
+            return popUpObject.GetComponent<NGUIPopUp_RewardList>();
         }
 
         /// <summary> NGUI InfoPopUp 호출 </summary>
         public static NGUIPopUp_Info InfoPopUp(GameObject parent, int textNo, EventDelegate ed_Event) {
-            GameObject queue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_Info") as GameObject);
-            NGUIPopUp_Info pInfo = queue.GetComponent<NGUIPopUp_Info>();
+            GameObject popUpObject = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_Info") as GameObject);
+            NGUIPopUp_Info pInfo = popUpObject.GetComponent<NGUIPopUp_Info>();
             pInfo.SetPopUp(textNo, ed_Event);
 
             return pInfo;
@@ -68,8 +68,8 @@ namespace Util {
         /// Same as the overload above with no callback; SetPopUp receives null for the event.
         /// </summary>
         public static NGUIPopUp_Info InfoPopUp(GameObject parent, int textNo) {
-            GameObject queue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_Info") as GameObject);
-            NGUIPopUp_Info pInfo = queue.GetComponent<NGUIPopUp_Info>();
+            GameObject popUpObject = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_Info") as GameObject);
+            NGUIPopUp_Info pInfo = popUpObject.GetComponent<NGUIPopUp_Info>();
             pInfo.SetPopUp(textNo, null);
 
             return pInfo;
@@ -78,8 +78,8 @@ namespace Util {
         /// Takes the message as literal text rather than a text number.
         /// </summary>
         public static NGUIPopUp_Info InfoPopUp(GameObject parent, string text) {
-            GameObject queue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_Info") as GameObject);
-            NGUIPopUp_Info pInfo = queue.GetComponent<NGUIPopUp_Info>();
+            GameObject popUpObject = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_Info") as GameObject);
+            NGUIPopUp_Info pInfo = popUpObject.GetComponent<NGUIPopUp_Info>();
             pInfo.SetPopUp(text, null);
 
             return pInfo;
@@ -89,8 +89,8 @@ namespace Util {
         /// callback.
         /// </summary>
         public static NGUIPopUp_Info BigInfoPopUp(GameObject parent, int textNo) {
-            GameObject queue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_Info") as GameObject);
-            NGUIPopUp_Info pInfo = queue.GetComponent<NGUIPopUp_Info>();
+            GameObject popUpObject = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_Info") as GameObject);
+            NGUIPopUp_Info pInfo = popUpObject.GetComponent<NGUIPopUp_Info>();
             pInfo.SetBigPopUp(textNo, null);
 
             return pInfo;
@@ -98,14 +98,14 @@ namespace Util {
 
         /// <summary> NGUI Reward 호출 </summary>
         public static NGUI_Reward Reward(GameObject parent) {
-            GameObject queue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/container_reward") as GameObject);
-            return queue.GetComponent<NGUI_Reward>();
+            GameObject rewardObject = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/container_reward") as GameObject);
+            return rewardObject.GetComponent<NGUI_Reward>();
         }
 
         /// <summary> NGUI RewardInfoPopUp 호출 </summary>
         public static NGUIPopUp_RewardInfo RewardInfoPopUp(GameObject parent, int textNo, int rewardType, int rewardAmount, bool isGive) {
-            GameObject queue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_RewardInfo") as GameObject);
-            NGUIPopUp_RewardInfo pRewardInfo = queue.GetComponent<NGUIPopUp_RewardInfo>();
+            GameObject popUpObject = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_RewardInfo") as GameObject);
+            NGUIPopUp_RewardInfo pRewardInfo = popUpObject.GetComponent<NGUIPopUp_RewardInfo>();
             if (isGive) pRewardInfo.SetRewardGive(textNo, rewardType, rewardAmount);
             else pRewardInfo.SetRewardInfo(textNo, rewardType, rewardAmount);
             // SetTitle runs after the reward setter, so any title that setter assigns is replaced
@@ -118,8 +118,8 @@ namespace Util {
         /// Same as above, but the caller supplies the title text number.
         /// </summary>
         public static NGUIPopUp_RewardInfo RewardInfoPopUp(GameObject parent, int titleNo, int textNo, int rewardType, int rewardAmount, bool isGive) {
-            GameObject queue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_RewardInfo") as GameObject);
-            NGUIPopUp_RewardInfo pRewardInfo = queue.GetComponent<NGUIPopUp_RewardInfo>();
+            GameObject popUpObject = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_RewardInfo") as GameObject);
+            NGUIPopUp_RewardInfo pRewardInfo = popUpObject.GetComponent<NGUIPopUp_RewardInfo>();
             if (isGive) pRewardInfo.SetRewardGive(textNo, rewardType, rewardAmount);
             else pRewardInfo.SetRewardInfo(textNo, rewardType, rewardAmount);
             pRewardInfo.SetTitle(titleNo);
@@ -130,8 +130,8 @@ namespace Util {
         /// Literal-text variant; the title is still fixed at 50040.
         /// </summary>
         public static NGUIPopUp_RewardInfo RewardInfoPopUp(GameObject parent, string text, int rewardType, int rewardAmount, bool isGive) {
-            GameObject queue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_RewardInfo") as GameObject);
-            NGUIPopUp_RewardInfo pRewardInfo = queue.GetComponent<NGUIPopUp_RewardInfo>();
+            GameObject popUpObject = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_RewardInfo") as GameObject);
+            NGUIPopUp_RewardInfo pRewardInfo = popUpObject.GetComponent<NGUIPopUp_RewardInfo>();
             if (isGive) pRewardInfo.SetRewardGive(text, rewardType, rewardAmount);
             else pRewardInfo.SetRewardInfo(text, rewardType, rewardAmount);
             pRewardInfo.SetTitle(50040);
@@ -143,8 +143,8 @@ namespace Util {
         /// 50040.
         /// </summary>
         public static NGUIPopUp_RewardInfo RewardInfoPopUp(GameObject parent, int textNo, Dictionary<int, int> rewardDictionary, bool isGive) {
-            GameObject queue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_RewardInfo") as GameObject);
-            NGUIPopUp_RewardInfo pRewardInfo = queue.GetComponent<NGUIPopUp_RewardInfo>();
+            GameObject popUpObject = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_RewardInfo") as GameObject);
+            NGUIPopUp_RewardInfo pRewardInfo = popUpObject.GetComponent<NGUIPopUp_RewardInfo>();
             if (isGive) pRewardInfo.SetRewardGive(textNo, rewardDictionary);
             else pRewardInfo.SetRewardInfo(textNo, rewardDictionary);
             pRewardInfo.SetTitle(50040);
@@ -155,8 +155,8 @@ namespace Util {
         /// Several-reward variant with literal text and a caller-chosen title.
         /// </summary>
         public static NGUIPopUp_RewardInfo RewardInfoPopUp(GameObject parent, int titleNo, string text, Dictionary<int, int> rewardDictionary, bool isGive) {
-            GameObject queue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_RewardInfo") as GameObject);
-            NGUIPopUp_RewardInfo pRewardInfo = queue.GetComponent<NGUIPopUp_RewardInfo>();
+            GameObject popUpObject = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_RewardInfo") as GameObject);
+            NGUIPopUp_RewardInfo pRewardInfo = popUpObject.GetComponent<NGUIPopUp_RewardInfo>();
             if (isGive) pRewardInfo.SetRewardGive(text, rewardDictionary);
             else pRewardInfo.SetRewardInfo(text, rewardDictionary);
             pRewardInfo.SetTitle(titleNo);
@@ -166,14 +166,14 @@ namespace Util {
 
         /// <summary> NGUI SkillDescriptionPopUp 호출 </summary>
         public static NGUIPopUp_SkillDescription SkillDescription(GameObject parent) {
-            GameObject queue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_SkillDescription") as GameObject);
-            return queue.GetComponent<NGUIPopUp_SkillDescription>();
+            GameObject popUpObject = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_SkillDescription") as GameObject);
+            return popUpObject.GetComponent<NGUIPopUp_SkillDescription>();
         }
 
         /// <summary> NGUI DescriptionPopUp 호출 </summary>
         public static NGUIPopUp_Description Description(GameObject parent, bool isAutoDestruct) {
-            GameObject queue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_Description") as GameObject);
-            NGUIPopUp_Description pDescription = queue.GetComponent<NGUIPopUp_Description>();
+            GameObject popUpObject = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_Description") as GameObject);
+            NGUIPopUp_Description pDescription = popUpObject.GetComponent<NGUIPopUp_Description>();
             pDescription._isAutoDestruct = isAutoDestruct;
 
             return pDescription;
@@ -181,8 +181,8 @@ namespace Util {
 
         /// <summary> NGUI CardInfoPopUp 호출 </summary>
         public static NGUIPopUp_CardInfo CardInfoPopUp(GameObject parent, Card card) {
-            GameObject queue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_CardInfo") as GameObject);
-            NGUIPopUp_CardInfo pCardInfo = queue.GetComponent<NGUIPopUp_CardInfo>();
+            GameObject popUpObject = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_CardInfo") as GameObject);
+            NGUIPopUp_CardInfo pCardInfo = popUpObject.GetComponent<NGUIPopUp_CardInfo>();
             pCardInfo._Card = card;
 
             return pCardInfo;
@@ -190,12 +190,12 @@ namespace Util {
 
         /// <summary> NGUI SelectCard 호출 </summary>
         public static NGUI_Card SelectCard(GameObject parent, Card card) {
-            GameObject queue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/container_Card") as GameObject);
-            queue.transform.localScale = new Vector2(0.6f, 0.6f);
-            queue.AddComponent<NGUISelect_Card>();
-            queue.AddComponent<UIDragScrollView>();
+            GameObject cardObject = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/container_Card") as GameObject);
+            cardObject.transform.localScale = new Vector2(0.6f, 0.6f);
+            cardObject.AddComponent<NGUISelect_Card>();
+            cardObject.AddComponent<UIDragScrollView>();
 
-            NGUI_Card wCard = queue.GetComponent<NGUI_Card>();
+            NGUI_Card wCard = cardObject.GetComponent<NGUI_Card>();
             // Card is assigned last, after the extra components exist, so any setter logic can see
             // them.
             wCard.Card = card;
@@ -208,18 +208,18 @@ namespace Util {
         #region CardPack
         /// <summary> NGUI Card PopUp 호출 </summary>
         public static NGUICard_PopUp_CardPack CardPackPopUp(GameObject parent, NGUICard_CardPack cardPackButton) {
-            GameObject popUpQueue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_CardPack") as GameObject);
-            NGUICard_PopUp_CardPack pCardPack = popUpQueue.GetComponent<NGUICard_PopUp_CardPack>();
+            GameObject popUpObject = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_CardPack") as GameObject);
+            NGUICard_PopUp_CardPack pCardPack = popUpObject.GetComponent<NGUICard_PopUp_CardPack>();
 
             // The pack preview is a child of the popup, so it is destroyed with the popup.
-            GameObject cardQueue = NGUITools.AddChild(popUpQueue, Resources.Load("Prefabs/NGUI/container_CardPack") as GameObject);
+            GameObject cardObject = NGUITools.AddChild(popUpObject, Resources.Load("Prefabs/NGUI/container_CardPack") as GameObject);
             // Offset 70 up and scaled to 80% so the preview sits in the popup's upper area.
-            cardQueue.transform.localPosition = new Vector2(0, 70);
-            cardQueue.transform.localScale = new Vector2(0.8f, 0.8f);
+            cardObject.transform.localPosition = new Vector2(0, 70);
+            cardObject.transform.localScale = new Vector2(0.8f, 0.8f);
 
             // Copies the button's pack settings field by field; the copy refers to no state of the
             // original button.
-            NGUICard_CardPack cCardPack = cardQueue.GetComponent<NGUICard_CardPack>();
+            NGUICard_CardPack cCardPack = cardObject.GetComponent<NGUICard_CardPack>();
             cCardPack._currencyType = cardPackButton._currencyType;
             cCardPack._currencyAmount = cardPackButton._currencyAmount;
             cCardPack._cardLevel = cardPackButton._cardLevel;
@@ -235,15 +235,15 @@ namespace Util {
         /// <summary> NGUI CardEffect 호출 </summary>
         public static NGUICard_Effect CardEffet(GameObject parent, Card[] cardArray) {
             if(cardArray.Length == 1) {
-                GameObject queue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/effect_SingleCardPack") as GameObject);
-                NGUICard_Effect eCardPack = queue.GetComponent<NGUICard_Effect>();
+                GameObject effectObject = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/effect_SingleCardPack") as GameObject);
+                NGUICard_Effect eCardPack = effectObject.GetComponent<NGUICard_Effect>();
                 eCardPack._CardArray = cardArray;
 
                 return eCardPack;
             }
 
-            GameObject queue_ = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/effect_MultipleCardPack") as GameObject);
-            NGUICard_Effect eCardPack_ = queue_.GetComponent<NGUICard_Effect>();
+            GameObject effectObject_ = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/effect_MultipleCardPack") as GameObject);
+            NGUICard_Effect eCardPack_ = effectObject_.GetComponent<NGUICard_Effect>();
             eCardPack_._CardArray = cardArray;
 
             return eCardPack_;
@@ -251,12 +251,12 @@ namespace Util {
 
         /// <summary> NGUI Card 호출 </summary>
         public static NGUI_Card MergeCard(GameObject parent, Card card) {
-            GameObject queue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/container_Card") as GameObject);
-            queue.transform.localScale = new Vector2(0.6f, 0.6f);
-            queue.AddComponent<NGUIMerge_Card>();
-            queue.AddComponent<UIDragScrollView>();
+            GameObject cardObject = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/container_Card") as GameObject);
+            cardObject.transform.localScale = new Vector2(0.6f, 0.6f);
+            cardObject.AddComponent<NGUIMerge_Card>();
+            cardObject.AddComponent<UIDragScrollView>();
 
-            NGUI_Card wCard = queue.GetComponent<NGUI_Card>();
+            NGUI_Card wCard = cardObject.GetComponent<NGUI_Card>();
             wCard.Card = card;
 
             return wCard;
@@ -267,8 +267,8 @@ namespace Util {
         /// effect for display.
         /// </summary>
         public static NGUIMerge_Effect MergeResult(GameObject parent, Card[] cardArray, Card resultCard) {
-            GameObject queue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/effect_MergeCard") as GameObject);
-            NGUIMerge_Effect eMergeCard = queue.GetComponent<NGUIMerge_Effect>();
+            GameObject effectObject = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/effect_MergeCard") as GameObject);
+            NGUIMerge_Effect eMergeCard = effectObject.GetComponent<NGUIMerge_Effect>();
             eMergeCard._CardArray = cardArray;
             eMergeCard._ResultCard = resultCard;
 
@@ -280,8 +280,8 @@ namespace Util {
 
         /// <summary> NGUIStore_ProductPack 호출 </summary>
         public static NGUIStore_ProductPack Product(GameObject parent, int index, string productID, int textNo, int productType, int productAmount, int currencyType, float currencyAmount) {
-            GameObject queue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/container_ProductPack") as GameObject);
-            NGUIStore_ProductPack wProductPack = queue.GetComponent<NGUIStore_ProductPack>();
+            GameObject productObject = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/container_ProductPack") as GameObject);
+            NGUIStore_ProductPack wProductPack = productObject.GetComponent<NGUIStore_ProductPack>();
             wProductPack._index = index;
             wProductPack._textNo = textNo;
             wProductPack._productType = productType;
@@ -300,8 +300,8 @@ namespace Util {
         /// Same as above, with an extra bonus amount shown for the product.
         /// </summary>
         public static NGUIStore_ProductPack Product(GameObject parent, int index, string productID, int textNo, int productType, int productAmount, int productExtraAmount, int currencyType, float currencyAmount) {
-            GameObject queue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/container_ProductPack") as GameObject);
-            NGUIStore_ProductPack wProductPack = queue.GetComponent<NGUIStore_ProductPack>();
+            GameObject productObject = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/container_ProductPack") as GameObject);
+            NGUIStore_ProductPack wProductPack = productObject.GetComponent<NGUIStore_ProductPack>();
             wProductPack._index = index;
             wProductPack._textNo = textNo;
             wProductPack._productType = productType;
@@ -317,14 +317,14 @@ namespace Util {
 
         /// <summary> NGUIStore_PopUp_ProductPack 호출 </summary>
         public static NGUIStore_PopUp_ProductPack ProductPopUp(GameObject parent, NGUIStore_ProductPack product) {
-            GameObject popUpQueue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_ProductPack") as GameObject);
-            NGUIStore_PopUp_ProductPack pProductPack = popUpQueue.GetComponent<NGUIStore_PopUp_ProductPack>();
+            GameObject popUpObject = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_ProductPack") as GameObject);
+            NGUIStore_PopUp_ProductPack pProductPack = popUpObject.GetComponent<NGUIStore_PopUp_ProductPack>();
 
-            GameObject productQueue = NGUITools.AddChild(popUpQueue, Resources.Load("Prefabs/NGUI/container_ProductPack") as GameObject);
-            productQueue.transform.localPosition = new Vector2(0, 55);
+            GameObject productObject = NGUITools.AddChild(popUpObject, Resources.Load("Prefabs/NGUI/container_ProductPack") as GameObject);
+            productObject.transform.localPosition = new Vector2(0, 55);
 
             // _index is not copied, so the copy keeps the prefab's default index.
-            NGUIStore_ProductPack cProductPack = productQueue.GetComponent<NGUIStore_ProductPack>();
+            NGUIStore_ProductPack cProductPack = productObject.GetComponent<NGUIStore_ProductPack>();
             cProductPack._textNo = product._textNo;
             cProductPack._productType = product._productType;
             cProductPack._productAmount = product._productAmount;
@@ -339,14 +339,14 @@ namespace Util {
 
         /// <summary> NGUIStore_MailBox 호출 </summary>
         public static NGUIStore_MailBox StoreMailBox(GameObject parent) {
-            GameObject queue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/store_MailBox") as GameObject);
-            return queue.GetComponent<NGUIStore_MailBox>();
+            GameObject mailBoxObject = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/store_MailBox") as GameObject);
+            return mailBoxObject.GetComponent<NGUIStore_MailBox>();
         }
 
         /// <summary> NGUI RequestBoxPopUp 호출 </summary>
         public static NGUIPopUp_RequestBox RequestBox(GameObject parent, int index) {
-            GameObject queue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_RequestBox") as GameObject);
-            NGUIPopUp_RequestBox pRequestBox = queue.GetComponent<NGUIPopUp_RequestBox>();
+            GameObject popUpObject = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_RequestBox") as GameObject);
+            NGUIPopUp_RequestBox pRequestBox = popUpObject.GetComponent<NGUIPopUp_RequestBox>();
             pRequestBox._index = index;
 
             return pRequestBox;
@@ -354,8 +354,8 @@ namespace Util {
 
         /// <summary> NGUI CardCheck 호출 </summary>
         public static NGUIEffect_CardCheck CardCheckEffect(GameObject parent, List<Card> cardList, EventDelegate eventDelegate) {
-            GameObject queue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/effect_CardCheck") as GameObject);
-            NGUIEffect_CardCheck eCardCheck = queue.GetComponent<NGUIEffect_CardCheck>();
+            GameObject effectObject = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/effect_CardCheck") as GameObject);
+            NGUIEffect_CardCheck eCardCheck = effectObject.GetComponent<NGUIEffect_CardCheck>();
             eCardCheck.SetCards(cardList);
             eCardCheck._Event = eventDelegate;
 
@@ -364,8 +364,8 @@ namespace Util {
 
         /// <summary> NGUI DailyBonus 호출 </summary>
         public static NGUIPopUp_DailyBonus DailyBonusPopUp(GameObject parent) {
-            GameObject queue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_DailyBonus") as GameObject);
-            return queue.GetComponent<NGUIPopUp_DailyBonus>();
+            GameObject popUpObject = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_DailyBonus") as GameObject);
+            return popUpObject.GetComponent<NGUIPopUp_DailyBonus>();
         }
 
 
@@ -373,8 +373,8 @@ namespace Util {
         #region Keyboard
         /// <summary> NGUI KeyboardPopUp 호출 </summary>
         public static NGUIPopUp_Keyboard KeyboardPopUp(GameObject parent) {
-            GameObject queue = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_Keyboard") as GameObject);
-            return queue.GetComponent<NGUIPopUp_Keyboard>();
+            GameObject popUpObject = NGUITools.AddChild(parent, Resources.Load("Prefabs/NGUI/popUp_Keyboard") as GameObject);
+            return popUpObject.GetComponent<NGUIPopUp_Keyboard>();
         }
         #endregion
     }
