@@ -263,17 +263,17 @@ public class OptionManager : MonoBehaviour
         }
         Language = _languagePreset;
 
-        _SceneLoad.LoadWithBlack(1);
+        _SceneLoad.LoadWithBlack(Lib.Enum.SceneNum.MainMenu);
     }
 
     public void DebugButton()
     {
-        _SceneLoad.LoadWithBlack(14);
+        _SceneLoad.LoadWithBlack(Lib.Scn._99Debug);
     }
 
     public void ResetButton()
     { 
-        _SceneLoad.LoadWithBlack(0);
+        _SceneLoad.LoadWithBlack(Lib.Scn._00Logo);
     }
 
     /// <summary>

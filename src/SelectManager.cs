@@ -91,22 +91,22 @@ public class SelectManager : MonoBehaviour
                 OtherNGUI.TutorialPopUp(GameObject.Find("popUp_Panel"));
             }
         }
-        else if (SceneManager.GetActiveScene().buildIndex == 4)
+        else if (SceneManager.GetActiveScene().buildIndex == Lib.Scn._04ChallengeSelect)
         {
             // A stored 0 only appears before the first challenge visit, because StoryText(4)
             // writes 100; the story therefore shows once per save.
             if (ObscuredPrefs.GetInt("ChallBestScore", 0) == 0)
             {
-                StartCoroutine(StoryText(4));
+                StartCoroutine(StoryText(Lib.Scn._04ChallengeSelect));
             }
         }
-        else if (SceneManager.GetActiveScene().buildIndex == 12)
+        else if (SceneManager.GetActiveScene().buildIndex == Lib.Scn._12InvasionSelect)
         {
             // -1 marks a player who has never opened invasion; StoryText(12) writes 0, so later
             // visits go straight to CheckServer.
             if (ObscuredPrefs.GetInt("InvasionBestScore", -1) == -1)
             {
-                StartCoroutine(StoryText(12));
+                StartCoroutine(StoryText(Lib.Scn._12InvasionSelect));
             }
             else
             {
@@ -268,7 +268,7 @@ public class SelectManager : MonoBehaviour
         if (TitleManager._firstPlay)
         {
             AudioManager.Instance.StopBGM();
-            _SceneLoad.LoadWithBar(11);
+            _SceneLoad.LoadWithBar(Lib.Scn._11TutorialPlay);
         }
         else
         {
@@ -440,13 +440,13 @@ public class SelectManager : MonoBehaviour
             if (ClassicManager._level == 2 && _bestNormalScore >= 3000)
             {
                 AudioManager.Instance.StopBGM();
-                _SceneLoad.LoadWithBar(3);
+                _SceneLoad.LoadWithBar(Lib.Scn._03ClassicPlay);
             }
             // 이지나 노말 이면
             else if (ClassicManager._level == 1 || ClassicManager._level == 0)
             {
                 AudioManager.Instance.StopBGM();
-                _SceneLoad.LoadWithBar(3);
+                _SceneLoad.LoadWithBar(Lib.Scn._03ClassicPlay);
             }
         }
         else if (MarketManager.SavedHeart > 0)
@@ -459,14 +459,14 @@ public class SelectManager : MonoBehaviour
                 // attempt costs nothing.
                 MarketManager.HeartTakeValue(1);
                 AudioManager.Instance.StopBGM();
-                _SceneLoad.LoadWithBar(3);
+                _SceneLoad.LoadWithBar(Lib.Scn._03ClassicPlay);
             }
             // 이지나 노말 이면
             else if (ClassicManager._level == 1 || ClassicManager._level == 0)
             {
                 MarketManager.HeartTakeValue(1);
                 AudioManager.Instance.StopBGM();
-                _SceneLoad.LoadWithBar(3);
+                _SceneLoad.LoadWithBar(Lib.Scn._03ClassicPlay);
             }
         }
         else
@@ -486,7 +486,7 @@ public class SelectManager : MonoBehaviour
 			UnityAnalytics.UpdateChallenge();
 
             AudioManager.Instance.StopBGM();
-            _SceneLoad.LoadWithBar(5);
+            _SceneLoad.LoadWithBar(Lib.Scn._05ChallengePlay);
         }
         else if (MarketManager.SavedHeart > 0)
         {
@@ -498,7 +498,7 @@ public class SelectManager : MonoBehaviour
             MarketManager.HeartTakeValue(1);
 
             AudioManager.Instance.StopBGM();
-            _SceneLoad.LoadWithBar(5);
+            _SceneLoad.LoadWithBar(Lib.Scn._05ChallengePlay);
         }
         else
         {
@@ -546,7 +546,7 @@ public class SelectManager : MonoBehaviour
             MarketManager.KeyTakeValue(1);
 
             AudioManager.Instance.StopBGM();
-            _SceneLoad.LoadWithBar(13);
+            _SceneLoad.LoadWithBar(Lib.Scn._13InvasionPlay);
         }
         else
         {
@@ -569,7 +569,7 @@ public class SelectManager : MonoBehaviour
     // 뒤로가기 //
     public void BackButton()
     {
-        _SceneLoad.LoadWithBlack(1);
+        _SceneLoad.LoadWithBlack(SceneNum.MainMenu);
     }
     #endregion
 
@@ -577,7 +577,7 @@ public class SelectManager : MonoBehaviour
     private void ToStore()
     {
         StoreManager.TabIndex = 2;
-        _SceneLoad.LoadWithBlack(8);
+        _SceneLoad.LoadWithBlack(SceneNum.Store);
     }
 
     #region 초기화 관련 //
@@ -600,7 +600,7 @@ public class SelectManager : MonoBehaviour
     private IEnumerator StoryText(int sceneIndex)
     {
         // 챌린지
-        if (sceneIndex == 4)
+        if (sceneIndex == Lib.Scn._04ChallengeSelect)
         {
             NGUIPopUp_StoryText _StoryText = GameNGUI.StoryText(GameObject.Find("popUp_Panel"));
             _StoryText.SetText(40835);
@@ -609,7 +609,7 @@ public class SelectManager : MonoBehaviour
             ObscuredPrefs.SetInt("ChallBestScore", 100);
         }
         // 인베이전
-        else if (sceneIndex == 12)
+        else if (sceneIndex == Lib.Scn._12InvasionSelect)
         {
             NGUIPopUp_StoryText _StoryText = GameNGUI.StoryText(GameObject.Find("popUp_Panel"));
             _StoryText.SetText(40836);

@@ -63,7 +63,7 @@ public class Skill_Passive_Shield : Skill
             if (!GameManager._isPause) _reloadTimer += Time.deltaTime;
             // In scene 5 outside a mission, recharge runs three times as fast, and this branch
             // ignores pause.
-            if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == 5 && !ChallengeManager_Mission.InMission) _reloadTimer += Time.deltaTime * 2F;
+            if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == Lib.Scn._05ChallengePlay && !ChallengeManager_Mission.InMission) _reloadTimer += Time.deltaTime * 2F;
         }
         else
         {

@@ -75,7 +75,7 @@ public class Snake_Body_Head : Snake_Body
         StartCoroutine(JointGenerator());
 
         // Scenes 11 and 5 do not start segment regeneration here.
-        if (SceneManager.GetActiveScene().buildIndex != 11 && SceneManager.GetActiveScene().buildIndex != 5)
+        if (SceneManager.GetActiveScene().buildIndex != Lib.Scn._11TutorialPlay && SceneManager.GetActiveScene().buildIndex != Lib.Scn._05ChallengePlay)
         {
             StartJoint();
         }
@@ -178,9 +178,9 @@ public class Snake_Body_Head : Snake_Body
         _isSpurOn = true;
 
         WaitUntil waitState = null;
-        if (SceneManager.GetActiveScene().buildIndex == 5)
+        if (SceneManager.GetActiveScene().buildIndex == Lib.Scn._05ChallengePlay)
             waitState = new WaitUntil(() => ChallengeManager_Mission.InMission);
-        else if (SceneManager.GetActiveScene().buildIndex == 11)
+        else if (SceneManager.GetActiveScene().buildIndex == Lib.Scn._11TutorialPlay)
             waitState = new WaitUntil(() => TutorialManager_Mission.InMission);
 
         yield return StartCoroutine(Coroutine.WaitForSecondsInPlay(0.5F));
@@ -221,15 +221,15 @@ public class Snake_Body_Head : Snake_Body
             _isActive = false;
 
             #region modes
-            if (SceneManager.GetActiveScene().buildIndex == 3)
+            if (SceneManager.GetActiveScene().buildIndex == Lib.Scn._03ClassicPlay)
             {
                 ClassicManager.Instance.FinishPlay();
             }
-            else if (SceneManager.GetActiveScene().buildIndex == 5)
+            else if (SceneManager.GetActiveScene().buildIndex == Lib.Scn._05ChallengePlay)
             {
                 ChallengeManager.Instance.FinishPlay(transform.position);
             }
-            else if (SceneManager.GetActiveScene().buildIndex == 13)
+            else if (SceneManager.GetActiveScene().buildIndex == Lib.Scn._13InvasionPlay)
             {
                 InvasionManager.Instance.FinishPlay();
             }

@@ -51,7 +51,7 @@ public class Snake_FuelCarrier : MonoBehaviour
 
         // Only in build index 1 does the carrier keep the player's alpha; elsewhere it fades in
         // from zero at one unit of alpha per second, taking about one second.
-        if (SceneManager.GetActiveScene().buildIndex != 1)
+        if (SceneManager.GetActiveScene().buildIndex != Lib.Scn._01Title)
         {
             _Color.a = 0;
         }
@@ -109,7 +109,7 @@ public class Snake_FuelCarrier : MonoBehaviour
 
         // In build index 5, outside a mission while playing, each frame has a 3 * deltaTime chance
         // of removal, roughly a one-in-three chance per second at any frame rate.
-        if (SceneManager.GetActiveScene().buildIndex == 5)
+        if (SceneManager.GetActiveScene().buildIndex == Lib.Scn._05ChallengePlay)
         {
             if (!ChallengeManager_Mission.InMission && GameManager.Instance._isPlaying)
             {
@@ -119,7 +119,7 @@ public class Snake_FuelCarrier : MonoBehaviour
                 }
             }
         }
-        else if (SceneManager.GetActiveScene().buildIndex == 11)
+        else if (SceneManager.GetActiveScene().buildIndex == Lib.Scn._11TutorialPlay)
         {
             // In build index 11 the carrier is removed on the first frame the tutorial is not in a
             // mission.

@@ -13,7 +13,7 @@ public class Snake_InfoReader : MonoBehaviour
         SetImage();
 
         // The tutorial scene (build index 11) gets the card's look but no skills.
-        if (SceneManager.GetActiveScene().buildIndex != 11)
+        if (SceneManager.GetActiveScene().buildIndex != Lib.Scn._11TutorialPlay)
         {
             SetSkill();
         }

@@ -401,7 +401,7 @@ public class StoreManager : MonoBehaviour
 
 	public void BackButton()
 	{
-		_SceneLoad.LoadWithBlack(1);
+		_SceneLoad.LoadWithBlack(Lib.Enum.SceneNum.MainMenu);
 	}
 	#endregion
 }

@@ -206,17 +206,17 @@ public class TitleManager : MonoBehaviour
 	// Play
 	public void PlayClassicButton()
 	{
-		_SceneLoad.LoadWithBlack(2);
+		_SceneLoad.LoadWithBlack(Lib.Scn._02ClassicSelect);
 	}
 
 	public void PlayChallengeButton()
 	{
-		_SceneLoad.LoadWithBlack(4);
+		_SceneLoad.LoadWithBlack(Lib.Scn._04ChallengeSelect);
 	}
 
 	public void PlayInvasionButton()
 	{
-		_SceneLoad.LoadWithBlack(12);
+		_SceneLoad.LoadWithBlack(Lib.Scn._12InvasionSelect);
 	}
 
 	// Main
@@ -229,17 +229,17 @@ public class TitleManager : MonoBehaviour
 				break;
 
 			case 1: // PRESENT
-				_SceneLoad.LoadWithBlack(7);
+				_SceneLoad.LoadWithBlack(Lib.Scn._07Merge);
 				break;
 
 			case 2: // CHARACTER
-				_SceneLoad.LoadWithBlack(6);
+				_SceneLoad.LoadWithBlack(Lib.Scn._06Card);
 				break;
 
 			case 3: // STORE
 				// The store always opens on the brick tab from here.
 				StoreManager.TabIndex = 0;
-				_SceneLoad.LoadWithBlack(8);
+				_SceneLoad.LoadWithBlack(Lib.Enum.SceneNum.Store);
 				break;
 
 			default: // DEFAULT
@@ -251,7 +251,7 @@ public class TitleManager : MonoBehaviour
 	// Sub
 	public void AchievementsButton()
 	{
-		_SceneLoad.LoadWithBlack(10);
+		_SceneLoad.LoadWithBlack(Lib.Scn._10Achievements);
 
 	}
 
@@ -293,7 +293,7 @@ public class TitleManager : MonoBehaviour
 
 	public void SettingButton()
 	{
-		_SceneLoad.LoadWithBlack(9);
+		_SceneLoad.LoadWithBlack(Lib.Scn._09Setting);
 	}
 
 	// Social

@@ -158,7 +158,7 @@ public class TutorialManager : GameManager
                         }
 
                         // Escape with no popup left leaves the scene for scene 1.
-                        LoadScene(1);
+                        LoadScene(Lib.Enum.SceneNum.MainMenu);
                     }
                 }
             }
@@ -175,6 +175,6 @@ public class TutorialManager : GameManager
         Util.PlayerPref.AddInt("ClassEasyCnt");
 
         AudioManager.Instance.StopBGM();
-        _SceneLoad.LoadWithBar(3);
+        _SceneLoad.LoadWithBar(Lib.Scn._03ClassicPlay);
     }
 }
