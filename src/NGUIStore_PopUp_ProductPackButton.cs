@@ -17,7 +17,7 @@ public class NGUIStore_PopUp_ProductPackButton : MonoBehaviour {
 	
 	public void OnPress (bool isPressed) {
 		if (isPressed) {
-			AudioManager.Instance.PlayClip(12, 0.5f);
+			AudioManager.Instance.PlayClip(Lib.Aud._buttonIndex, Lib.Aud._button);
 			_Sprite.spriteName = "common_popUpBtn_on";
 			_Label.transform.localPosition = _LabelOnPos;
 		} else {

@@ -20,7 +20,7 @@ public class NGUITest_TokenButton : MonoBehaviour {
 	private void OnPress (bool isPressed) {
 
 		if (isPressed) {
-			AudioManager.Instance.PlayClip (12, 0.5f);
+			AudioManager.Instance.PlayClip (Lib.Aud._buttonIndex, Lib.Aud._button);
 			_Sprite.spriteName = "common_sortBtn_on";
 		}
 		else {

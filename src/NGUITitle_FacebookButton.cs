@@ -17,7 +17,7 @@ public class NGUITitle_FacebookButton : MonoBehaviour
     {
         if (isPressed)
         {
-            AudioManager.Instance.PlayClip(12, 0.5f);
+            AudioManager.Instance.PlayClip(Lib.Aud._buttonIndex, Lib.Aud._button);
 
             _Sprite.spriteName = "title_facebookBtn_on";
         }

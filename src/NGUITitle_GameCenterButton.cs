@@ -36,7 +36,7 @@ public class NGUITitle_GameCenterButton : MonoBehaviour
     {
         if (isPressed)
         {
-            AudioManager.Instance.PlayClip(12, 0.5f);
+            AudioManager.Instance.PlayClip(Lib.Aud._buttonIndex, Lib.Aud._button);
 
             _Sprite.spriteName = _spriteName + "on";
         }

@@ -80,7 +80,7 @@ public class NGUITitle_HeartRequestButton : MonoBehaviour
     {
         if (isPressed)
         {
-            AudioManager.Instance.PlayClip(12, 0.5f);
+            AudioManager.Instance.PlayClip(Lib.Aud._buttonIndex, Lib.Aud._button);
 
             _Sprite.spriteName = "title_heartRequestBtn_on";
         }

@@ -159,7 +159,7 @@ public class NGUITitle_MainButton : MonoBehaviour
     {
         if (isPressed)
         {
-            AudioManager.Instance.PlayClip(12, 0.5f);
+            AudioManager.Instance.PlayClip(Lib.Aud._buttonIndex, Lib.Aud._button);
 
             _Sprite.spriteName = _spriteName + "on";
             _Label.transform.localPosition = _LabelOnPos;

@@ -79,7 +79,7 @@ public class Obstacle_Laser : MonoBehaviour
             _ParticleArray[a].V_ReadyParticleOn();
         }
 
-        AudioManager.Instance.PlayClip(32, 1f);
+        AudioManager.Instance.PlayClip(Lib.Aud._laserChargeIndex, Lib.Aud._laserCharge);
 
         yield return Coroutine.WaitForSecondsInPlay(2f);
 
@@ -98,7 +98,7 @@ public class Obstacle_Laser : MonoBehaviour
             _LineArray[a].V_LaserOn();
         }
 
-        AudioManager.Instance.PlayClip(31, 1f);
+        AudioManager.Instance.PlayClip(Lib.Aud._laserFireIndex, Lib.Aud._laserFire);
 
         // Hit particles start 0.1 seconds after the beam so they overlap the blast.
         yield return Coroutine.WaitForSecondsInPlay(0.1f);

@@ -225,7 +225,7 @@ public class SelectManager : MonoBehaviour
     {
         if (card != _Card)
         {
-            AudioManager.Instance.PlayClip(13, 0.9f);
+            AudioManager.Instance.PlayClip(Lib.Aud._cardShuffleIndex, Lib.Aud._cardShuffle);
 
             _Card = card;
             _SelectPanel.ShowInfo(card);
@@ -244,7 +244,7 @@ public class SelectManager : MonoBehaviour
     {
         if (_Card != null)
         {
-            AudioManager.Instance.PlayClip(13, 0.9f);
+            AudioManager.Instance.PlayClip(Lib.Aud._cardShuffleIndex, Lib.Aud._cardShuffle);
 
             _Card = null;
             _SelectPanel.ShowInfo(_Card);

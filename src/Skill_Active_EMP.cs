@@ -52,7 +52,7 @@ public class Skill_Active_EMP : Skill
 
         if (_reloadTimer >= _value && !GameManager._isPause)
         {
-            AudioManager.Instance.PlayClip((int)AudioManager.Clip.Emp, 0.9f);
+            AudioManager.Instance.PlayClip((int)AudioManager.Clip.Emp, Lib.Aud._emp);
             _Emp.Activate();
             // Restarting at _encryptionFloat instead of 0 keeps the recharge span at _value minus
             // that offset, which matches the ratio above.

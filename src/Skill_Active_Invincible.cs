@@ -52,7 +52,7 @@ public class Skill_Active_Invincible : Skill
 
         if (_reloadTimer >= _reloadTime && !GameManager._isPause)
         {
-            AudioManager.Instance.PlayClip((int)AudioManager.Clip.Invincible, 0.7f);
+            AudioManager.Instance.PlayClip((int)AudioManager.Clip.Invincible, Lib.Aud._invincible);
             // The coroutine runs on the head, so invincibility keeps going even if this skill
             // object is disabled.
             _Head.StartCoroutine(_Head.Invincible(_value - _encryptionFloat));

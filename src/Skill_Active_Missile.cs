@@ -51,7 +51,7 @@ public class Skill_Active_Missile : Skill
         // if reload time arrive, and not pause
         if (_reloadTimer >= _value && !GameManager._isPause)
         {
-            AudioManager.Instance.PlayClip((int)AudioManager.Clip.Missile, 0.7f);
+            AudioManager.Instance.PlayClip((int)AudioManager.Clip.Missile, Lib.Aud._missile);
             // Three shots spawn one unit ahead along the local up axis, aimed straight, +30 and
             // -30 degrees.
             Util.CreateObject.PlayerProjectile(_BulletPrefab, transform.position + transform.TransformDirection(Vector2.up), transform.rotation, _isSpecial);

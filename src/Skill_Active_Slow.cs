@@ -48,7 +48,7 @@ public class Skill_Active_Slow : Skill
 
         if (_reloadTimer >= _reloadTime && !GameManager._isPause)
         {
-            AudioManager.Instance.PlayClip((int)AudioManager.Clip.Slow, 0.7f);
+            AudioManager.Instance.PlayClip((int)AudioManager.Clip.Slow, Lib.Aud._slow);
             // Run on GameManager so the slowdown finishes even if this component is destroyed.
             GameManager.Instance.StartCoroutine(Slow());
             _reloadTimer = 0;

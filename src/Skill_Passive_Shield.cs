@@ -40,7 +40,7 @@ public class Skill_Passive_Shield : Skill
             }
             if (_isActive)
             {
-                AudioManager.Instance.PlayClip(7, 0.7F);
+                AudioManager.Instance.PlayClip(Lib.Aud._shieldIndex, Lib.Aud._shield);
                 // Recharged: grants the extra point back, bringing health up to the cap.
                 _Head._health += 1;
                 yield return waitHealth;

@@ -35,7 +35,7 @@ public class Snake_Blast : MonoBehaviour
     /// </summary>
     IEnumerator BlastSequence(float blastRadius, float blastDamage)
     {
-        AudioManager.Instance.PlayClip(0, Random.Range(0.7F, 0.8F), 0.05F); // explosion
+        AudioManager.Instance.PlayClip(Lib.Aud._blastIndex, Random.Range(Lib.Aud._blastMin, Lib.Aud._blastMax), Lib.Aud._blastDelay); // explosion
 
         _damage = blastDamage;
 

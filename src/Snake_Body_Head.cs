@@ -235,7 +235,7 @@ public class Snake_Body_Head : Snake_Body
             }
             #endregion
 
-            AudioManager.Instance.PlayClip(27, 0.9F);
+            AudioManager.Instance.PlayClip(Lib.Aud._playerDestroyIndex, Lib.Aud._playerDestroy);
             Instantiate(Resources.Load<GameObject>("Prefabs/Particles/player2D_Destroy"), transform.position, Quaternion.identity);
 
             Destroy(gameObject);

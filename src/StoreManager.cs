@@ -387,7 +387,7 @@ public class StoreManager : MonoBehaviour
 	#region Event
 	public void ProductPackButton(NGUIStore_ProductPack product)
 	{
-		AudioManager.Instance.PlayClip(12, 0.5f);
+		AudioManager.Instance.PlayClip(Lib.Aud._buttonIndex, Lib.Aud._button);
 
 		// Remembered so BuyProduct knows which pack the product popup refers to.
 		_SelectedProductPack = product;
