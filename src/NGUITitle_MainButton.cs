@@ -76,7 +76,7 @@ public class NGUITitle_MainButton : MonoBehaviour
             playCnt += ObscuredPrefs.GetInt("ClassNormCnt");
             playCnt += ObscuredPrefs.GetInt("ClassEasyCnt");
 
-            if (playCnt >= 2)
+            if (playCnt >= Lib.Bal._infiniteModeOpen)
             {
                 transform.Find("arrow_Widget").GetComponent<UIWidget>().alpha = 1f;
             }
@@ -127,7 +127,7 @@ public class NGUITitle_MainButton : MonoBehaviour
 
         // At 10 or more stored Facebook requests the Facebook list is not checked, and only the
         // saved present result stays on screen.
-        if (ObscuredPrefs.GetInt("FacebookRequestCount") >= 10)
+        if (ObscuredPrefs.GetInt("FacebookRequestCount") >= Lib.Bal._facebookRequestLimit)
         {
             yield break;
         }

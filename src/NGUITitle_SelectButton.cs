@@ -62,7 +62,7 @@ public class NGUITitle_SelectButton : MonoBehaviour
             playCnt += ObscuredPrefs.GetInt("ClassNormCnt");
             playCnt += ObscuredPrefs.GetInt("ClassEasyCnt");
 
-            if (playCnt >= 2)
+            if (playCnt >= Lib.Bal._infiniteModeOpen)
             {
                 transform.Find("arrow_Widget").GetComponent<UIWidget>().alpha = 1f;
             }
@@ -206,7 +206,7 @@ public class NGUITitle_SelectButton : MonoBehaviour
                     playCnt += ObscuredPrefs.GetInt("ClassNormCnt");
                     playCnt += ObscuredPrefs.GetInt("ClassEasyCnt");
 
-                    if (playCnt < 2)
+                    if (playCnt < Lib.Bal._challengeModeOpen)
                     {
                         var PopUp = Util.GameNGUI.StoryText(GameObject.Find("popUp_Panel"));
                         PopUp.SetText(50049);
@@ -232,7 +232,7 @@ public class NGUITitle_SelectButton : MonoBehaviour
                     playCnt += ObscuredPrefs.GetInt("ClassNormCnt");
                     playCnt += ObscuredPrefs.GetInt("ClassEasyCnt");
 
-                    if (playCnt < 2)
+                    if (playCnt < Lib.Bal._infiniteModeOpen)
                     {
                         var PopUp = Util.GameNGUI.StoryText(GameObject.Find("popUp_Panel"));
                         PopUp.SetText(50049);

@@ -81,7 +81,7 @@ public class Obstacle_Laser : MonoBehaviour
 
         AudioManager.Instance.PlayClip(Lib.Aud._laserChargeIndex, Lib.Aud._laserCharge);
 
-        yield return Coroutine.WaitForSecondsInPlay(2f);
+        yield return Coroutine.WaitForSecondsInPlay(Lib.Bal._laserWarningTime);
 
         for (int a = 0; a < _ParticleArray.Length; ++a)
         {
@@ -108,7 +108,7 @@ public class Obstacle_Laser : MonoBehaviour
             _ParticleArray[a].V_HitParticleOn();
         }
 
-        yield return Coroutine.WaitForSecondsInPlay(2f);
+        yield return Coroutine.WaitForSecondsInPlay(Lib.Bal._laserOnTime);
 
         for (int a = 0; a < _BlastArray.Length; ++a)
         {

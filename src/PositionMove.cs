@@ -92,8 +92,8 @@ public class PositionMove
 
                 // Speed scales with distance up to 5 units: at 2 units it is 10.5 * 0.4 = 4.2, and
                 // at 5 or more it is the full 10.5.
-                _speed = 10.5f * Percentage(_distance, 0.0f, 5.0f);
-                _speed = Mathf.Clamp(_speed, 0.0f, 10.5f);
+                _speed = Lib.Bal._touchSpeed * Percentage(_distance, 0.0f, Lib.Bal._touchMaxSpeedDistance);
+                _speed = Mathf.Clamp(_speed, 0.0f, Lib.Bal._touchSpeed);
 
                 head.DirectionNSpeed(_Direction, _speed);
             }
@@ -105,7 +105,7 @@ public class PositionMove
             if (_speed > 0.0f)
             {
                 _speed -= 10.0f * Time.fixedDeltaTime;
-                _speed = Mathf.Clamp(_speed, 0.0f, 10.5f);
+                _speed = Mathf.Clamp(_speed, 0.0f, Lib.Bal._touchSpeed);
                 head.DirectionNSpeed(_Direction, _speed);
             }
         }

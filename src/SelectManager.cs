@@ -437,7 +437,7 @@ public class SelectManager : MonoBehaviour
             // under 3000 is still counted, with no scene load and no heart spent.
             AddClassicCount();
             // 하드 이고 3000점 절단
-            if (ClassicManager._level == 2 && _bestNormalScore >= 3000)
+            if (ClassicManager._level == 2 && _bestNormalScore >= Lib.Bal._hardLevelLimit)
             {
                 AudioManager.Instance.StopBGM();
                 _SceneLoad.LoadWithBar(Lib.Scn._03ClassicPlay);
@@ -453,7 +453,7 @@ public class SelectManager : MonoBehaviour
         {
             AddClassicCount();
             // 하드 이고 3000점 절단
-            if (ClassicManager._level == 2 && _bestNormalScore >= 3000)
+            if (ClassicManager._level == 2 && _bestNormalScore >= Lib.Bal._hardLevelLimit)
             {
                 // One heart is taken only in the branches that load the scene, so a blocked hard
                 // attempt costs nothing.

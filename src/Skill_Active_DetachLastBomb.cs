@@ -23,8 +23,8 @@ public class Skill_Active_DetachLastBomb : Skill
 
 	void Start()
 	{
-		_reloadTime = 3f;
-		_reloadTimer = 3f;
+		_reloadTime = Lib.Bal._detachCool;
+		_reloadTimer = Lib.Bal._detachCool;
 
 		SetButton();
 	}
@@ -101,7 +101,7 @@ public class Skill_Active_DetachLastBomb : Skill
 
 	private IEnumerator ExtraDetach(Vector2 position)
     {
-		yield return Coroutine.WaitForSecondsInPlay(1.5f);
+		yield return Coroutine.WaitForSecondsInPlay(Lib.Bal._specialDetachTime);
 
 		CreateBombs(position, Random.Range(1.25f, 1.75f));
 

@@ -13,8 +13,8 @@ public class Skill_Active_Invincible : Skill
 
     private void Start()
     {
-        _reloadTime = 14;
-        _reloadTimer = 14;
+        _reloadTime = Lib.Bal._invincibleCool;
+        _reloadTimer = Lib.Bal._invincibleCool;
 
         SetButton();
     }
@@ -68,7 +68,7 @@ public class Skill_Active_Invincible : Skill
     {
         // The boost lasts exactly as long as invincibility because both use _value minus
         // _encryptionFloat. Afterwards it is reset to 1, not to any earlier value.
-        _Head._extraSpeed = 2.0f;
+        _Head._extraSpeed = Lib.Bal._specialInvincibleSpeed;
 
         yield return Coroutine.WaitForSecondsInPlay(_value - _encryptionFloat);
 

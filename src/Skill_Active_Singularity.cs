@@ -18,8 +18,8 @@ public class Skill_Active_Singularity : Skill
     {
         // Fixed 5 second cooldown. Unlike the other active skills, there is no double-speed
         // recharge outside missions.
-        _reloadTime = 5;
-        _reloadTimer = 5;
+        _reloadTime = Lib.Bal._singularityCool;
+        _reloadTimer = Lib.Bal._singularityCool;
 
         SetButton();
     }

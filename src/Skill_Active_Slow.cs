@@ -9,8 +9,8 @@ public class Skill_Active_Slow : Skill
     {
         // Fixed 10 second cooldown. In challenge or tutorial scenes outside a mission it recharges
         // three times as fast.
-        _reloadTime = 10;
-        _reloadTimer = 10;
+        _reloadTime = Lib.Bal._slowCool;
+        _reloadTimer = Lib.Bal._slowCool;
 
         SetButton();
     }
@@ -109,6 +109,6 @@ public class Skill_Active_Slow : Skill
     {
         // if special, decrease skill cool by 1.5
         if (_isSpecial)
-            _reloadTimer += 1.5f;
+            _reloadTimer += Lib.Bal._specialSlowDiminish;
     }
 }

@@ -14,7 +14,7 @@ public class Skill_Passive_BigBomb : Skill
 
         // if special, improved blast damage
         if (_isSpecial)
-            _Head._blastDamage = 2;
+            _Head._blastDamage = Lib.Bal._specialBigBombDamage;
     }
     #endregion
 

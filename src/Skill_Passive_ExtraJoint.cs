@@ -50,7 +50,7 @@ public class Skill_Passive_ExtraJoint : Skill
         _UIPos = _UIPos + (Vector2)GameObject.Find("passiveSkill_Background").transform.localPosition + new Vector2(18, 18);
 
         float _timer = 0;
-        float _time = 5;
+        float _time = Lib.Bal._specialExtraJointTime;
 
         while (true)
         {
@@ -65,8 +65,8 @@ public class Skill_Passive_ExtraJoint : Skill
                     {
                         _timer = 0;
                         // Five joints are queued for regrowth rather than added at once.
-                        _Head._waitJointCnt += 5;
-                        NGUIGame_CntPool.Instance.CntForUI(new Color32(104, 229, 255, 255), 5, _UIPos);
+                        _Head._waitJointCnt += Lib.Bal._specialExtraJointAmount;
+                        NGUIGame_CntPool.Instance.CntForUI(new Color32(104, 229, 255, 255), Lib.Bal._specialExtraJointAmount, _UIPos);
                     }
                 }
                 else if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == (int)SceneManagement.Element.Tutorial)
@@ -74,15 +74,15 @@ public class Skill_Passive_ExtraJoint : Skill
                     if (TutorialManager_Mission.InMission)
                     {
                         _timer = 0;
-                        _Head._waitJointCnt += 5;
-                        NGUIGame_CntPool.Instance.CntForUI(new Color32(104, 229, 255, 255), 5, _UIPos);
+                        _Head._waitJointCnt += Lib.Bal._specialExtraJointAmount;
+                        NGUIGame_CntPool.Instance.CntForUI(new Color32(104, 229, 255, 255), Lib.Bal._specialExtraJointAmount, _UIPos);
                     }
                 }
                 else
                 {
                     _timer = 0;
-                    _Head._waitJointCnt += 5;
-                    NGUIGame_CntPool.Instance.CntForUI(new Color32(104, 229, 255, 255), 5, _UIPos);
+                    _Head._waitJointCnt += Lib.Bal._specialExtraJointAmount;
+                    NGUIGame_CntPool.Instance.CntForUI(new Color32(104, 229, 255, 255), Lib.Bal._specialExtraJointAmount, _UIPos);
                 }
             }
 

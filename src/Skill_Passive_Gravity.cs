@@ -60,7 +60,7 @@ public class Skill_Passive_Gravity : Skill
     private System.Collections.IEnumerator PullAllItems()
     {
         float _timer = 0;
-        float _time = 5;
+        float _time = Lib.Bal._specialGravityTime;
         WaitUntil WaitActive = new WaitUntil(() => _isActive);
 
         while (true)

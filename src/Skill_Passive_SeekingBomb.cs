@@ -134,14 +134,14 @@ public class Skill_Passive_SeekingBomb : Skill
                 Transform _Point = GameManager.Instance._EnemyManager._ActiveEnemyList[i].transform;
 
                 // if distance is more then 15, skip
-                if (Vector2.Distance(_Point.position, bomb.position) < 15)
+                if (Vector2.Distance(_Point.position, bomb.position) < Lib.Bal._seekerMaxDistance)
                 {
                     // Raycast from BIG BOMB -> enemy
                     Vector2 direction = (_Point.position - bomb.position).normalized;
                     // Only layers 11 and 16 are hit. The enemy counts only if it is the first
                     // collider on the ray, so anything in between blocks the shot.
                     int _Mask = (1 << 11) | (1 << 16);
-                    RaycastHit2D hit = Physics2D.Raycast(bomb.position, direction, 15, _Mask);
+                    RaycastHit2D hit = Physics2D.Raycast(bomb.position, direction, Lib.Bal._seekerMaxDistance, _Mask);
 
                     // if the first object is enemy
                     if (hit.collider != null && hit.collider.CompareTag("Enemy"))

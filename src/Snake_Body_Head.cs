@@ -50,7 +50,7 @@ public class Snake_Body_Head : Snake_Body
     [HideInInspector]
     public ObscuredFloat _blastDamage = 1F;
     [HideInInspector]
-    public ObscuredFloat _jointRegenerateTime = 1.5F;
+    public ObscuredFloat _jointRegenerateTime = Lib.Bal._jointRegenerateTime;
     [HideInInspector]
     public ObscuredFloat _invincibleTime = 0F;
     [HideInInspector]
@@ -69,7 +69,7 @@ public class Snake_Body_Head : Snake_Body
         _isActive = true;
 
         // The head's history covers 7 steps; joints use 5.
-        _tailDistance = 7;
+        _tailDistance = Lib.Bal._headTailDistance;
         StartPosRecording();
 
         StartCoroutine(JointGenerator());
@@ -121,7 +121,7 @@ public class Snake_Body_Head : Snake_Body
         {
             yield return JointWait;
 
-            if (_BodyList.Count < 100)
+            if (_BodyList.Count < Lib.Bal._jointMaxAmount)
             {
                 Snake_Bomb _Bomb = _BodyList.Count == 0 ? 
                     GameManager.Instance._PoolManager.PooledBomb(_TailPos, _blastRadius, _blastDamage) : 
@@ -364,7 +364,7 @@ public class Snake_Body_Head : Snake_Body
 
         // 30 guard bombs are scattered within 2 units of the given position, one per unpaused
         // frame.
-        for (int i = 0; i < 30F; ++i)
+        for (int i = 0; i < Lib.Bal._bombGuardCnt; ++i)
         {
             Snake_Bomb _Bomb = GameManager.Instance._PoolManager.PooledBomb(transform.position, 1.25F, 1F);
             _Bomb.transform.position = position + Random.insideUnitCircle * 2F;
@@ -392,7 +392,7 @@ public class Snake_Body_Head : Snake_Body
     {
         // 100 time bombs spawn at the same point, one per unpaused frame, with random radius and
         // delay.
-        for (int i = 0; i < 100F; ++i)
+        for (int i = 0; i < Lib.Bal._nuclearBombCnt; ++i)
         {
             Util.CreateObject.TimeBomb(v2_Position, Random.Range(2F, 7.5F), Random.Range(0F, 3F), 1F);
             yield return Coroutine.WaitPause;

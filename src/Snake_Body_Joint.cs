@@ -22,7 +22,7 @@ public class Snake_Body_Joint : Snake_Body
         _Bomb._isAttached = true;
 
         _Head = GameManager.Instance._Player;
-        _tailDistance = 5;
+        _tailDistance = Lib.Bal._jointTailDistance;
         StartPosRecording();
 
         int cnt = _Head._BodyList.Count;

@@ -89,14 +89,14 @@ public class Snake_FuelCarrier : MonoBehaviour
             // player hovering at 10 units can toggle the link every frame.
             if (!_isConnected)
             {
-                if (Vector2.Distance(GameManager.Instance._Player.transform.position, transform.position) < 10)
+                if (Vector2.Distance(GameManager.Instance._Player.transform.position, transform.position) < Lib.Bal._fuelActivateDistance)
                 {
                     _isConnected = true;
                 }
             }
             else
             {
-                if (Vector2.Distance(GameManager.Instance._Player.transform.position, transform.position) > 10)
+                if (Vector2.Distance(GameManager.Instance._Player.transform.position, transform.position) > Lib.Bal._fuelActivateDistance)
                 {
                     _isConnected = false;
                 }

@@ -27,7 +27,7 @@ public class Snake_Projectile : MonoBehaviour
 
         if (_isSpecial)
         {
-            Invoke("DivideMissile", 0.75f);
+            Invoke("DivideMissile", Lib.Bal._specialMissileTime);
         }
     }
 

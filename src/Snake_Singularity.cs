@@ -12,7 +12,7 @@ public class Snake_Singularity : MonoBehaviour
     private bool _isActive;
     private Vector2 _Point;
     private Vector2 _Scale = Vector2.zero;
-    private float _onTime = 10.75f;
+    private float _onTime = Lib.Bal._singularityOnTime;
 
     private void Awake()
     {

@@ -111,7 +111,7 @@ namespace Util
             DataManager.SortPresentList();
 
             // Trimming runs after sorting because it removes from the end of the list.
-            if(DataManager.SavedPresentList.Count > 50)
+            if(DataManager.SavedPresentList.Count > Lib.Bal._maxPresent)
             {
                 DeletePresent();
             }
@@ -125,7 +125,7 @@ namespace Util
         {
             int presentCount = DataManager.SavedPresentList.Count;
 
-            while(DataManager.SavedPresentList.Count > 50)
+            while(DataManager.SavedPresentList.Count > Lib.Bal._maxPresent)
             {
                 presentCount--;
                 if(DataManager.SavedPresentList[presentCount]._presentInfoArray[3] == 1)
