@@ -33,7 +33,7 @@ public class NGUITitle_SubButton : MonoBehaviour
                 {
                     achievement.CheckAchievement();
 
-                    if (achievement._achievementInfoArray[7] == 1)
+                    if (achievement._achievementInfoArray[(int)Lib.Enum.AchievementInfo.State] == (int)Lib.Enum.AchievementState.Done)
                     {
                         _readyAchievementCnt++;
                     }

@@ -22,16 +22,16 @@ namespace Util
             Achievement achievement = new Achievement();
             // Slot layout: 0 number, 1 type, 2 condition, 3 reward, 4 amount, 5 next quest, 6
             // progress at creation, 7 starts at 0.
-            achievement._achievementInfoArray[0] = achievementNo;
+            achievement._achievementInfoArray[(int)Lib.Enum.AchievementInfo.AchievementNo] = achievementNo;
             achievement._achievementInfoArray[1] = int.Parse(achievementNode.SelectSingleNode("TYPE").InnerText);
             achievement._achievementInfoArray[2] = int.Parse(achievementNode.SelectSingleNode("COND").InnerText);
-            achievement._achievementInfoArray[3] = int.Parse(achievementNode.SelectSingleNode("REWARD").InnerText);
-            achievement._achievementInfoArray[4] = int.Parse(achievementNode.SelectSingleNode("AMOUNT").InnerText);
-            achievement._achievementInfoArray[5] = int.Parse(achievementNode.SelectSingleNode("NEXTQUEST").InnerText);
+            achievement._achievementInfoArray[(int)Lib.Enum.AchievementInfo.RewardType] = int.Parse(achievementNode.SelectSingleNode("REWARD").InnerText);
+            achievement._achievementInfoArray[(int)Lib.Enum.AchievementInfo.RewardAmount] = int.Parse(achievementNode.SelectSingleNode("AMOUNT").InnerText);
+            achievement._achievementInfoArray[(int)Lib.Enum.AchievementInfo.ReachedAchievement] = int.Parse(achievementNode.SelectSingleNode("NEXTQUEST").InnerText);
             // Passing true makes best-score types start from 0 instead of a score saved before
             // this achievement existed.
             achievement._achievementInfoArray[6] = TypeStatus(achievement._achievementInfoArray[1], true);
-            achievement._achievementInfoArray[7] = 0;
+            achievement._achievementInfoArray[(int)Lib.Enum.AchievementInfo.State] = 0;
 
             return achievement;
         }
