@@ -140,7 +140,7 @@ public class Skill_Passive_SeekingBomb : Skill
                     Vector2 direction = (_Point.position - bomb.position).normalized;
                     // Only layers 11 and 16 are hit. The enemy counts only if it is the first
                     // collider on the ray, so anything in between blocks the shot.
-                    int _Mask = (1 << 11) | (1 << 16);
+                    int _Mask = Lib.Layer._enemyLayer | Lib.Layer._wallLayer;
                     RaycastHit2D hit = Physics2D.Raycast(bomb.position, direction, Lib.Bal._seekerMaxDistance, _Mask);
 
                     // if the first object is enemy
