@@ -50,7 +50,7 @@ namespace Game.Tests
         }
 
         /// <summary>The interface root every screen's scene holds, as the player makes it; its scene_Panel.</summary>
-        private static GameObject Root()
+        private static GameObject ScenePanel()
         {
             Player.Scenes.Root();
             return GameObject.Find("scene_Panel");
@@ -62,7 +62,7 @@ namespace Game.Tests
         /// </summary>
         private static bool BuyBricksInStore()
         {
-            GameObject scenePanel = Root();
+            GameObject scenePanel = ScenePanel();
             new GameObject("bricksManager").AddComponent<BricksManager>();
             new GameObject("storeManager").AddComponent<StoreManager>();
             NGUIStore_ProductPack pack = Util.OtherNGUI.Product(scenePanel, 0, Lib.Str._25BricksPack, 40510, 12, 25, 0, 13, 0.99f);
@@ -140,7 +140,7 @@ namespace Game.Tests
         /// <summary>The achievements screen: its panel and list, then the manager.</summary>
         private static void OpenAchievements()
         {
-            GameObject panel = Child(Root(), "achievements_Panel");
+            GameObject panel = Child(ScenePanel(), "achievements_Panel");
             GameObject scroll = Child(panel, "achievements_ScrollView");
             scroll.AddComponent<UIScrollView>();
             Child(scroll, "achievements_Grid").AddComponent<UIGrid>();
