@@ -47,7 +47,7 @@ namespace Game.Tests
             Assert.All(cards, c => Assert.Equal(1, c._cardInfoDictionary["level"]));
 
             var achievements = Saved<List<Achievement>>(SaveFolder, "tb_achievement_00.dat");
-            Assert.Equal(FirstQuests().Values, achievements.Select(a => a._achievementInfoArray[0]));
+            Assert.Equal(FirstQuests().Values, achievements.Select(a => a._achievementInfoArray[(int)Lib.Enum.AchievementInfo.AchievementNo]));
 
             Present present = Assert.Single(Saved<List<Present>>(SaveFolder, "tb_present_00.dat"));
             Assert.Equal(new[] { 0, 500 }, present._presentInfoArray[1..3]);
@@ -95,13 +95,13 @@ namespace Game.Tests
             // An older save: types 0 to 11 only (11 is obsolete now), the first one already a step along its chain.
             var old = FirstQuests().Where(q => q.Key <= 10).Select(q => q.Value).Append(Int(Rows("ACHIEVEMENT_DATA").First(r => Int(r, "TYPE") == 11), "QUESTNO"))
                 .Select(Util.Achievements.Achievement).ToList();
-            old[0] = Util.Achievements.Achievement(old[0]._achievementInfoArray[5]);
+            old[0] = Util.Achievements.Achievement(old[0]._achievementInfoArray[(int)Lib.Enum.AchievementInfo.ReachedAchievement]);
             using (var stream = File.Create(Path.Combine(SaveFolder, "tb_achievement_00.dat"))) new BinaryFormatter().Serialize(stream, old);
 
             var expected = FirstQuests();
-            expected[0] = old[0]._achievementInfoArray[0];
-            Assert.Equal(expected.Values, DataManager.SavedAchievementList.Select(a => a._achievementInfoArray[0]).OrderBy(n => n));
-            Assert.Equal(expected.Values, Saved<List<Achievement>>(SaveFolder, "tb_achievement_00.dat").Select(a => a._achievementInfoArray[0]).OrderBy(n => n));
+            expected[0] = old[0]._achievementInfoArray[(int)Lib.Enum.AchievementInfo.AchievementNo];
+            Assert.Equal(expected.Values, DataManager.SavedAchievementList.Select(a => a._achievementInfoArray[(int)Lib.Enum.AchievementInfo.AchievementNo]).OrderBy(n => n));
+            Assert.Equal(expected.Values, Saved<List<Achievement>>(SaveFolder, "tb_achievement_00.dat").Select(a => a._achievementInfoArray[(int)Lib.Enum.AchievementInfo.AchievementNo]).OrderBy(n => n));
         }
     }
 }

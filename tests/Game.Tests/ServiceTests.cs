@@ -153,7 +153,7 @@ namespace Game.Tests
         {
             PlayGamesPlatform.ReportedProgress.Clear();
             GooglePlayService.Authenticate();
-            Achievement first = DataManager.SavedAchievementList.Find(a => a._achievementInfoArray[0] == 60000);
+            Achievement first = DataManager.SavedAchievementList.Find(a => a._achievementInfoArray[(int)Lib.Enum.AchievementInfo.AchievementNo] == 60000);
             // Five easy classic games, its goal.
             for (int i = 0; i < 5; i++)
             {

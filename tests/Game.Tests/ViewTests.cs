@@ -50,7 +50,7 @@ namespace Game.Tests
             Add("achievements_Panel/achievements_ScrollView/achievements_Grid", typeof(UIGrid));
             panel.AddComponent<NGUIAchievements_AchievementsPanel>();
             // Achievement 60160: one 1-card normal pack opened, 100 coins; reached as the card scene counts it.
-            Achievement achievement = DataManager.SavedAchievementList.Find(a => a._achievementInfoArray[0] == 60160);
+            Achievement achievement = DataManager.SavedAchievementList.Find(a => a._achievementInfoArray[(int)Lib.Enum.AchievementInfo.AchievementNo] == 60160);
             Util.PlayerPref.AddInt("1x1CardPackCnt");
             _ = AchievementsManager.Instance;
             int coins = MarketManager.SavedCoin;
