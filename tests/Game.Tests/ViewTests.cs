@@ -78,7 +78,7 @@ namespace Game.Tests
         {
             // The card scene's manager, and one of its pack tiles: one normal card for 100 coins.
             _ = CardManager.Instance;
-            NGUICard_CardPack pack = CardTests.Pack(1, 1, 100);
+            NGUICard_CardPack pack = CardTests.Pack(CardManager.CardLevel.Normal, Lib.Enum.CardPackCardAmount.Single, 100);
             MarketManager.ChangeCoin("test", 100);
             int coins = MarketManager.SavedCoin;
             Engine.Step();
