@@ -80,7 +80,12 @@ namespace UnityEngine
         }
 
         #region Views
-        /// <summary>A prefab template (outside the scene) from its view file; see the format in the notes.</summary>
+        /// <summary>
+        /// A prefab template (outside the scene) from its view file: an XML tree of GameObject elements
+        /// (name, active, layer, tag) holding Component elements (type), whose Field elements (name) set
+        /// that member from their text, from their Item elements for an array or list, or from a
+        /// ref="path/from/root" to an object of the tree.
+        /// </summary>
         static GameObject ReadView(string file, string leaf)
         {
             var components = new List<KeyValuePair<Component, XElement>>();
