@@ -94,7 +94,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void EventSpawn_WaitsWhileEveryPillarHoldsAnEvent()
+        public async Task EventSpawn_WaitsWhileEveryPillarHoldsAnEvent()
         {
             // As after the broken-event start, which puts an event on every pillar.
             for (int i = 0; i < 3; i++)
@@ -106,7 +106,8 @@ namespace Game.Tests
             new GameObject("eventManager").AddComponent<GameManager_Event>().ChallengeStartEventSpawn();
 
             // The spawn loop starts picking after 10 seconds; frames must go on past that.
-            Assert.True(Task.Run(() => Engine.RunFrames(900)).Wait(TimeSpan.FromSeconds(30)), "the frame froze");
+            Task frames = Task.Run(() => Engine.RunFrames(900));
+            Assert.True(await Task.WhenAny(frames, Task.Delay(TimeSpan.FromSeconds(30))) == frames, "the frame froze");
         }
     }
 }
