@@ -106,17 +106,13 @@ public class NGUIPopUp_RequestBox : MonoBehaviour
             _checkedUserList.Clear();
             _checkedRequestList.Clear();
 
-            if (_buildRoutine != null)
-            {
-                StopCoroutine(_buildRoutine);
-            }
             if (_index == 0)
             {
-                _buildRoutine = StartCoroutine(InstantiateUsers(FacebookUnityPlugin._userList));
+                BuildList(InstantiateUsers(FacebookUnityPlugin._userList));
             }
             else
             {
-                _buildRoutine = StartCoroutine(InstantiateRequests(FacebookUnityPlugin._requestList));
+                BuildList(InstantiateRequests(FacebookUnityPlugin._requestList));
             }
         }
     }
@@ -138,21 +134,26 @@ public class NGUIPopUp_RequestBox : MonoBehaviour
         if (_index == 0)
         {
             yield return new WaitWhile(() => FacebookUnityPlugin._isGettingFriendList);
-            if (_buildRoutine != null)
-            {
-                StopCoroutine(_buildRoutine);
-            }
-            _buildRoutine = StartCoroutine(InstantiateUsers(FacebookUnityPlugin._userList));
+            BuildList(InstantiateUsers(FacebookUnityPlugin._userList));
         }
         else
         {
             yield return new WaitWhile(() => FacebookUnityPlugin._isRequestingList);
-            if (_buildRoutine != null)
-            {
-                StopCoroutine(_buildRoutine);
-            }
-            _buildRoutine = StartCoroutine(InstantiateRequests(FacebookUnityPlugin._requestList));
+            BuildList(InstantiateRequests(FacebookUnityPlugin._requestList));
         }
+    }
+
+    /// <summary>
+    /// Starts building a tab's list after stopping the one still being built, so rows of only one
+    /// kind reach the grid.
+    /// </summary>
+    private void BuildList(IEnumerator build)
+    {
+        if (_buildRoutine != null)
+        {
+            StopCoroutine(_buildRoutine);
+        }
+        _buildRoutine = StartCoroutine(build);
     }
 
     /// <summary>
