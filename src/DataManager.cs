@@ -134,9 +134,10 @@ public static class DataManager
             try
             {
                 BinaryFormatter _binaryFormatter = new BinaryFormatter();
-                FileStream _fileStream = File.Open(_closePath + "/tb_card_01.dat", FileMode.Open);
-                _SavedCardList = (List<Card>)_binaryFormatter.Deserialize(_fileStream);
-                _fileStream.Close();
+                using (FileStream _fileStream = File.Open(_closePath + "/tb_card_01.dat", FileMode.Open))
+                {
+                    _SavedCardList = (List<Card>)_binaryFormatter.Deserialize(_fileStream);
+                }
 
                 SaveCardList(string.Empty);
 
@@ -153,9 +154,10 @@ public static class DataManager
                 {
                     BinaryFormatter _binaryFormatter = new BinaryFormatter();
                     _binaryFormatter.Binder = new SaveDataBinder();
-                    FileStream _fileStream = File.Open(_openPath + "/config", FileMode.Open);
-                    _SavedCardList = (List<Card>)_binaryFormatter.Deserialize(_fileStream);
-                    _fileStream.Close();
+                    using (FileStream _fileStream = File.Open(_openPath + "/config", FileMode.Open))
+                    {
+                        _SavedCardList = (List<Card>)_binaryFormatter.Deserialize(_fileStream);
+                    }
 
                     SaveCardList(string.Empty);
                     SaveSecCardList();
@@ -369,9 +371,10 @@ public static class DataManager
             {
                 BinaryFormatter _binaryFormatter = new BinaryFormatter();
                 _binaryFormatter.Binder = new SaveDataBinder();
-                FileStream _fileStream = File.Open(_openPath + "/services/ec71d4c4", FileMode.Open);
-                _SavedAchievementList = (List<Achievement>)_binaryFormatter.Deserialize(_fileStream);
-                _fileStream.Close();
+                using (FileStream _fileStream = File.Open(_openPath + "/services/ec71d4c4", FileMode.Open))
+                {
+                    _SavedAchievementList = (List<Achievement>)_binaryFormatter.Deserialize(_fileStream);
+                }
 
                 SaveAchievementList(string.Empty);
 
@@ -483,9 +486,10 @@ public static class DataManager
             {
                 BinaryFormatter _binaryFormatter = new BinaryFormatter();
                 _binaryFormatter.Binder = new SaveDataBinder();
-                FileStream _fileStream = File.Open(_openPath + "/services/ec71d4c6", FileMode.Open);
-                _SavedPresentList = (List<Present>)_binaryFormatter.Deserialize(_fileStream);
-                _fileStream.Close();
+                using (FileStream _fileStream = File.Open(_openPath + "/services/ec71d4c6", FileMode.Open))
+                {
+                    _SavedPresentList = (List<Present>)_binaryFormatter.Deserialize(_fileStream);
+                }
 
                 SavePresentList(string.Empty);
 
@@ -580,9 +584,10 @@ public static class DataManager
             {
                 BinaryFormatter _binaryFormatter = new BinaryFormatter();
                 _binaryFormatter.Binder = new SaveDataBinder();
-                FileStream _fileStream = File.Open(_openPath + "/services/ec71d4c7", FileMode.Open);
-                _SavedTrack = (DateTimeTrack)_binaryFormatter.Deserialize(_fileStream);
-                _fileStream.Close();
+                using (FileStream _fileStream = File.Open(_openPath + "/services/ec71d4c7", FileMode.Open))
+                {
+                    _SavedTrack = (DateTimeTrack)_binaryFormatter.Deserialize(_fileStream);
+                }
 
                 SaveTimeTrack(string.Empty);
 

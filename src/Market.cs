@@ -229,9 +229,10 @@ public static class MarketManager
             {
                 BinaryFormatter formatter = new BinaryFormatter();
                 formatter.Binder = new MarketSerializationBinder();
-                FileStream stream = File.Open(_closePath + "/tb_market_01.dat", FileMode.Open);
-                _Market = (Market)formatter.Deserialize(stream);
-                stream.Close();
+                using (FileStream stream = File.Open(_closePath + "/tb_market_01.dat", FileMode.Open))
+                {
+                    _Market = (Market)formatter.Deserialize(stream);
+                }
 
                 // First 저장을 시도하고, 없으면 오류 발생(FolderList 미saveManager load 때문)
                 SaveMarketData(string.Empty);
@@ -244,9 +245,10 @@ public static class MarketManager
                 {
                     BinaryFormatter formatter = new BinaryFormatter();
                     formatter.Binder = new MarketSerializationBinder();
-                    FileStream stream = File.Open(_openPath + "/system", FileMode.Open);
-                    _Market = (Market)formatter.Deserialize(stream);
-                    stream.Close();
+                    using (FileStream stream = File.Open(_openPath + "/system", FileMode.Open))
+                    {
+                        _Market = (Market)formatter.Deserialize(stream);
+                    }
 
                     // First 저장을 시도하고, 없으면 오류 발생(FolderList 미saveManager load 때문)
                     SaveMarketData(string.Empty);

@@ -123,9 +123,9 @@ public class PlayerInfo_Solravio{
             try {
                 BinaryFormatter bf = new BinaryFormatter();
                 bf.Binder = new DataManager.SaveDataBinder();
-                FileStream file = File.Open(_openPath + "/server", FileMode.Open);
-                _PlayerServerInfo = (PlayerServerInfo)bf.Deserialize(file);
-                file.Close();
+                using (FileStream file = File.Open(_openPath + "/server", FileMode.Open)) {
+                    _PlayerServerInfo = (PlayerServerInfo)bf.Deserialize(file);
+                }
                 SavePlayerServerInfoData("");
                 if (!string.IsNullOrEmpty(method)) { UnityEngine.Debug.Log(method + ": Loading Second PlayerServerInfo Data"); }
             }

@@ -166,9 +166,10 @@ public class PlayerInfo_Talnerix
             {
                 BinaryFormatter bf = new BinaryFormatter();
                 bf.Binder = new DataManager.SaveDataBinder();
-                FileStream file = File.Open(_openPath + "/server", FileMode.Open);
-                _PlayerServerInfo = (PlayerServerInfo)bf.Deserialize(file);
-                file.Close();
+                using (FileStream file = File.Open(_openPath + "/server", FileMode.Open))
+                {
+                    _PlayerServerInfo = (PlayerServerInfo)bf.Deserialize(file);
+                }
 
                 SavePlayerServerInfoData(string.Empty);
 

@@ -44,6 +44,25 @@ namespace Game.Tests
             // Reading the backup wrote both files again.
             File.Delete(Backup);
             Assert.Equal(150, CoinsAfterRestart());
+
+            // With every copy damaged the wallet starts afresh, and the files it failed to read can be written again.
+            Damage("tb_market_00.dat");
+            Damage("tb_market_01.dat");
+            File.WriteAllText(Backup, "damaged");
+            Assert.Equal(0, CoinsAfterRestart());
+        }
+
+        [Fact]
+        public void ServerInfo_StartsAfreshWhenItsFileAndItsBackupAreDamaged()
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(Backup));
+            PlayerInfo_Solravio.UserID = "first";
+            PlayerInfo_Solravio.SavePlayerServerInfoData("test");
+            Damage("tb_playerServerInfo_00.dat");
+            File.WriteAllText(Path.Combine(Path.GetDirectoryName(Backup), "server"), "damaged");
+            typeof(PlayerInfo_Solravio).GetField("_PlayerServerInfo", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+
+            Assert.Equal(string.Empty, PlayerInfo_Solravio.UserID);
         }
 
         [Fact]
