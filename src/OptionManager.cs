@@ -146,11 +146,11 @@ public class OptionManager : MonoBehaviour
             clientID = PlayerInfo_Talnerix.ClientID;
         }
 
-        string SupportURL = "http://support.example/jamesbombcs.php?Ostype=" +
-        Util.Other.OSPlatform + "&OsVer=" +
-        Util.Other.OSVersion +      "&DeviceModel=" +
-        SystemInfo.deviceModel + "&GameNickName=" +
-        ID + "&UserKey=" + clientID;
+        string SupportURL = "https://support.example/jamesbombcs.php?Ostype=" +
+        WWW.EscapeURL(Util.Other.OSPlatform) + "&OsVer=" +
+        WWW.EscapeURL(Util.Other.OSVersion) +      "&DeviceModel=" +
+        WWW.EscapeURL(SystemInfo.deviceModel) + "&GameNickName=" +
+        WWW.EscapeURL(ID) + "&UserKey=" + WWW.EscapeURL(clientID);
 
         // The editor opens the page in a browser, and devices use the in-app web view.
         if (Application.isEditor)

@@ -137,6 +137,25 @@ namespace Game.Tests
             Assert.Empty(NotificationManager.Scheduled);
         }
 
+        [Fact]
+        public void Contact_OpensTheSupportPageWithTheUserIDAsOneQueryValue()
+        {
+            PlayerInfo_Solravio.UserID = "Tom&Jerry=1 #2";
+            SceneManager.LoadScene(Lib.Scn._09Setting);
+            Engine.Step();
+            Scene();
+            new GameObject("optionManager").AddComponent<OptionManager>();
+            Engine.RunFrames(1);
+
+            GameObject contact = new GameObject("contact_Button");
+            contact.AddComponent<NGUIOption_ContactButton>();
+            Click(contact);
+
+            var page = new Uri(GameObject.Find("WebViewObject").GetComponent<UniWebView>().url);
+            Assert.Equal("https", page.Scheme);
+            Assert.Equal("Tom&Jerry=1 #2", System.Web.HttpUtility.ParseQueryString(page.Query)["GameNickName"]);
+        }
+
         /// <summary>The achievements screen: its panel and list, then the manager.</summary>
         private static void OpenAchievements()
         {
