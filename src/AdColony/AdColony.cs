@@ -75,7 +75,7 @@ namespace AdColony
         None = 0,
         Badge = 1,
         Sound = 2,
-        Alert = 3
+        Alert = 4
     }
     
     public enum PubServicesStatusType
